@@ -1,0 +1,13 @@
+/*
+ * Game modes numbered 0 to 3: single mission, endless challenge, LAN game and inter game.
+ */
+namespace Assets.Scripts.Logic
+{
+    public enum GameMode
+    {
+        SingleMission,
+        EndlessChallenge,
+        LANGame,
+        InterGame
+    }
+}

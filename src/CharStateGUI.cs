@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class CharStateGUI : MonoBehaviour {
+	[HideInInspector]
+	public BattleSceneNGUI nguiScript;
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public delegate void ButtonEvent();
+
+public class CilckDoSame : MonoBehaviour {
+	
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Top-edge anchor for drawn graphic numbers: left, middle or right.
+/// </summary>
+public enum GraphNumberAnchor
+{
+    LeftTop,
+    MiddleTop,
+    RightTop,
+};

@@ -1,0 +1,5 @@
+public interface IStateMachine : IState
+{
+    void SetState(StateName stateName);
+    IState GetState(StateName stateName);
+}

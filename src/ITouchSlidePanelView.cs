@@ -1,0 +1,6 @@
+public interface ITouchSlidePanelView
+{
+	float Width { get; }
+	float Height { get; }
+	void OnDrawView(float startX, float startY, bool buttonActive = true);
+}

@@ -1,0 +1,6 @@
+public enum MenuPanelID
+{
+    Sign,
+    Achieve,
+    Task,
+}

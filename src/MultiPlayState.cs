@@ -1,0 +1,5 @@
+public enum MultiPlayState
+{
+    Waiting,
+    Playing,
+}

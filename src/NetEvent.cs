@@ -1,0 +1,2 @@
+public delegate void RobotClientHandleConnection(bool connected);
+public delegate void ServerHandleConnection(uint sid);

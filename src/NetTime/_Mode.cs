@@ -1,0 +1,12 @@
+namespace NetTime
+{
+	public enum _Mode
+	{
+		SymmetricActive,
+		SymmetricPassive,
+		Client,
+		Server,
+		Broadcast,
+		Unknown
+	}
+}

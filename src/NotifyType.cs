@@ -1,0 +1,6 @@
+public enum NotifyType
+{
+    Task,
+    Achievement,
+    other
+}

@@ -1,0 +1,6 @@
+public enum Other
+{
+    Null,
+    TotalTime,
+    Max,
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public enum PanelName
+{
+    CheckLinePanel,
+    CheckNetPanelNoWeb,
+    CheckNetPanelWeb,
+    MuitGameName,
+    MuitGamePass,
+}

@@ -1,0 +1,8 @@
+public enum PanelType 
+{
+    Dead,
+    Pause,
+    Setting,
+    Balance,
+    Shop, 
+}

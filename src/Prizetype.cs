@@ -1,0 +1,5 @@
+public enum Prizetype
+{
+    Gold,
+    Diamond
+}

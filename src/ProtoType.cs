@@ -1,0 +1,8 @@
+internal enum ProtoType
+{
+    LocalIPRequest,
+    LocalIPRequestRespond,
+    HostInfoRequest,
+    HostInfoRequestRespond,
+    RemoveHost,
+}

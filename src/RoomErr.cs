@@ -1,0 +1,4 @@
+public enum RoomErr : ushort
+{
+    CREATER_EXIT = 201,
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public enum ScriptLanguage
+{
+    AutoDetect = 0,
+    Chinese,
+    English
+}

@@ -1,0 +1,7 @@
+using System;
+
+[Serializable]
+public class SelectLevelSceneInfo
+{
+	public int defaultMapID;
+}

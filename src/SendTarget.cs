@@ -1,0 +1,6 @@
+public enum SendTarget : byte
+{
+    All,
+    Others,
+    Host,
+}

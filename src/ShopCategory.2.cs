@@ -1,0 +1,7 @@
+public enum ShopCategory {
+    Melee,
+    Weapon,
+    Skill,
+    Package,
+    Innate,
+}

@@ -1,0 +1,7 @@
+public enum ShopCategory
+{
+	None,
+	Weapon,
+	Char,
+	Power
+}

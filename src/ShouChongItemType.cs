@@ -1,0 +1,7 @@
+public enum ShouChongItemType {
+    item,
+    gold,
+    diamond,
+    Weapon,
+    unLockChar,
+}

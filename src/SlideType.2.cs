@@ -1,0 +1,6 @@
+public enum SlideType
+{
+    PerView,
+    PerPage,
+    Free,
+}

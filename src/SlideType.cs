@@ -1,0 +1,6 @@
+public enum SlideType
+{
+	None,
+	Horizontal,
+	Vertial
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public enum SoundType
+{
+    SoundFX = 0,
+    Music
+}

@@ -1,0 +1,43 @@
+using System.Collections;
+using UnityEngine;
+
+public class SpeedUpItemSkill : ItemSkillBase
+{
+    public SpeedUpItemSkill(ItemData itemData, SpecialSkillsController controller)
+        : base(itemData, controller)
+    {
+    }
+
+    protected override void InitialParameters()
+    {
+    }
+
+    public override void StartSkill()
+    {
+        base.StartSkill();
+        SpeedUpBuff buff = new SpeedUpBuff(controller.GetComponent<CharacterStatus>());
+        buff.buffValue = 0.3f;
+        buff.duration = itemData.Duration;
+
+        controller.GetComponent<PlayerBuffManager>().AddBuff( buff );
+
+        controller.StartCoroutine(WaitForBuffEnd());
+
+        avaliable = false;
+
+        // done with activating the item
+        controller.OnEndSkillAnimation();
+    }
+
+    public override void EndSkill()
+    {
+        avaliable = true;
+    }
+
+    IEnumerator WaitForBuffEnd()
+    {
+        yield return new WaitForSeconds(itemData.Duration);
+
+        EndSkill();
+    } 
+}

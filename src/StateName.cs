@@ -1,0 +1,9 @@
+public enum StateName
+{
+    Alive = 0,
+    Shoot,
+    Move,
+    Idle,
+    Die,
+    Rebirth
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public enum Task
+{
+    Null,
+    Count,
+    Max,
+}

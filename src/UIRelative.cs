@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public enum  UIRelative
+{
+    AllRelative,
+    PositionRelative,
+    SizeRelative
+}

@@ -1,0 +1,9 @@
+public enum UVAnimType
+{
+    FloatX,
+    FloatY,
+    FloatXY,
+    TiledX,
+    TiledY,
+    TiledXY,
+}

@@ -1,0 +1,5 @@
+public class UnlockClass
+{
+    public UnlockType UnlockType;
+    public int PayCount;
+}

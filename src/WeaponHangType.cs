@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public enum WeaponHangType
+{ 
+    Left,
+    Right,
+    Both
+}

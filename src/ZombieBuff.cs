@@ -1,0 +1,7 @@
+public enum ZombieBuff
+{
+    Stun,
+    Slowdown,
+    Burning,
+    Mad,
+}

@@ -1,0 +1,11 @@
+public enum ZombieState {
+    Birthing,
+    Idle,
+    Wondering,
+    Chasing,
+    Attacking,
+    HitBack,
+    Dying,
+    DieBlasting,
+    UnderGround,
+}
