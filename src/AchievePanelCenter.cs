@@ -1,4 +1,3 @@
-using Assets.Scripts.Common.Data;
 using UnityEngine;
 using System.Collections.Generic;
 using System;

@@ -1,9 +1,8 @@
 using UnityEngine;
-using Assets.Scripts.Common.Data;
 
 public class AllFunctionBtnClick : MonoBehaviour
 {
-    private ShowBuyTokenPanel itemAllInfo;
+    private ConversionManager itemAllInfo;
     public GameObject TokenView;
     public UILabel loginStr;
     public GameObject starStar;
@@ -56,8 +55,8 @@ public class AllFunctionBtnClick : MonoBehaviour
         {
             return;
         }
-        itemAllInfo = GameObject.Find("BuyTokenPrefab").GetComponent<ShowBuyTokenPanel>();
-        int id = obj.transform.parent.gameObject.GetComponent<TokenItemAllInfo>().Id;
+        itemAllInfo = GameObject.Find("BuyTokenPrefab").GetComponent<ConversionManager>();
+        int id = obj.transform.parent.gameObject.GetComponent<ConversionItemScript>().ConversionSelf.ItemId;
         if ((id - 1) <= 3)
         {
             itemAllInfo.AttemptBuyDiamond(id - 1);

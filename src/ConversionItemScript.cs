@@ -26,7 +26,7 @@ public class ConversionItemScript : MonoBehaviour {
 	[HideInInspector]
 	public bool          HasGiftPack;
 	//自身的礼包信息
-	private ConversionItemInfo ConversionSelf;
+	public ConversionItemInfo ConversionSelf;
 	//选中情况
 	public UITexture     Selection;
 	

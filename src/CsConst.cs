@@ -7,6 +7,8 @@ using UnityEngine;
 
 public class CsConst
 {
+	// GAME_SERVER_HOST（如 127.0.0.1）设定时，下面的服务器地址都指向它
+	static readonly string HOST = System.Environment.GetEnvironmentVariable("GAME_SERVER_HOST");
 	public static readonly int MAX_CONNECTION 					= 4;
 	public const int 		   	UDP_PORT 						= 9696;
 	public const int 			HOST_PORT						= 9697;
@@ -22,22 +24,22 @@ public class CsConst
 	/// <summary>
 	/// Points at the public server address rather than the test one defined above it.
 	/// </summary>
-	public static readonly string 		INTERNET_SERVER_IP				= PUBLIC_INTERNET_SERVER_IP;
+	public static readonly string 		INTERNET_SERVER_IP				= HOST ?? PUBLIC_INTERNET_SERVER_IP;
 	public const int 			INTERNET_SERVER_PORT		= 8009;
 	
 	public const int			REFRESH_COUNT				= 10;
 	
 	// 网络检测服务器
-	public static readonly string		CHECK_URL						= "220.181.111.85";
+	public static readonly string		CHECK_URL						= HOST ?? "220.181.111.85";
 	public static readonly float		CHECK_TIMEOUT					= 3f;
 	
 	// 网络时间同步服务器
-	public static readonly string		TIME_HOST						= "202.120.2.101";
+	public static readonly string		TIME_HOST						= HOST ?? "202.120.2.101";
 	/// <summary>
 	/// Time servers listed beside the standard NTP port 123.
 	/// </summary>
 	public static readonly string[] 	NTP_HOST_LIST					= new string[] 
-	{ "202.120.2.101", "202.112.10.60" };
+	{ HOST ?? "202.120.2.101", HOST ?? "202.112.10.60" };
 	public static readonly int			NTP_PORT						= 123;
 	public static readonly int			TIME_TIMEOUT					= 3;
 	
@@ -61,7 +63,7 @@ public class CsConst
 	public static readonly int			BASE_GOLD_PRICE				= 4258;
 	public static readonly int			BASE_DIAMOND_PRICE			= 2371;
 	
-	public static readonly string		WEB_SERVER_ROOT_URL			= "www.gamestudio.example/WebServerRoot_Code_3";
+	public static readonly string		WEB_SERVER_ROOT_URL			= (HOST ?? "www.gamestudio.example") + "/WebServerRoot_Code_3";
 	
 	public static readonly int			MIN_EXTERN_SCENE_ID			= 4;
 	public static readonly int			SCENE_COUNT					= 15;

@@ -8,5 +8,6 @@ public enum DamageType
     SceneObj=1,
     Item=2,
     Weapon=3,
-    Other=4
+    Other=4,
+    HIT=1 // 伤害效果码 1：击退（与 SceneObj 同值）
 }

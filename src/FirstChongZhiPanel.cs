@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Assets.Scripts.Common.Data;
 public class ShouChongItem
 {
     private int id;

@@ -1,8 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using ClientServerCommon;
-using LCReleasesClient.GameLogic.FunctionPanelLogic;
 
 public class BoxWeaponBuff
 {

@@ -103,7 +103,7 @@ public class LobbyUdpClient
 
 	public bool BroadCastProtocol(WitProtocol pProto)
 	{
-		m_sSession.SendProtocol(pProto, new WitIpAddress(IPAddress.Broadcast, m_iPort));
+		m_sSession.SendProtocol(pProto, new WitIpAddress(System.Environment.GetEnvironmentVariable("GAME_SERVER_HOST") ?? IPAddress.Broadcast.ToString(), m_iPort));
 		return true;
 	}
 	

@@ -1,4 +1,3 @@
-using WitCsCommon;
 using UnityEngine;
 
 public class NdMobilePayAgent : MonoBehaviour

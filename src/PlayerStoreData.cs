@@ -210,7 +210,7 @@ public List<int> avaliableLoadingInfoIDs;
   
   [XmlAttribute]
   public int  EndlessTimesToday=0;
-  
+  [XmlAttribute] public string EndlessDay = string.Empty; //无尽挑战次数所计的那一天
 
 private static PlayerStoreData m_StoredData;
 public static PlayerStoreData Instance

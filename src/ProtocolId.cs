@@ -18,6 +18,7 @@ public enum ProtocolId : ushort
 
     FINISH_LOADING = 301,
     START_BATTLE = 302,
+    END_GAME = START_BATTLE,    // GameControlNetworkView: listens END_GAME .. +GAME_CONTROL_TYPE_MAX
     FINISH_GAME = 303,
     FAILED_GAME = 304,
     PLAYER_DISCONNECTED = 305,
@@ -43,6 +44,7 @@ public enum ProtocolId : ushort
     ZOMBIE_SET_TARGET = 405,
     ZOMBIE_ADD_BUFF = 406,
     ZOMBIE_WONDER_DIR = 407,
+    ZOMBIE_WONDER_MOVE_SYNC = 408,
 
     SPAWN_ZOMBIE = 451,
     DAMAGE_ITEM = 452,

@@ -4,5 +4,6 @@ public enum ScriptLanguage
 {
     AutoDetect = 0,
     Chinese,
-    English
+    English,
+    None = AutoDetect
 }

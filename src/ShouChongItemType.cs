@@ -4,4 +4,5 @@ public enum ShouChongItemType {
     diamond,
     Weapon,
     unLockChar,
+    Item = item,
 }

@@ -3,5 +3,6 @@ using UnityEngine;
 public enum SoundType
 {
     SoundFX = 0,
-    Music
+    Music,
+    SFX = SoundFX
 }

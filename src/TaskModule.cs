@@ -15,8 +15,6 @@ using System.Xml.Schema;
 using System.Xml.Serialization;
 using System.Collections.Generic;
 using System.Linq;
-using LitJson;
-using WitCsCommon;
 using NetTime;
 
 public class TaskModule

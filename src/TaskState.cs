@@ -2,5 +2,6 @@ using UnityEngine;
 
 public enum TaskState {
     Active,
-    Finished
+    Finished,
+    Started = Active, Unfinished = Active // 进行中
 }

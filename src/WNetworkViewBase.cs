@@ -9,6 +9,7 @@ public class WNetworkViewBase : MonoBehaviour
     public static readonly uint sceneLoaderViewID = 12;
     public static readonly uint teddyBearBeginViewID = 20;
     public static readonly uint reservedMaxViewID = 1000;
+    public enum Axis { all, xz_rotationY }
 
     [HideInInspector]
     protected ProtocolId[] listenProtocols;

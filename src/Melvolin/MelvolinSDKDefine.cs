@@ -6,14 +6,14 @@ using System.Net;
 namespace Melvolin
 {
     /** Socket类型 @{ */
-    public enum MelvolinSocketType {
+    public enum WitSocketType {
         NULL,
         TCP,       //TCP套接字
         UDP,       //UDP套接字
     };
     /// @}
     /** 会话类型 @{ */
-    public enum MelvolinSessionType {
+    public enum WitSessionType {
         NULL,
         SERVER,    //服务器端会话
         CLIENT,    //客户端会话
@@ -30,12 +30,12 @@ namespace Melvolin
     /// @}
 
     #region 异步回调
-    public delegate bool MelvolinConnectCB(MelvolinAsyncConnectArgs pState);
+    public delegate bool WitConnectCB(WitAsyncConnectArgs pState);
 
-    public delegate bool MelvolinReceiveCB(int iSize, byte[] sBuffer, EndPoint sAddr, MelvolinAsyncReciveArgs pState);
+    public delegate bool WitReceiveCB(int iSize, byte[] sBuffer, EndPoint sAddr, WitAsyncReciveArgs pState);
 
-    public delegate bool MelvolinAcceptCB(MelvolinSocket sSocket, MelvolinAsyncAcceptArgs pState);
+    public delegate bool WitAcceptCB(WitSocket sSocket, WitAsyncAcceptArgs pState);
 
-    public delegate bool MelvolinSendCB(int iSend);
+    public delegate bool WitSendCB(int iSend);
     #endregion
 }

@@ -11,6 +11,7 @@ namespace Melvolin
         private Dictionary<uint, WitSession> m_mSession;
         private WitNetworkProxy m_pServerNetworkProxy;
         private WitNetworkProxy m_pClientNetworkProxy;
+        private HashSet<uint> m_vFailedBeforeStart = new HashSet<uint>();
 
         private WitSessionManager()
         {
@@ -79,7 +80,7 @@ namespace Melvolin
                 }
                 else
                 {
-                    OnSessionClose(param.Session.Sid);
+                    lock (this) { if (!OnSessionClose(param.Session.Sid)) m_vFailedBeforeStart.Add(param.Session.Sid); }   // 连接可能在会话登记前就失败
                 }
 
                 return true;
@@ -244,7 +245,7 @@ namespace Melvolin
             pSession.Init(sSocket, sAddr, WitSessionType.CLIENT, pProxy);
             pSession.State = SessionState.STATE_ACTIVATED;
 
-            OnSessionStart(iSid, pSession);
+            lock (this) { OnSessionStart(iSid, pSession); if (m_vFailedBeforeStart.Remove(iSid)) OnSessionClose(iSid); }
 
             return true;
         }

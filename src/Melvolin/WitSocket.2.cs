@@ -170,7 +170,7 @@ namespace Melvolin
                 }
 
                 //循环监听(需 考虑场合)
-                if (this.m_sSocket.Connected)
+                if (this.m_sSocket.IsBound)
                 {
                     Debug.Log("[WitSocket] OnAcceptCallback BeginAccept");
                     this.m_sSocket.BeginAccept(this.AcceptCallback, args);
@@ -243,7 +243,7 @@ namespace Melvolin
             }
             catch (System.Net.Sockets.SocketException se)
             {
-                if (se.ErrorCode == 10054)
+                if (se.SocketErrorCode == SocketError.ConnectionReset)
                 {
                     return 0;
                 }
@@ -338,7 +338,7 @@ namespace Melvolin
                 }
                 catch (SocketException exception)
                 {
-                    if (exception.ErrorCode == 10054)
+                    if (exception.SocketErrorCode == SocketError.ConnectionReset)
                     {
                         if (null != m_pReceiveCB)
                         {
@@ -365,7 +365,7 @@ namespace Melvolin
                 }
                 catch (SocketException exception1)
                 {
-                    if (exception1.ErrorCode == 10054)
+                    if (exception1.SocketErrorCode == SocketError.ConnectionReset)
                     {
                         if (null != m_pReceiveCB)
                         {

@@ -8,6 +8,12 @@ namespace Assets.Scripts.Logic
         SingleMission,
         EndlessChallenge,
         LANGame,
-        InterGame
+        InterGame,
+        Training,
+        // 单人关卡模式的旧名
+        Story = SingleMission,
+        SceneGame = SingleMission,
+        CampaignMap = SingleMission,
+        ZombieMode = EndlessChallenge
     }
 }

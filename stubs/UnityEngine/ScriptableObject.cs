@@ -1,0 +1,5 @@
+// Stand-in for UnityEngine.ScriptableObject: a data asset that lives outside any GameObject.
+namespace UnityEngine
+{
+    public class ScriptableObject : Object { }
+}
