@@ -1,0 +1,69 @@
+// The tests' start: one engine at a time (the player loop is global), a fresh save folder and
+// fresh game singletons per test, the host's scene and prefab tables, the setting of the README.
+using System;
+using System.IO;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public abstract class Play : IDisposable
+{
+	[ModuleInitializer]
+	internal static void Setting()
+	{
+		Environment.SetEnvironmentVariable("GAME_SERVER_HOST", "127.0.0.1");
+	}
+
+	protected readonly string DataDir = Path.Combine(Path.GetTempPath(), "zombie-test-" + Guid.NewGuid().ToString("N"));
+
+	protected Play()
+	{
+		StandIn.Reset();
+		Directory.CreateDirectory(DataDir);
+		Application.persistentDataPath = DataDir;
+		ResetSingletons();
+		Scenes.Register();
+	}
+
+	// the game's own singletons start anew (a new run of the program); the network ones keep their sockets
+	protected static void ResetSingletons()
+	{
+		foreach (Type t in new[] { typeof(PlayerStoreData), typeof(TaskModule), typeof(AchieveModule), typeof(GuideManager), typeof(GuideUI), typeof(CheckNetwork), typeof(GlobalPlayerInfo) })
+			foreach (FieldInfo f in t.GetFields(BindingFlags.NonPublic | BindingFlags.Static))
+				if (f.FieldType == t && !f.IsInitOnly)
+					f.SetValue(null, null);
+	}
+
+	// the engine starts the first scene
+	protected static void Start()
+	{
+		Application.LoadLevel(Scenes.First);
+		StandIn.Frame();
+	}
+
+	// runs frames until the condition holds (at most `seconds` of game time)
+	protected static bool RunUntil(Func<bool> done, float seconds = 30)
+	{
+		for (float t = 0; t < seconds; t += 1f / 30)
+		{
+			if (done())
+				return true;
+			StandIn.Frame();
+		}
+		return done();
+	}
+
+	protected static string Errors()
+	{
+		return string.Join("\n", StandIn.Log.FindAll(l => l.StartsWith("Exception") || l.StartsWith("Error")));
+	}
+
+	public virtual void Dispose()
+	{
+		StandIn.Reset();
+		try { Directory.Delete(DataDir, true); } catch (IOException) { }
+	}
+}
