@@ -14,7 +14,7 @@ public class DailyGain1
 
     private List<ItemUnit> itemList;
 
-    public List<ItemUnit> ItemList
+    [XmlIgnore] public List<ItemUnit> ItemList
     {
         get
         {
@@ -99,7 +99,7 @@ public class DailyGainS1
 
     private List<ItemUnit> itemList;
 
-    public List<ItemUnit> ItemList
+    [XmlIgnore] public List<ItemUnit> ItemList
     {
         get
         {
@@ -147,7 +147,7 @@ public class DailyGainS
 
     private List<ItemUnit> itemList;
 
-    public List<ItemUnit> ItemList
+    [XmlIgnore] public List<ItemUnit> ItemList
     {
         get
         {
