@@ -1,4 +1,7 @@
-// The scene table's menu scenes (see Scenes.cs).
+// The scene table's menu scenes (see Scenes.cs): MainMenu, SelectHero, SelectLevel and the
+// FunctionPanel prefabs they open (the shop's money panels are in Scenes.Shop.cs).
+using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 
 public static partial class Scenes
@@ -6,12 +9,19 @@ public static partial class Scenes
 	static partial void RegisterMenus()
 	{
 		StandIn.Scenes["MainMenu"] = MainMenu;
+		StandIn.Scenes["SelectHero"] = SelectHero;
+		StandIn.Scenes["SelectLevel"] = SelectLevel;
+		StandIn.Prefabs["FunctionPanel/Loading"] = LoadingPanel;
+		StandIn.Prefabs["FunctionPanel/SettingPanel"] = SettingPanel;
+		StandIn.Prefabs["FunctionPanel/MasterSignPanel"] = SignPanel;
+		StandIn.Prefabs["FunctionPanel/AchievementPanel"] = AchievementPanel;
+		StandIn.Prefabs["SelectHero/NotEnoughTokenPanel"] = NotEnoughPanel;
 	}
 
 	static void MainMenu()
 	{
 		Obj("Main Camera", null, typeof(Camera), typeof(AudioSource), typeof(SoundFXController)).tag = "MainCamera";
-		GameObject anchor = Obj("Anchor", null);
+		GameObject anchor = Obj("Anchor", Obj("Camera", null, typeof(Camera)));
 		Obj("FunctionPanelParent", anchor);
 
 		GameObject single = Obj("btnSingleGame", anchor, typeof(BoxCollider), typeof(StartSenceEventHandle));
@@ -83,5 +93,214 @@ public static partial class Scenes
 		anim.enabled = false;
 		loading.GetComponent<UIPanel>().enabled = false;
 		Label("LabLoading", loading);
+	}
+
+	// ---- SelectHero (NGUI): the four heroes, the shown model, money and level, the unlock panel ----
+	static void SelectHero()
+	{
+		Obj("Main Camera", null, typeof(Camera), typeof(AudioSource), typeof(SoundFXController)).tag = "MainCamera";
+		GameObject cam = Obj("Camera", null, typeof(Camera), typeof(RotateHero));
+		GameObject anchor = Obj("Anchor", cam);
+		Obj("FunctionPanelParent", anchor);
+		Obj("WarnPanelObj", anchor, typeof(BoutiqueChecker));
+		GameObject ev = Obj("EventHandle", anchor, typeof(EventHandleFunction));
+		Add<UITexture>(Obj("Texture", Button("GiftBack", anchor, ev, "GiftBagClick")));
+		string[] clicks = { "btnAchieve", "AchieveClick", "btnSetting", "SettingPanelClick", "btnWheel", "SelectHeroWheelClick",
+			"btnBack", "SelectHeroGoBack", "btnBuyGold", "BuyMoneyClick", "btnBuyDiamond", "BuyDFIClick" };
+		for (int i = 0; i < clicks.Length; i += 2)
+			Button(clicks[i], anchor, ev, clicks[i + 1]);
+
+		GameObject panel = Obj("InPanel", anchor, typeof(HeroHome));
+		EnableSelectHero hero = Add<EnableSelectHero>(panel);
+		hero.UnLockPic = new List<UITexture>();
+		hero.HeroPic = new List<UITexture>();
+		hero.ClickAfter = new List<UISprite>();
+		foreach (string name in new[] { "Coken1", "Roy2", "Bernard3", "Ruby4" })
+		{
+			GameObject b = Button(name, panel, ev, "SelectHero");
+			hero.UnLockPic.Add(Add<UITexture>(Obj("Lock", b)));
+			hero.HeroPic.Add(Add<UITexture>(Obj("Pic", b)));
+			hero.ClickAfter.Add(Add<UISprite>(Obj("Selected", b)));
+		}
+		hero.HeroPoint = Obj("HeroPoint", panel);
+		hero.goldNum = Label("Money_NUM", panel);
+		hero.diamondNum = Label("DFI_NUM", panel);
+		hero.levelNum = Label("Level_NUM", panel);
+		hero.ExpHead = Add<UITexture>(Obj("ExpHead", panel));
+		hero.Exp = Add<UITexture>(Obj("Exp", panel));
+		hero.showExp = Label("ShowExp", panel);
+		hero.heroName = Label("HeroName", panel);
+		hero.skillStrs = new UILabel[3];
+		hero.skills = new UITexture[3];
+		for (int i = 0; i < 3; i++)
+		{
+			hero.skillStrs[i] = Label("SkillStr" + i, panel);
+			hero.skills[i] = Add<UITexture>(Obj("Skill" + i, panel));
+		}
+		hero.storystr = Label("StoryStr", panel);
+		hero.StoryTitle = Label("StoryTitle", panel);
+		hero.get = Label("Get", panel);
+		hero.where = Label("Where", panel);
+		hero.RTexture = Add<UITexture>(Obj("RTexture", panel));
+		GameObject shop = Button("btnShop", panel, ev, "ShopClick");
+		Add<UISprite>(Obj("Background", shop));
+		hero.btnWordShop = Label("Label", shop);
+		hero.btnWordStart = Label("Label", Button("btnStart", panel, ev, "StartClick"));
+
+		GameObject warn = Obj("WarnPanel", anchor, typeof(UIPanel), typeof(BoxCollider), typeof(WarnPanleCenter));
+		WarnPanleCenter center = warn.GetComponent<WarnPanleCenter>();
+		center.Camera = cam.GetComponent<Camera>();
+		center.warnStrTitle = Label("WarnTitle", warn);
+		center.warnStrTwo = Label("WarnStr", warn);
+		center.tokenNum = Label("TokenNum", warn);
+		center.Dfi = Add<UITexture>(Obj("Dfi", warn));
+		center.btnSure = Label("Label", Button("btnWarnSure", warn, ev, "SureBtnClick"));
+		center.btnClose = Label("Label", Button("btnWarnClose", warn, ev, "CloseBtnClick"));
+		warn.GetComponent<UIPanel>().enabled = false;
+		warn.GetComponent<BoxCollider>().enabled = false;
+		warn.transform.localPosition = new Vector3(0, 1500, -400);
+	}
+
+	// ---- SelectLevel (NGUI): a button per map, the level task panel and the promotion panels ----
+	static void SelectLevel()
+	{
+		Obj("Main Camera", null, typeof(Camera), typeof(AudioSource), typeof(SoundFXController)).tag = "MainCamera";
+		GameObject anchor = Obj("Anchor", Obj("Camera", null, typeof(Camera)));
+		GameObject maps = Obj("FunctionPanelParent", anchor, typeof(SelectLevelNGUIPanel));
+		foreach (SceneData scene in StaticGameData.SceneDatas)
+			foreach (MapData map in scene.maps)
+				Button("Map_" + map.mapID, maps, maps, "ClickMap");
+		GameObject ev = Obj("eventHandle", anchor, typeof(SelectLevelEventHandle));
+		GameObject all = Obj("AllClickEvent", anchor, typeof(EventHandleFunction));
+		string[] clicks = { "btnBack", "SelectLevelGoBack", "btnShop", "selectLevelShopClick", "btnWheel", "SelectLevelWheelClick",
+			"btnBuyGold", "BuyMoneyClick", "btnBuyDiamond", "BuyDFIClick" };
+		for (int i = 0; i < clicks.Length; i += 2)
+			Button(clicks[i], anchor, all, clicks[i + 1]);
+
+		// the panels (tweened into view), their buttons and the labels TaskStringAll fills
+		GameObject tasks = Obj("StringOnTask", anchor, typeof(AllLevelTaskPanelhandler), typeof(TaskStringAll));
+		AllLevelTaskPanelhandler handler = tasks.GetComponent<AllLevelTaskPanelhandler>();
+		TaskStringAll strings = tasks.GetComponent<TaskStringAll>();
+		handler.TaskShowPanel = Panel("LevelTaskPanel", anchor);
+		handler.TaskSuccessPanel = Panel("LevelTaskMission1", anchor);
+		handler.TaskFailPanel = Panel("LevelTaskMission2", anchor);
+		handler.CommoditymarketPanel = Panel("CheapSong", anchor);
+		Panel("UnLockHeroMiss", anchor);
+		Panel("OpenScenePanel", anchor);
+		for (int i = 1; i <= 3; i++)
+			Obj("TaskContents" + i, handler.TaskShowPanel);
+		Label("Label", Button("btnStartBattle", handler.TaskShowPanel, ev, "LevelTaskStartClick"));
+		Label("Label", Button("btnTaskClose", handler.TaskShowPanel, ev, "LevelTaskClose"));
+		Label("Label", Button("btnChangeWeapon", handler.TaskShowPanel, ev, "ChangeWUQIClick"));
+		handler.BtnWords = Label("Label", handler.BtnGobj = Button("btn_StartGame1", handler.TaskSuccessPanel, ev, "LevelTaskClickOK"));
+		handler.btnWords2 = Label("Label", handler.btnGobj2 = Button("btn_StartGame2", handler.TaskFailPanel, ev, "LevelTask2ClickOK"));
+		strings.SureButton = Button("btnUnlockSure", anchor, ev, "LookClick");
+		strings.CloseButton = Button("btnUnlockClose", anchor, ev, "WaitMin");
+		Label("Label", strings.SureButton);
+		Label("Label", strings.CloseButton);
+		foreach (string b in new[] { "BigBack", "BigBack2" })
+			Obj(b, anchor, typeof(UITexture));
+		foreach (FieldInfo f in typeof(TaskStringAll).GetFields())
+		{
+			if (f.FieldType == typeof(UILabel))
+				f.SetValue(strings, Label(f.Name, tasks));
+			else if (f.FieldType == typeof(UITexture))
+				f.SetValue(strings, Add<UITexture>(Obj(f.Name, tasks)));
+			else if (f.FieldType == typeof(List<UILabel>))
+				f.SetValue(strings, new List<UILabel> { Label(f.Name + 0, tasks), Label(f.Name + 1, tasks), Label(f.Name + 2, tasks) });
+			else if (f.FieldType == typeof(List<UITexture>))
+				f.SetValue(strings, new List<UITexture>());
+		}
+		for (int i = 0; i < 3; i++)
+		{
+			strings.TaskMissionPics.Add(Add<UITexture>(Obj("TaskMissionPic" + i, tasks)));
+			strings.PerfectPic.Add(Add<UITexture>(Obj("PerfectPic" + i, tasks)));
+		}
+	}
+
+	// a panel out of view that its TweenPosition brings in
+	static GameObject Panel(string name, GameObject parent)
+	{
+		GameObject p = Obj(name, parent, typeof(UIPanel), typeof(TweenPosition));
+		p.transform.localPosition = new Vector3(0, 1200, -185);
+		TweenPosition t = p.GetComponent<TweenPosition>();
+		t.from = p.transform.localPosition;
+		t.to = new Vector3(0, 0, -185);
+		t.enabled = false;
+		return p;
+	}
+
+	// ---- the FunctionPanel prefabs ----
+	static void LoadingPanel(GameObject p)
+	{
+		Add<UIPanel>(p).enabled = false;
+		LoadingAnimation anim = Add<LoadingAnimation>(p);
+		anim.bigTu = Obj("BigGear", p);
+		anim.samllTu = Obj("SmallGear", p);
+		anim.enabled = false;
+		Label("LabLoading", p);
+	}
+
+	static void SettingPanel(GameObject p)
+	{
+		Add<UIPanel>(p);
+		SettingHideOrShow s = Add<SettingHideOrShow>(p);
+		s.settingStr = Label("SettingStr", p);
+		s.mousicStr = Label("MusicStr", p);
+		s.yinyueStr = Label("SoundStr", p);
+		s.music = Obj("MusicSlider", p, typeof(BoxCollider), typeof(UISlider)).GetComponent<UISlider>();
+		s.sound = Obj("SoundSlider", p, typeof(BoxCollider), typeof(UISlider)).GetComponent<UISlider>();
+	}
+
+	// the daily sign-in: a week of gift boxes, the get button, the week tabs and the close button
+	static void SignPanel(GameObject p)
+	{
+		Add<UIPanel>(p);
+		LoginGiftManager gift = Add<LoginGiftManager>(p);
+		GameObject bags = Obj("Bags", p);
+		GameObject handler = Obj("BagHandler", bags, typeof(AllFunctionBtnClick));
+		gift.bagLabels = new UILabel[7];
+		for (int i = 0; i < 7; i++)
+			gift.bagLabels[i] = Label("Bag" + i, bags);
+		gift.getGainBtn = Button("btnGetGain", bags, handler, "ReceiveDailyGain");
+		Label("Label", Button("btnSignClose", p, handler, "CloseSignPanel"));
+		GameObject week = Obj("WeekHandler", Obj("Group", Obj("Weeks", p)), typeof(AllFunctionBtnClick));
+		Label("Label", Button("btnWeek1", week, week, "WeekButtonClick")).text = "第1周";
+	}
+
+	static void AchievementPanel(GameObject p)
+	{
+		Add<UIPanel>(p);
+		AchievePanelCenter center = Add<AchievePanelCenter>(p);
+		GameObject top = Obj("Top", p, typeof(AllFunctionBtnClick));
+		center.AchieveStr_title = Label("Title", top);
+		Button("btnAchieveClose", top, top, "AchievementClosePanel");
+		Obj("AchieveUIGrid", p);
+		// the item template the panel copies per achievement (a prefab of its own in the game)
+		GameObject item = center.AchieveItemPre = new GameObject("AchieveItem");
+		AchieveItemCenter a = Add<AchieveItemCenter>(item);
+		a.Title = Label("Title", item);
+		a.Context1 = Label("Context", item);
+		a.DfiNum = Label("DfiNum", item);
+		a.DoneTime = Label("DoneTime", item);
+		a.MgreenLine = Add<UITexture>(Obj("GreenLine", item));
+		a.AchievePic = Add<UITexture>(Obj("Pic", item));
+		a.notLight = Obj("NotLight", item, typeof(UITexture));
+		a.Tu_Progressbar = Obj("Progressbar", item);
+		a.PREgressBar_Fore = Obj("Fore", a.Tu_Progressbar);
+		a.Stars = new List<UITexture>();
+		for (int i = 0; i < 3; i++)
+			a.Stars.Add(Add<UITexture>(Obj("Star" + i, item)));
+	}
+
+	static void NotEnoughPanel(GameObject p)
+	{
+		Add<UIPanel>(p);
+		Add<EventHandleFunction>(p);
+		NotEnoughTokenPanel n = Add<NotEnoughTokenPanel>(p);
+		n.NotTokenStr = Label("NotTokenStr", p);
+		GameObject buttons = Obj("Buttons", p);
+		n.SureBtn = Label("Label", Button("btnNotEnoughSure", buttons, p, "NotEnoughSureClick"));
+		n.CloseBtn = Label("Label", Button("btnNotEnoughClose", buttons, p, "NotEnoughCloseClick"));
 	}
 }

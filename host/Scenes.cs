@@ -88,6 +88,14 @@ public static partial class Scenes
 	// ---- the start ----
 	static void BeginScene()
 	{
+		// GlobalPlayerInfo wakes first: it loads the texts in the player's language before the story reads them
+		GameObject global = Obj("GlobalData", null, typeof(AudioSource), typeof(SoundFXController), typeof(CommonInfoBroad), typeof(EndlessUnlock), typeof(GlobalPlayerInfo));
+		global.GetComponent<CommonInfoBroad>().soundPlayer = global.GetComponent<SoundFXController>();
+		// the scene's billing channel: Android MM through its SDK agent (the field's default, None, is the
+		// code's no-billing channel that credits a purchase without asking anyone, which the start must not pass)
+		global.GetComponent<GlobalPlayerInfo>().payChannel = IAPPlugin.AndriodAppPay;
+		Obj("IMmAppPayAgent", null, typeof(MmSdkAgent));
+
 		GameObject cam = Obj("Main Camera", null, typeof(Camera), typeof(AudioSource), typeof(SoundFXController));
 		cam.tag = "MainCamera";
 		StoryBeginNarrative story = Add<StoryBeginNarrative>(cam);
@@ -99,14 +107,12 @@ public static partial class Scenes
 		story.splashBg3 = Obj("SplashBg3", null, typeof(MeshRenderer));
 		story.splashBg3.SetActive(false);
 
-		GameObject global = Obj("GlobalData", null, typeof(AudioSource), typeof(SoundFXController), typeof(CommonInfoBroad), typeof(EndlessUnlock), typeof(GlobalPlayerInfo));
-		global.GetComponent<CommonInfoBroad>().soundPlayer = global.GetComponent<SoundFXController>();
-
 		Obj("IPayForUnlockAgent", null, typeof(IPayForUnlockAgent));
 	}
 
 	static void LoadingPage()
 	{
-		Obj("Main Camera", null, typeof(Camera), typeof(DownloadScene), typeof(LoadingGUI)).tag = "MainCamera";
+		// kept until the battle scene is initialised: not a main camera, or the battle scripts would find it
+		Obj("Loading", null, typeof(DownloadScene), typeof(LoadingGUI));
 	}
 }

@@ -346,6 +346,7 @@ namespace Melvolin
                         }
                     }
                 }
+                catch (ObjectDisposedException) { }   // 会话已在本端关闭
             }
             else
             {

@@ -1,10 +1,9 @@
 // Stand-in for UnityEngine.GUI: the immediate-mode GUI. Nothing is drawn; every control appends a
 // line to StandIn.Drawn (kind, text or [texture], rect in screen GUI coordinates after the group
 // offset and GUI.matrix), and a button answers true when the frame's tap (StandIn.TapGui) lies in it
-// and GUI.enabled. The first control that takes the tap uses it up for the frame.
+// and GUI.enabled. The first control (button, toggle, scrollbar) that takes the tap uses it up for the frame.
 // matrix, color, contentColor, enabled and skin go back to their defaults at each new frame.
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -53,7 +52,7 @@ namespace UnityEngine
             StandIn.Drawn.Add(string.Format("{0} {1} ({2},{3},{4},{5}){6}", kind, text,
                 (int)Math.Round(x0), (int)Math.Round(y0), (int)Math.Round(x1 - x0), (int)Math.Round(y1 - y0), enabled_ ? "" : " disabled"));
             Vector2? tap = StandIn.TapGui;
-            if (tap == null || !enabled_ || tapUsed == Time.frameCount) return false;
+            if (tap == null || !enabled_ || tapUsed == Time.frameCount || kind == "label" || kind == "box" || kind == "texture" || kind == "window") return false;   // only controls take the tap
             Vector2 p = tap.Value;
             if (p.x < x0 || p.x >= x1 || p.y < y0 || p.y >= y1) return false;
             tapUsed = Time.frameCount;

@@ -196,6 +196,15 @@ namespace UnityEngine
                 foreach (object e in l) copy.Add(Remap(e, map));
                 return copy;
             }
+            // a [Serializable] class of the game's is stored by value: the copy gets its own, fields remapped
+            Type vt = v?.GetType();
+            if (vt != null && vt.IsClass && vt.IsSerializable && vt.Assembly != typeof(object).Assembly && vt.Assembly != typeof(Object).Assembly)
+            {
+                object copy = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(v, null);
+                foreach (FieldInfo f in vt.GetFields(BindingFlags.Instance | BindingFlags.Public))
+                    if (!f.IsInitOnly) f.SetValue(copy, Remap(f.GetValue(v), map));
+                return copy;
+            }
             return v;
         }
     }

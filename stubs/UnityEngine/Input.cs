@@ -24,7 +24,7 @@ namespace UnityEngine
         public static Touch GetTouch(int index) { return touches_[index]; }
         public static Vector3 mousePosition { get; internal set; }
         public static bool multiTouchEnabled { get; set; }
-        public static bool GetMouseButtonDown(int button) { return button == 0 && touches_.Length > 0; }
+        public static bool GetMouseButtonDown(int button) { return button == 0 && touches_.Length > 0 && touches_[0].phase == TouchPhase.Began; }
         public static bool GetMouseButtonUp(int button) { return button == 0 && Time.frameCount == upFrame; }
         public static bool GetKeyDown(KeyCode k) { return key == k; }
         public static bool GetKeyUp(KeyCode k) { return keyUp == k; }

@@ -61,7 +61,10 @@ namespace UnityEngine
             foreach (var d in destroyAt.ToArray())
                 if (Time.time >= d.Value) { destroyAt.Remove(d); DestroyNow(d.Key); }
             RunLoads(true);
-            Input.touches_ = new Touch[0]; TapGui = null; Input.key = Input.keyUp = null;
+            // a tap's finger lifts in the next frame (phase Ended), as on a device
+            Touch[] was = Input.touches_;
+            Input.touches_ = was.Length == 1 && was[0].phase == TouchPhase.Began ? new[] { new Touch { position = was[0].position, phase = TouchPhase.Ended } } : new Touch[0];
+            TapGui = null; Input.key = Input.keyUp = null;
         }
         public static void Frames(int n) { for (int i = 0; i < n; i++) Frame(); }
         public static void RunFor(float seconds) { for (float t = 0; t < seconds; t += 1f / 30) Frame(); }
@@ -130,7 +133,8 @@ namespace UnityEngine
         {
             MethodInfo[] ms = Methods(c.GetType(), name);
             if (ms.Length == 0) return null;
-            MethodInfo m = Array.Find(ms, x => x.GetParameters().Length == (arg == null ? 0 : 1)) ?? ms[0];
+            MethodInfo m = Array.Find(ms, x => x.GetParameters().Length == 1 && x.GetParameters()[0].ParameterType.IsInstanceOfType(arg))   // the overload that takes it
+                ?? Array.Find(ms, x => x.GetParameters().Length == (arg == null ? 0 : 1)) ?? ms[0];
             ParameterInfo[] ps = m.GetParameters();
             try
             {
@@ -220,8 +224,10 @@ namespace UnityEngine
             if (o.destroyed) return;
             if (o is GameObject g)
             {
-                bool active = g.activeInHierarchy;
-                foreach (Component c in g.components.ToArray()) Kill(c, active);
+                // as the engine does, every part is disabled before any is destroyed
+                Component[] parts = g.components.ToArray();
+                if (g.activeInHierarchy) foreach (Component c in parts) if (c is MonoBehaviour mb && mb.awoken && mb.enabled) Call(mb, "OnDisable");
+                foreach (Component c in parts) Kill(c, false);
                 foreach (Transform t in g.transform.children.ToArray()) DestroyNow(t.gameObject);
                 g.transform.parent?.children.Remove(g.transform);
                 g.destroyed = true;

@@ -15,6 +15,7 @@ public abstract class Play : IDisposable
 	internal static void Setting()
 	{
 		Environment.SetEnvironmentVariable("GAME_SERVER_HOST", "127.0.0.1");
+		Application.systemLanguage = SystemLanguage.Chinese;   // the texts' first language, whatever this machine's
 	}
 
 	protected readonly string DataDir = Path.Combine(Path.GetTempPath(), "zombie-test-" + Guid.NewGuid().ToString("N"));
@@ -42,6 +43,15 @@ public abstract class Play : IDisposable
 	{
 		Application.LoadLevel(Scenes.First);
 		StandIn.Frame();
+	}
+
+	// the program quits (OnApplicationQuit saves) and starts again on the same data folder
+	protected static void Restart()
+	{
+		StandIn.Quit();
+		StandIn.Reset();
+		ResetSingletons();
+		Start();
 	}
 
 	// runs frames until the condition holds (at most `seconds` of game time)

@@ -1,0 +1,296 @@
+// Issue 4: the menus, driven from the start by taps and NGUI clicks.
+using System;
+using Assets.Scripts.Logic;
+using UnityEngine;
+using Xunit;
+
+public class MenuTests : Play
+{
+	static GlobalPlayerInfo Info { get { return GlobalPlayerInfo.Instance; } }
+	static PlayerStoreData Store { get { return PlayerStoreData.Instance; } }
+
+	static void Click(string name)
+	{
+		Assert.True(StandIn.Click(name), "no " + name);
+		StandIn.Frame();
+	}
+
+	static void WaitFor(string scene)
+	{
+		Assert.True(RunUntil(() => Application.loadedLevelName == scene, 5), "still in " + Application.loadedLevelName);
+		StandIn.Frame();
+	}
+
+	// the start, the story skipped by taps, then the main menu (not the first play)
+	void ToMainMenu()
+	{
+		Store.firstPlayGame = false;
+		Start();
+		int frame = 0;
+		Assert.True(RunUntil(() =>
+		{
+			if (++frame % 30 == 0)
+				StandIn.Tap(480, 320);
+			return Application.loadedLevelName == "MainMenu";
+		}, 30));
+		StandIn.Frame();
+	}
+
+	void ToSelectHero()
+	{
+		ToMainMenu();
+		Click("btnSingleGame");
+		WaitFor("SelectHero");
+	}
+
+	// ---- 1. main menu ----
+	[Theory]
+	[InlineData("btnSingleGame", false, "SelectHero", GameMode.SingleMission)]
+	[InlineData("btnChallenge", true, "SelectHero", GameMode.EndlessChallenge)]
+	[InlineData("btnChallenge", false, "MainMenu", GameMode.SingleMission)]
+	public void MainMenuButtonsChooseTheModeOrAskToUnlock(string button, bool endlessUnlocked, string scene, GameMode mode)
+	{
+		ToMainMenu();
+		Store.EndlessHasUnlock = endlessUnlocked;
+		Click(button);
+		StandIn.Frames(3);
+		Assert.Equal(scene, Application.loadedLevelName);
+		Assert.Equal(mode, Info.currentGameMode);
+		if (scene == "MainMenu")
+		{
+			// the pay panel; cancelling it leaves endless locked
+			Assert.NotNull(GameObject.Find("PayForUnlcokPanel(Clone)"));
+			Assert.NotNull(GameObject.Find("PayForUnlcokPanel(Clone)").GetComponent<PayForUnlockBasis>());
+			Assert.False(Store.EndlessHasUnlock);
+		}
+		Assert.Equal("", Errors());
+	}
+
+	[Fact]
+	public void SettingPanelSlidersWriteMusicAndSound()
+	{
+		ToMainMenu();
+		Click("btnSetting");
+		GameObject panel = GameObject.Find("SettingPanel(Clone)");
+		Assert.NotNull(panel);
+		GameObject.Find("MusicSlider").GetComponent<UISlider>().sliderValue = 0.25f;
+		GameObject.Find("SoundSlider").GetComponent<UISlider>().sliderValue = 0.5f;
+		Assert.Equal(0.25f, Store.settings.music);
+		Assert.Equal(0.5f, Store.settings.sound);
+		Assert.Equal(0.25f, GameObject.Find("GlobalData").GetComponent<SoundFXController>().Volume);
+		Assert.Equal("", Errors());
+	}
+
+	[Fact]
+	public void MultiplayerButtonSaysNotOpenYet()
+	{
+		ToMainMenu();
+		Click("btnMuitGame");
+		GameObject mode = GameObject.Find("ChellgeMode");
+		Assert.True(mode.GetComponent<UIPanel>().enabled);
+		Assert.Equal(StaticGameScripts.GetSceneScript("Global").GetScript("NotOpenPro"), GameObject.Find("lab_WarnStrMode").GetComponent<UILabel>().text);
+		Click("Btn_SureM");
+		Assert.False(mode.GetComponent<UIPanel>().enabled);
+	}
+
+	// the LAN/internet choice and the name panel: an empty or too long name is refused
+	[Theory]
+	[InlineData("WlanBtn", "", false)]
+	[InlineData("WlanBtn", "abcdefghijkl", false)]
+	[InlineData("InternetBtn", "Cohen", true)]
+	public void NamePanelChecksTheNameBeforeSelectingAHero(string line, string name, bool accepted)
+	{
+		ToMainMenu();
+		Click(line);
+		Assert.Equal(line == "WlanBtn" ? GameMode.LANGame : GameMode.InterGame, Info.currentGameMode);
+		Assert.True(GameObject.Find("MuitGameName").GetComponent<UIPanel>().enabled);
+		GameObject.Find("InputName").GetComponentInChildren<UILabel>().text = name;
+		Click("btnCanelNamePanel");
+		StandIn.Frames(3);
+		Assert.Equal(accepted ? "SelectHero" : "MainMenu", Application.loadedLevelName);
+		if (accepted)
+			Assert.Equal(name, Store.playerName);
+		else
+			Assert.NotEqual("", GameObject.Find("WarnName_head_01").GetComponent<UILabel>().text);
+		Assert.Equal("", Errors());
+	}
+
+	// ---- 2. hero selection ----
+	[Fact]
+	public void PickingAHeroShowsItAndStartGoesToLevelSelection()
+	{
+		ToSelectHero();
+		Assert.Equal(Store.Gold.ToString(), GameObject.Find("Money_NUM").GetComponent<UILabel>().text);
+		Click("Roy2");
+		Assert.Equal(2, Store.selectedCharID);
+		Assert.Equal("UnLockClick", GameObject.Find("btnStart").GetComponent<UIButtonMessage>().functionName);
+		Click("Coken1");
+		Assert.Equal(1, Store.selectedCharID);
+		Click("btnStart");
+		WaitFor("SelectLevel");
+		Assert.Equal("SelectHero", Info.lastLevelName);
+		Assert.Equal("", Errors());
+	}
+
+	// Roy costs 5000 gold (and his unlock achievement pays 5 diamonds), Bernard 500 diamonds
+	[Theory]
+	[InlineData(2, 6000, 0, 1000, 5)]
+	[InlineData(3, 0, 600, 0, 100)]
+	[InlineData(3, 100000, 499, 100000, 499)]
+	[InlineData(2, 4999, 100000, 4999, 100000)]
+	public void UnlockingAHeroPaysGoldOrDiamonds(int hero, int gold, int diamond, int goldAfter, int diamondAfter)
+	{
+		ToSelectHero();
+		Store.Gold = gold;
+		Store.Diamond = diamond;
+		Click(new[] { "", "Coken1", "Roy2", "Bernard3", "Ruby4" }[hero]);
+		Click("btnStart");                                   // "to unlock": the warn panel
+		Assert.True(GameObject.Find("WarnPanel").GetComponent<UIPanel>().enabled);
+		Click("btnWarnSure");
+		bool unlocked = goldAfter != gold || diamondAfter != diamond;
+		Assert.Equal(!unlocked, Store.charData[hero - 1].isLocked);
+		Assert.Equal(goldAfter, Store.Gold);
+		Assert.Equal(diamondAfter, Store.Diamond);
+		Assert.Equal(!unlocked, GameObject.Find("NotEnoughTokenPanel(Clone)") != null);
+		if (unlocked)
+		{
+			Assert.Equal("StartClick", GameObject.Find("btnStart").GetComponent<UIButtonMessage>().functionName);
+			ResetSingletons();                               // the save holds it
+			Assert.False(Store.charData[hero - 1].isLocked);
+		}
+		else
+		{
+			Click("btnNotEnoughClose");
+			Assert.Null(GameObject.Find("NotEnoughTokenPanel(Clone)"));
+		}
+		Assert.Equal("", Errors());
+	}
+
+	[Theory]
+	[InlineData(GameMode.EndlessChallenge, "btnStart", "LoadingPage")]
+	[InlineData(GameMode.LANGame, "btnStart", "Lobby")]
+	[InlineData(GameMode.SingleMission, "btnShop", "Shop")]
+	[InlineData(GameMode.SingleMission, "btnWheel", "LuckyWheel")]
+	[InlineData(GameMode.SingleMission, "btnBack", "MainMenu")]
+	public void HeroSelectionButtonsLoadTheirScene(GameMode mode, string button, string scene)
+	{
+		ToSelectHero();
+		Info.currentGameMode = mode;
+		Click(button);
+		Assert.True(Application.loadedLevelName == scene || StandIn.Log.Exists(l => l.Contains("Level '" + scene + "'")), Application.loadedLevelName);
+	}
+
+	// ---- 5. level selection ----
+	void ToSelectLevel()
+	{
+		ToSelectHero();
+		Click("btnStart");
+		WaitFor("SelectLevel");
+	}
+
+	[Theory]
+	[InlineData("Map_101", true)]
+	[InlineData("Map_201", false)]     // scene 2 is still locked
+	public void PickingAnUnlockedMapStartsItsLevel(string button, bool open)
+	{
+		ToSelectLevel();
+		Click(button);
+		Assert.Equal(open, GameObject.Find("LevelTaskPanel").GetComponent<TweenPosition>().enabled);
+		Assert.Equal(open ? 101 : 0, Info.currentMapID);
+		if (open)
+		{
+			Assert.Equal("scene_1", Info.nextLevelName);
+			Click("btnStartBattle");
+			Assert.Equal("LoadingPage", Application.loadedLevelName);
+		}
+		Assert.Equal("", Errors());
+	}
+
+	// ---- 7. loading page: the loading info of a first visit is kept; map ids past
+	// MIN_EXTERN_SCENE_ID go through DownloadScene, which finishes at once ----
+	[Theory]
+	[InlineData(102, "scene_1")]
+	[InlineData(501, "scene_5")]
+	public void LoadingPageLoadsTheChosenLevel(int map, string scene)
+	{
+		ToSelectLevel();
+		Store.UnlockMap(map);
+		Click("Map_" + map);
+		Click("btnStartBattle");
+		Assert.Equal("LoadingPage", Application.loadedLevelName);
+		Assert.Equal(map == 102, Store.HasLoadingInfo(3));   // LoadingInfo 3 begins with map 102
+		StandIn.Frames(2);
+		Assert.True(Application.loadedLevelName == scene || StandIn.Log.Exists(l => l.Contains("Level '" + scene + "'")), Application.loadedLevelName);
+	}
+
+	// ---- 3. daily sign-in ----
+	[Fact]
+	public void SigningInPaysTodaysGiftOnce()
+	{
+		ToSelectHero();
+		int gold = Store.Gold;
+		Click("GiftBack");
+		Assert.Equal("x100  x0", GameObject.Find("Bag0").GetComponent<UILabel>().text);   // DailyGain1 day 1
+		Click("btnWeek1");
+		Click("btnGetGain");
+		Assert.Equal(gold + 100, Store.Gold);
+		Assert.Equal(1, Store.GetItemNum(2001));
+		Assert.Equal(1, Store.specSignCount);
+		Assert.Null(GameObject.Find("btnGetGain"));           // signed today
+		Click("btnSignClose");
+		Assert.Null(GameObject.Find("MasterSignPanel(Clone)"));
+
+		ResetSingletons();                                     // the save holds it: no second gift today
+		Click("GiftBack");
+		Assert.Null(GameObject.Find("btnGetGain"));
+		GameObject.Find("MasterSignPanel(Clone)").GetComponent<LoginGiftManager>().CilckGetGain();
+		Assert.Equal(gold + 100, Store.Gold);
+		Assert.Equal("", Errors());
+	}
+
+	// ---- 10. today's tasks: shown on the level's task panel, a finished one pays once ----
+	[Fact]
+	public void AFinishedTaskPaysItsRewardOnce()
+	{
+		ToSelectLevel();
+		MapTaskData map;
+		System.Collections.Generic.List<TaskData> tasks = null;
+		System.Collections.Generic.List<MissionData> missions;
+		for (int i = 0; i < 100 && (tasks == null || !tasks.Exists(t => t.TaskId == 5)); i++)
+		{
+			Store.taskData.taskData.RemoveAll(t => t.MapId == 101);
+			TaskModule.Instance.RandomTaskByMapId(101);       // roll until "pick up a health pack" (mission 5) is today's
+			TaskModule.Instance.GetDataByScene(101, out map, out tasks, out missions);
+		}
+		int n = tasks.FindIndex(t => t.TaskId == 5);
+		Click("Map_101");
+		Assert.Equal("0/1", GameObject.Find("TaskNumbers" + n).GetComponent<UILabel>().text);
+		Assert.Null(GameObject.Find("PerfectPic" + n));
+		int gold = Store.Gold;
+		TaskModule.Instance.OnEnterScene(101);
+		TaskModule.Instance.OnGetItem(2007);
+		TaskModule.Instance.OnGetItem(2007);
+		Assert.Equal(gold + 100, Store.Gold);
+		Click("btnTaskClose");
+		Click("Map_101");
+		Assert.NotNull(GameObject.Find("PerfectPic" + n));                                      // shown as done
+		Assert.Equal("", Errors());
+	}
+
+	// ---- 4. achievements ----
+	[Fact]
+	public void AchievementPanelListsTheAchievements()
+	{
+		ToSelectHero();
+		Store.Gold = 5000;
+		Click("Roy2");
+		Click("btnStart");
+		Click("btnWarnSure");                                  // finishes "unlock Roy"
+		Click("btnAchieve");
+		Transform grid = GameObject.Find("AchieveUIGrid").transform;
+		Assert.True(grid.childCount > 0);
+		Click("btnAchieveClose");
+		Assert.Null(GameObject.Find("AchievementPanel(Clone)"));
+		Assert.Equal("", Errors());
+	}
+}
