@@ -37,6 +37,11 @@ public static partial class Scenes
 		}
 		StandIn.Prefabs["Item/HealthBar"] = g => { Add<HealthBar>(g).bar = Obj("bar", g).transform; };
 		StandIn.Prefabs["Battle/ZombieBullet"] = BulletPrefab;
+		StandIn.Prefabs["Skill/Rebirth"] = g => { g.AddComponent<SphereCollider>(); Add<RebirthAOE>(g).expRange = 5; };
+		StandIn.Prefabs["Battle/wings_1"] = g => g.AddComponent<Animation>();
+		StandIn.Prefabs["Item/BoxWeapon"] = g => Obj("box", g, typeof(ParticleSystem), typeof(BoxCollider), typeof(HeroChangeGun));
+		StandIn.Prefabs["Battle/fx_leida"] = g => g.AddComponent<ParticleSystem>();
+		StandIn.Prefabs["Battle/CollectBox"] = g => g.AddComponent<BoxCollider>();
 		StandIn.Prefabs["Battle/Explosion"] = g => { g.AddComponent<ParticleSystem>(); g.AddComponent<Animation>(); };
 		// drops: the picked-up part is a child of the dropped object (eating it destroys the parent)
 		StandIn.Prefabs["Item/gold_1"] = StandIn.Prefabs["Item/gold_2"] = g => Drop<Gold>(g, 2101);
@@ -73,12 +78,6 @@ public static partial class Scenes
 			b.number = Obj("number", g, typeof(TextMesh)).GetComponent<TextMesh>();
 		};
 		StandIn.Prefabs["Battle/BuffIcon"] = g => { Add<UISprite>(g); Obj("time", g, typeof(TextMesh)); };
-		for (int i = 1; i <= 14; i++)
-			for (int j = 1; j <= 5; j++)
-			{
-				int map = i * 100 + j;
-				StandIn.Prefabs["SceneItem/SceneItem_" + map] = g => SceneItem(g, map);
-			}
 	}
 
 	static T Drop<T>(GameObject g, int itemID) where T : EatableItem
@@ -179,6 +178,66 @@ public static partial class Scenes
 		ZombieSpawnManager zs = spawner.GetComponent<ZombieSpawnManager>();
 		zs.spawnAreas = new List<SpawnArea> { new SpawnArea { centerX = 0, centerZ = 0, widthX = 30, widthZ = 30 } };
 		spawner.GetComponent<ZombieAttackSpawn>().specialSpawnArea = new SpawnArea { centerX = 10, centerZ = 10, widthX = 5, widthZ = 5 };
+
+		// the map's mode objects, as its scene holds them
+		switch (StaticGameData.GetMapData(info.currentMapID).MapType)
+		{
+		case GamePlayMode.DestroyObj:
+			GameObject dynamic = Obj("DynamicSceneRoot", null);
+			dynamic.tag = "DynamicSceneRoot";
+			for (int i = 0; i < 2; i++)
+			{
+				GameObject target = Obj("DestroyTarget" + i, dynamic, typeof(BoxCollider), typeof(MeshRenderer));
+				target.layer = LayerMask.NameToLayer("damagableItem");
+				target.transform.position = new Vector3(8 * i - 4, 0, 8);
+				DamagableItem item = Add<DamagableItem>(target);
+				item.baseLife = 500;
+				item.healthBarAnchor = Obj("anchor", target).transform;
+				Add<DestroyTargetObj>(target);
+			}
+			manager.GetComponent<DestroyModeController>().totalDestroyTargetNum = 2;
+			break;
+		case GamePlayMode.Escape:
+			GameObject destination = Obj("Destination", null, typeof(BoxCollider));
+			destination.transform.position = new Vector3(20, 0, 20);
+			Add<DestinationTrigger>(destination);
+			for (int i = 0; i < 2; i++)
+				Add<WayPointTrigger>(Obj("WayPoint" + i, destination, typeof(BoxCollider)));
+			break;
+		case GamePlayMode.Defend:
+			GameObject turret = Obj("DefendTurret", null, typeof(BoxCollider), typeof(MeshRenderer), typeof(Animation), typeof(AudioSource));
+			turret.tag = "ZombieTarget";
+			DefendTurret t = Add<DefendTurret>(turret);
+			t.baseLife = 2000;
+			t.healthBarAnchor = Obj("anchor", turret).transform;
+			t.activeTrigger = Obj("activeTrigger", turret, typeof(SphereCollider)).GetComponent<Collider>();
+			t.activeFX = Obj("activeFX", turret);
+			t.turretAI = Add<DefendTurretAI>(turret);
+			t.turretAI.atkApplier = turret;
+			t.turretAI.rotateTransform = Obj("head", turret).transform;
+			t.turretAI.fireTrans = new[] { Obj("fire", t.turretAI.rotateTransform.gameObject).transform };
+			t.turretAI.bulletPrefab = Template("Battle/ZombieBullet");
+			cam.GetComponent<DefendMapTypeCheck>().xiaoGuo = Template("Battle/Explosion");
+			manager.GetComponent<DefendModeController>().turret = t;
+			break;
+		case GamePlayMode.Collect:
+			GameObject gather = Obj("GatherArea", null, typeof(BoxCollider));
+			GatherAreaTrigger area = Add<GatherAreaTrigger>(gather);
+			area.needCollectNum = 2;
+			area.storeBoxPrefab = area.arrowMark = null;
+			area.storePositions = new[] { Obj("store0", gather).transform, Obj("store1", gather).transform };
+			area.collectPoints = new List<CollectPointTrigger>();
+			for (int i = 0; i < 2; i++)
+			{
+				CollectPointTrigger point = Add<CollectPointTrigger>(Obj("CollectPoint" + i, null, typeof(BoxCollider)));
+				point.transform.position = new Vector3(10 * i, 0, 15);
+				point.gatherArea = area;
+				point.collectBoxPrefab = Template("Battle/CollectBox");
+				area.collectPoints.Add(point);
+			}
+			manager.GetComponent<CollectModeController>().gatherArea = area;
+			break;
+		}
 	}
 
 	static TextMesh Text(string name, GameObject parent)
@@ -303,11 +362,5 @@ public static partial class Scenes
 		drop.itemName = "Zombie" + data.MonsterID;
 		drop.goldProb = 0.5f;
 		drop.goldAmount = (int)data.Gold;
-	}
-
-	// the map's scene items: where the hero starts, and the objects its mode's controller finds
-	static void SceneItem(GameObject g, int map)
-	{
-		Obj("BattleStart", g);
 	}
 }

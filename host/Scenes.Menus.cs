@@ -11,6 +11,7 @@ public static partial class Scenes
 		StandIn.Scenes["MainMenu"] = MainMenu;
 		StandIn.Scenes["SelectHero"] = SelectHero;
 		StandIn.Scenes["SelectLevel"] = SelectLevel;
+		StandIn.Scenes["SelectCharacter"] = SelectCharacter;
 		StandIn.Prefabs["FunctionPanel/Loading"] = LoadingPanel;
 		StandIn.Prefabs["FunctionPanel/SettingPanel"] = SettingPanel;
 		StandIn.Prefabs["FunctionPanel/MasterSignPanel"] = SignPanel;
@@ -161,10 +162,37 @@ public static partial class Scenes
 		warn.transform.localPosition = new Vector3(0, 1500, -400);
 	}
 
+	// ---- SelectCharacter (OnGUI): the older hero screen, which the shop goes back to when opened from it.
+	// The components stand in the order of their GUI.depth (the topmost first), as the engine hands input.
+	static void SelectCharacter()
+	{
+		GameObject cam = Obj("Main Camera", null, typeof(Camera), typeof(AudioSource), typeof(SoundFXController));
+		cam.tag = "MainCamera";
+		Add<UISceneLoadingMask>(cam).enabled = false;
+		CommonInfoBroad broad = Add<CommonInfoBroad>(cam);
+		broad.soundPlayer = cam.GetComponent<SoundFXController>();
+		broad.enabled = false;
+		SettingPanel setting = Add<SettingPanel>(cam);
+		setting.musicSlider = new HorizontalSlider();
+		setting.soundSlider = new HorizontalSlider();
+		setting.enabled = false;
+		MoneyPurchasePanel money = Add<MoneyPurchasePanel>(cam);
+		money.texDiamondPack = Blanks<Texture2D>("Shop/diamondPack", 6);
+		money.texGoldPack = Blanks<Texture2D>("Shop/goldPack", 4);
+		money.enabled = false;
+		Add<MenuLayoutPanel>(cam).enabled = false;
+		Add<UpperFrameUI>(cam);
+		GUISelectCharacter select = Add<GUISelectCharacter>(cam);
+		select.playerPosition = Obj("PlayerPosition", null).transform;
+		select.charIcons = Blanks<Texture2D>("SelectCharacter/char", 4);
+	}
+
 	// ---- SelectLevel (NGUI): a button per map, the level task panel and the promotion panels ----
 	static void SelectLevel()
 	{
-		Obj("Main Camera", null, typeof(Camera), typeof(AudioSource), typeof(SoundFXController)).tag = "MainCamera";
+		GameObject main = Obj("Main Camera", null, typeof(Camera), typeof(AudioSource), typeof(SoundFXController));
+		main.tag = "MainCamera";
+		Add<GuideUI>(main).enabled = false;        // the guides' OnGUI layer (finger, tip board)
 		GameObject anchor = Obj("Anchor", Obj("Camera", null, typeof(Camera)));
 		GameObject maps = Obj("FunctionPanelParent", anchor, typeof(SelectLevelNGUIPanel));
 		foreach (SceneData scene in StaticGameData.SceneDatas)

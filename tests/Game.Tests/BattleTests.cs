@@ -9,6 +9,14 @@ public class BattleTests : Play
 	static BattleSceneManager Manager { get { return GameObject.Find("BattleSceneManager").GetComponent<BattleSceneManager>(); } }
 	static GameObject Hero { get { return GameObject.FindGameObjectWithTag("Player"); } }
 
+	public BattleTests()
+	{
+		// a new run of the program: the battle counter starts outside any scene
+		foreach (System.Reflection.FieldInfo f in typeof(Counter).GetFields(System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static))
+			if (!f.IsLiteral && !f.IsInitOnly)
+				f.SetValue(null, f.FieldType.IsValueType ? System.Activator.CreateInstance(f.FieldType) : null);
+	}
+
 	// the menus' part: the chosen hero with his gun kept into the battle, the map's scene through the loading page
 	static void EnterBattle(int map, GameMode mode = GameMode.CampaignMap)
 	{
@@ -32,8 +40,9 @@ public class BattleTests : Play
 	// what a bullet's contact hands each live zombie (Bullet.OnTriggerEnter sends ApplyDamage)
 	static void ShootAll(float dmg = 100000)
 	{
-		foreach (GameObject z in Spawner.aliveZombies.ToArray())
-			z.SendMessage("ApplyDamage", new BulletInfo { dmg = dmg, shooter = Hero, direction = z.transform.forward });
+		foreach (GameObject z in Spawner.aliveZombies.Distinct().ToArray())
+			if (z.GetComponent<EnemyStatus>().alive)
+				z.SendMessage("ApplyDamage", new BulletInfo { dmg = dmg, shooter = Hero, direction = z.transform.forward });
 	}
 
 	static bool Settled(bool won)
@@ -43,13 +52,52 @@ public class BattleTests : Play
 	}
 
 	[Fact]
-	public void Explore()
+	public void FirstPlayGoesFromTheStoryToScene1AndItsBattleRuns()
 	{
-		EnterBattle(101);
+		Start();
+		Assert.True(RunUntil(() => Application.loadedLevelName == "scene_1" && GameObject.Find("Loading") == null, 90), Errors());
+		Assert.True(RunUntil(() => Hero.GetComponent<PadInput>().enabled, 20), Errors());
+		Assert.Equal(101, GlobalPlayerInfo.Instance.currentMapID);
+		CharacterStatus hero = Hero.GetComponent<CharacterStatus>();
+		Assert.NotNull(Hero.GetComponent<SinglePlayerController>());
+		Assert.True(hero.alive && hero.CurrentHp == hero.MaxHp && hero.MaxHp > 0);
+		Weapon gun = Hero.GetComponent<Weapon>();
+		Assert.IsType<SingleHandGun>(gun);
+		Assert.Equal(gun.LoaderSize, gun.CurrentLoaderSize);
+		Assert.Same(StaticGameData.MonsterWaves[101], Spawner.waveData);
+		Assert.Equal(GamePlayMode.KillZombie, Manager.mapType);
+		StandIn.RunFor(10);
+		Assert.True(Spawner.CurrentAliveZombieNum > 0);
+		Assert.Equal("", Errors());
+	}
+
+	// each mode to its win: the controller and spawner of the map's mode end in the settlement with the map's rewards
+	[Theory]
+	[InlineData(201)]   // KillZombie: every wave shot down
+	[InlineData(102)]   // KillBoss
+	[InlineData(203)]   // Survival: the time held out
+	[InlineData(303)]   // Defend: the turret held
+	public void ModeIsWonAndSettled(int map)
+	{
+		EnterBattle(map);
 		int gold = PlayerStoreData.Instance.Gold;
-		bool done = RunUntil(() => { ShootAll(); return Settled(true); }, 60);
-		System.IO.File.WriteAllText("/tmp/explore.txt", "done " + done + " gold " + gold + "->" + PlayerStoreData.Instance.Gold + " kills " + TaskModule.Instance.SceneKills + " wave " + Spawner.GetComponent<ZombieWaveSpawn>().currentWaveIndex + " spawning " + Spawner.GetComponent<ZombieWaveSpawn>().spawning + " alive " + Spawner.CurrentAliveZombieNum + " dead " + Spawner.deadZombies.Count + " total " + Spawner.GetComponent<ZombieWaveSpawn>().totalZombieNum + "\n" + string.Join(";", Spawner.aliveZombies.Select(z => z.name + " " + z.activeSelf + " " + z.GetComponent<EnemyStatus>().currentHealth + " " + z.GetComponent<EnemyStatus>().alive + " " + z.GetComponent<ZombieAIStateController>().CurrentState)) + "\n");
-		System.IO.File.AppendAllText("/tmp/explore.txt", string.Join("\n", StandIn.Log.Where(l => !l.StartsWith("NTP")).TakeLast(60)));
+		int f = 0;
+		Assert.True(RunUntil(() => { if (++f % 30 == 0) ShootAll(); return Settled(true); }, 150), Errors());
+		MapData data = StaticGameData.GetMapData(map);
+		Assert.Equal(gold + data.GainMoney, PlayerStoreData.Instance.Gold);
+		Assert.Equal(map, PlayerStoreData.Instance.maxFinishedMapID);
+		Assert.Equal(0f, Time.timeScale);
+		Assert.Equal("", Errors());
+	}
+
+	[Fact]
+	public void EscapeIsLostWhenTheTimeRunsOut()
+	{
+		EnterBattle(302);
+		int gold = PlayerStoreData.Instance.Gold;
+		Assert.True(RunUntil(() => Settled(false), 150), Errors());
+		Assert.Equal(gold, PlayerStoreData.Instance.Gold);
+		Assert.Equal(0, PlayerStoreData.Instance.GetMapScore(302));
 		Assert.Equal("", Errors());
 	}
 }

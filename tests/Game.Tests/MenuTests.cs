@@ -95,10 +95,10 @@ public class MenuTests : Play
 
 	// the LAN/internet choice and the name panel: an empty or too long name is refused
 	[Theory]
-	[InlineData("WlanBtn", "", false)]
-	[InlineData("WlanBtn", "abcdefghijkl", false)]
-	[InlineData("InternetBtn", "Cohen", true)]
-	public void NamePanelChecksTheNameBeforeSelectingAHero(string line, string name, bool accepted)
+	[InlineData("WlanBtn", "", false, "名字不能为空")]
+	[InlineData("WlanBtn", "abcdefghijkl", false, "名字太长")]
+	[InlineData("InternetBtn", "Cohen", true, null)]
+	public void NamePanelChecksTheNameBeforeSelectingAHero(string line, string name, bool accepted, string warning)
 	{
 		ToMainMenu();
 		Click(line);
@@ -111,7 +111,7 @@ public class MenuTests : Play
 		if (accepted)
 			Assert.Equal(name, Store.playerName);
 		else
-			Assert.NotEqual("", GameObject.Find("WarnName_head_01").GetComponent<UILabel>().text);
+			Assert.Equal(warning, GameObject.Find("WarnName_head_01").GetComponent<UILabel>().text);
 		Assert.Equal("", Errors());
 	}
 
@@ -291,6 +291,97 @@ public class MenuTests : Play
 		Assert.True(grid.childCount > 0);
 		Click("btnAchieveClose");
 		Assert.Null(GameObject.Find("AchievementPanel(Clone)"));
+		Assert.Equal("", Errors());
+	}
+
+	// ---- 8. guides (a new profile has them all left; each one starts once, on the map screen) ----
+	static void TapAt(Rect r)
+	{
+		StandIn.Tap(r.center.x, r.center.y);
+		StandIn.Frames(20);
+	}
+
+	void ToSelectLevelAfter(int maxFinishedMap, int gold)
+	{
+		ToSelectHero();
+		Assert.Equal(10, Store.remainGuides.Count);
+		Store.maxFinishedMapID = maxFinishedMap;
+		Store.Gold = gold;
+		Click("btnStart");
+		WaitFor("SelectLevel");
+	}
+
+	// after map 102 with 300 gold: the skill guide's board, the shop button, the skill tab,
+	// the first skill's Buy, back to the map screen; its id leaves the save at once
+	[Fact]
+	public void SkillGuideLeadsThroughTheShopToBuyASkill()
+	{
+		ToSelectLevelAfter(102, 300);
+		GuideProcessBase guide = GuideManager.Instance.GetGuide(GuideIdentifier.BuySkillOperation);
+		Assert.False(Store.HasGuide(2));
+		StandIn.Frames(10);
+		TapAt(CsGUI.CRect(406, 460, 206, 89));                // the board's "got it"
+		Assert.Equal(1, guide.Phase);
+		Click("btnShop");
+		WaitFor("Shop");
+		StandIn.Frames(10);
+		foreach (Rect finger in new[] { CsGUI.CRect(621, 84, 130, 70), CsGUI.CRect(450, 375, 120, 55), CsGUI.CRect(5, 5, 97, 97) })
+			TapAt(finger);                                    // the skill tab, Buy, back
+		Assert.True(Store.SelectedChar.HasSkill(5001));
+		Assert.Equal(100, Store.Gold);
+		Assert.True(RunUntil(() => Application.loadedLevelName == "SelectLevel", 2));
+		StandIn.Frame();
+		Assert.False(GuideManager.Instance.Activated);
+		Click("Map_101");                                     // the map screen takes clicks again
+		Assert.True(GameObject.Find("LevelTaskPanel").GetComponent<TweenPosition>().enabled);
+		Restart();
+		Assert.False(Store.HasGuide(2));
+		Assert.True(Store.HasGuide(1));
+		Assert.Equal("", Errors());
+	}
+
+	// which guide the map screen starts, by what the player has done; while it runs, maps refuse clicks
+	[Theory]
+	[InlineData(101, 400, 1, false, GuideIdentifier.EnterShopOperation)]
+	[InlineData(103, 200, 1, true, GuideIdentifier.UpgradeWeapon)]
+	[InlineData(202, 200, 4, false, GuideIdentifier.LearnInnate)]
+	[InlineData(202, 200, 3, false, GuideIdentifier.MaxIndex)]
+	[InlineData(101, 399, 1, false, GuideIdentifier.MaxIndex)]
+	public void MapScreenStartsTheGuideTheProfileIsReadyFor(int maxFinishedMap, int gold, int level, bool shotgun, GuideIdentifier id)
+	{
+		Store.level = level;
+		if (shotgun)
+			Store.BuyGun(21);
+		ToSelectLevelAfter(maxFinishedMap, gold);
+		Assert.Equal(id == GuideIdentifier.MaxIndex ? 10 : 9, Store.remainGuides.Count);
+		Assert.False(Store.HasGuide((int)id));
+		Assert.Equal(id != GuideIdentifier.MaxIndex, GuideManager.Instance.GetGuide(id) != null);
+		Click("Map_101");
+		Assert.Equal(id == GuideIdentifier.MaxIndex, GameObject.Find("LevelTaskPanel").GetComponent<TweenPosition>().enabled);
+		Assert.Equal("", Errors());
+	}
+
+	// ---- 6. the older hero screen, reached by the shop's back when the shop was opened from it ----
+	[Fact]
+	public void OlderHeroScreenUnlocksAndPicksAHeroThenStartsLevelSelection()
+	{
+		ToSelectHero();
+		Click("btnShop");
+		WaitFor("Shop");
+		Info.lastLevelName = "SelectCharacter";
+		TapAt(CsGUI.CRect(5, 5, 97, 97));                     // the shop's back
+		WaitFor("SelectCharacter");
+		Store.Gold = 6000;
+		TapAt(CsGUI.CRect(360, 80, 156, 155));                // Roy, locked: 5000 gold
+		Assert.Equal(2, Store.selectedCharID);
+		TapAt(CsGUI.CRect(667, 680, 206, 89));                // Unlock: the board asks
+		TapAt(CsGUI.CRect(550, 460, 206, 89));                // Yes
+		Assert.False(Store.charData[1].isLocked);
+		Assert.Equal(1000, Store.Gold);
+		TapAt(CsGUI.CRect(667, 680, 206, 89));                // Start
+		WaitFor("SelectLevel");
+		Assert.Equal("SelectCharacter", Info.lastLevelName);
+		Assert.Equal(2, Store.selectedCharID);
 		Assert.Equal("", Errors());
 	}
 }
