@@ -34,8 +34,8 @@ public sealed class NtpResponder : IDisposable
 				Array.Copy(q, 40, a, 24, 8);            // originate = the client's transmit time
 				Stamp(a, 32);                           // receive
 				Stamp(a, 40);                           // transmit
+				Interlocked.Increment(ref Answered);   // counted before the client can read the answer
 				udp.Send(a, a.Length, from);
-				Interlocked.Increment(ref Answered);
 			}
 		}
 		catch (ObjectDisposedException) { }
