@@ -38,11 +38,24 @@ public static partial class Scenes
 		StandIn.Prefabs["Item/HealthBar"] = g => { Add<HealthBar>(g).bar = Obj("bar", g).transform; };
 		StandIn.Prefabs["Battle/ZombieBullet"] = BulletPrefab;
 		StandIn.Prefabs["Skill/Rebirth"] = g => { g.AddComponent<SphereCollider>(); Add<RebirthAOE>(g).expRange = 5; };
+		// skill and item FX (SpecialSkillsController's SkillBase/ItemSkillBase classes load them by path)
+		foreach (int fx in new[] { 5001, 5002, 5003, 5007, 5012, 5015, 5017 })
+			StandIn.Prefabs["Skill/SkillFX_" + fx] = g => g.AddComponent<ParticleSystem>();
+		StandIn.Prefabs["Skill/SkillFX_5016"] = g => { g.AddComponent<SphereCollider>(); Add<RedSmokeTrigger>(g); };
+		StandIn.Prefabs["Skill/Landmine"] = g => { g.AddComponent<SphereCollider>(); Obj("mine", g, typeof(MeshRenderer), typeof(ParticleSystem)); Add<Landmine>(g).explosionPrefab = Template("Battle/Explosion"); };
+		StandIn.Prefabs["Skill/TeddyBearDecoy"] = g => { g.tag = "Decoy"; g.AddComponent<Rigidbody>(); g.AddComponent<BoxCollider>(); Add<DamagableObject>(g); Add<TeddyBear>(g); };
+		StandIn.Prefabs["Skill/AutoMachineGun"] = g => { g.AddComponent<Animation>(); AutoMachineGun a = Add<AutoMachineGun>(g); a.fireTrans = new[] { Obj("fire", g).transform }; a.bulletPrefab = Template("Battle/ZombieBullet"); };
+		StandIn.Prefabs["Skill/Missle"] = g => { g.AddComponent<SphereCollider>(); Add<Missle>(g).explosionPrefab = Template("Battle/Explosion"); };
+		StandIn.Prefabs["Skill/BombingZone"] = g => Add<BombingZone>(g).MisslePrefab = Template("Skill/Missle");
+		StandIn.Prefabs["Item/FireBomb"] = g => { g.AddComponent<Rigidbody>(); g.AddComponent<SphereCollider>(); Add<FireBomb>(g).firePrefab = Template("Battle/Explosion"); };
+		StandIn.Prefabs["Item/Grenade_2"] = g => { g.AddComponent<Rigidbody>(); g.AddComponent<SphereCollider>(); Add<Grenade>(g).explosionPrefab = Template("Battle/Explosion"); };
 		StandIn.Prefabs["Battle/wings_1"] = g => g.AddComponent<Animation>();
 		StandIn.Prefabs["Item/BoxWeapon"] = g => Obj("box", g, typeof(ParticleSystem), typeof(BoxCollider), typeof(HeroChangeGun));
 		StandIn.Prefabs["Battle/fx_leida"] = g => g.AddComponent<ParticleSystem>();
 		StandIn.Prefabs["Battle/CollectBox"] = g => g.AddComponent<BoxCollider>();
-		StandIn.Prefabs["Battle/Explosion"] = g => { g.AddComponent<ParticleSystem>(); g.AddComponent<Animation>(); };
+		StandIn.Prefabs["Battle/Explosion"] = g => { g.AddComponent<ParticleSystem>(); g.AddComponent<Animation>(); g.AddComponent<SphereCollider>(); };   // the blast's trigger (ExplosionDmg)
+		foreach (string fx in new[] { "Buff/Buff_Stun", "Buff/Buff_slow", "Buff/Buff_Burning" })   // the zombie buffs' FX
+			StandIn.Prefabs[fx] = g => g.AddComponent<ParticleSystem>();
 		// drops: the picked-up part is a child of the dropped object (eating it destroys the parent)
 		StandIn.Prefabs["Item/gold_1"] = StandIn.Prefabs["Item/gold_2"] = g => Drop<Gold>(g, 2101);
 		StandIn.Prefabs["Item/DropItem_2007"] = g => Drop<HealPackItem>(g, 2007).addHp = 100;
@@ -56,11 +69,11 @@ public static partial class Scenes
 		StandIn.Prefabs["Battle/Instructor"] = g => { Obj("Icon", g, typeof(UISprite)); Obj("Frame", g, typeof(UISprite)); Obj("LifeBar", g, typeof(UISprite)); };
 		StandIn.Prefabs["Battle/InfoUI"] = g => { IconSceneInfo i = Add<IconSceneInfo>(g); i.info = Obj("info", g, typeof(TextMesh)).GetComponent<TextMesh>(); i.icon = Obj("icon", g, typeof(UISprite)).GetComponent<UISprite>(); };
 		StandIn.Prefabs["Battle/WarnInfo"] = g => Obj("text", g, typeof(TextMesh), typeof(MeshRenderer));
-		StandIn.Prefabs["Battle/BossLife"] = g => { BossLife b = Add<BossLife>(g); b.bossHeadPic = Obj("head", g, typeof(UITexture)).GetComponent<UITexture>(); b.healthBar = Obj("bar", g, typeof(UITexture)).GetComponent<UITexture>(); b.bossName = Obj("name", g, typeof(TextMesh)).GetComponent<TextMesh>(); b.bossPics = new List<Texture>(Blanks<Texture2D>("boss", 11)); };
+		StandIn.Prefabs["Battle/BossLife"] = g => { BossLife b = Add<BossLife>(g); b.bossHeadPic = Obj("head", g, typeof(UITexture)).GetComponent<UITexture>(); b.healthBar = Obj("bar", g, typeof(UITexture)).GetComponent<UITexture>(); b.bossName = Obj("name", g, typeof(TextMesh)).GetComponent<TextMesh>(); b.bossPics = new List<Texture>(Blanks<Texture2D>("bg_Zombie_instructions_", 11)); };
 		StandIn.Prefabs["Battle/SkillButton"] = g =>
 		{
 			g.AddComponent<BoxCollider>();
-			Add<UIButtonMessage>(g).functionName = "OnSkillButtonClick";
+			Add<UIButtonMessage>(g).functionName = "OnSkillButtonPressed";
 			SkillButton s = Add<SkillButton>(g);
 			s.skillIcon = Obj("icon", g, typeof(UISprite)).GetComponent<UISprite>();
 			s.cdMask = Obj("cd", g, typeof(UISprite)).GetComponent<UISprite>();
@@ -69,7 +82,7 @@ public static partial class Scenes
 		StandIn.Prefabs["Battle/ItemButton"] = g =>
 		{
 			g.AddComponent<BoxCollider>();
-			Add<UIButtonMessage>(g).functionName = "OnItemButtonClick";
+			Add<UIButtonMessage>(g).functionName = "OnItemButtonPressed";
 			ItemButton b = Add<ItemButton>(g);
 			b.maskSprite = Obj("mask", g, typeof(UISprite)).GetComponent<UISprite>();
 			b.iconSprite = Obj("icon", g, typeof(UISprite)).GetComponent<UISprite>();
@@ -135,13 +148,14 @@ public static partial class Scenes
 		n.ExperWeaponIcon.gameObject.SetActive(false);
 		n.instructionPrefab = n.instructionHealthPrefab = Template("Battle/Instructor");
 		n.warnfab = Template("Battle/WarnInfo");
-		// the main panel's buttons: NGUI clicks passed to the camera's event handler
+		// the main panel's buttons: NGUI clicks passed to the camera's event handler (the shop's is the
+		// fourth: the battle shop guide switches on UIInteractive[3])
 		n.UIInteractive = new Collider[]
 		{
 			Button("btnPause", panel, cam, "OnPause").GetComponent<Collider>(),
-			Button("btnShop", panel, cam, "OnOpenShop").GetComponent<Collider>(),
 			Button("btnBuyGold", panel, cam, "OnBuyGold").GetComponent<Collider>(),
 			Button("btnBuyDiamond", panel, cam, "OnBuyDiamond").GetComponent<Collider>(),
+			Button("btnShop", panel, cam, "OnOpenShop").GetComponent<Collider>(),
 		};
 		OverlayPanelGUI overlay = Add<OverlayPanelGUI>(cam);
 		overlay.enabled = false;
@@ -149,13 +163,14 @@ public static partial class Scenes
 		money.texDiamondPack = Blanks<Texture2D>("Shop/diamondPack", 6);
 		money.texGoldPack = Blanks<Texture2D>("Shop/goldPack", 4);
 		money.enabled = false;
-		Add<UISceneLoadingMask>(cam);
+		Add<UISceneLoadingMask>(cam).enabled = false;   // shown only on leaving the battle
 		Add<CameraFollow>(cam);
 		Add<CameraShake>(cam);
 		Add<InjuredScreenOverlay>(cam);
 		Add<GameStartOnLoad>(cam);
 		Add<DefendMapTypeCheck>(cam).enabled = false;
 		Add<GuideUI>(cam).enabled = false;
+		Add<OpenPlatformShare>(cam);   // the screenshot share button (the share SDK stand-in answers Cancel)
 
 		GameObject manager = Obj("BattleSceneManager", null, typeof(BattleSceneManager));
 		Add<KillZombieModeController>(manager).iconInfoUIPrefab = Template("Battle/InfoUI");
@@ -178,6 +193,8 @@ public static partial class Scenes
 		ZombieSpawnManager zs = spawner.GetComponent<ZombieSpawnManager>();
 		zs.spawnAreas = new List<SpawnArea> { new SpawnArea { centerX = 0, centerZ = 0, widthX = 30, widthZ = 30 } };
 		spawner.GetComponent<ZombieAttackSpawn>().specialSpawnArea = new SpawnArea { centerX = 10, centerZ = 10, widthX = 5, widthZ = 5 };
+		if (info.currentMapID == 101)   // the first map's trigger for the battle shop guide
+			Add<BattleShopTrigger>(Obj("BattleShopTrigger", null, typeof(BoxCollider)));
 
 		// the map's mode objects, as its scene holds them
 		switch (StaticGameData.GetMapData(info.currentMapID).MapType)
@@ -209,6 +226,7 @@ public static partial class Scenes
 			turret.tag = "ZombieTarget";
 			DefendTurret t = Add<DefendTurret>(turret);
 			t.baseLife = 2000;
+			t.healthBarPrefab = Template("Item/HealthBar");
 			t.healthBarAnchor = Obj("anchor", turret).transform;
 			t.activeTrigger = Obj("activeTrigger", turret, typeof(SphereCollider)).GetComponent<Collider>();
 			t.activeFX = Obj("activeFX", turret);
@@ -224,7 +242,8 @@ public static partial class Scenes
 			GameObject gather = Obj("GatherArea", null, typeof(BoxCollider));
 			GatherAreaTrigger area = Add<GatherAreaTrigger>(gather);
 			area.needCollectNum = 2;
-			area.storeBoxPrefab = area.arrowMark = null;
+			area.storeBoxPrefab = Template("Battle/CollectBox");   // the box set down at the gather area
+			area.arrowMark = null;
 			area.storePositions = new[] { Obj("store0", gather).transform, Obj("store1", gather).transform };
 			area.collectPoints = new List<CollectPointTrigger>();
 			for (int i = 0; i < 2; i++)
@@ -261,7 +280,9 @@ public static partial class Scenes
 		g.AddComponent<Rigidbody>();
 		g.AddComponent<CapsuleCollider>();
 		SoundFXController sound = Add<SoundFXController>(g);
-		Add<CharacterStatus>(g).soundFX = sound;
+		CharacterStatus status = Add<CharacterStatus>(g);
+		status.soundFX = sound;
+		status.adiSkills = Blanks<AudioClip>("skillVoice", 2);
 		Add<PlayerBuffManager>(g).buffIconPrefab = Template("Battle/BuffIcon");
 		Add<PlayerMovementMoter>(g);
 		GameObject bip = Obj("Bip01", g);
@@ -303,12 +324,13 @@ public static partial class Scenes
 		}
 	}
 
-	// a gun model: the fire and reload sounds (two AudioSources) and the muzzle flash
+	// a gun model: the fire and reload sounds (two AudioSources) and the muzzle flash with its light
 	static void Gun(GameObject g)
 	{
 		g.AddComponent<AudioSource>();
 		g.AddComponent<AudioSource>();
-		Obj("MuzzleFlash", g, typeof(MeshRenderer));
+		g.AddComponent<Light>();
+		Add<GunFlashLight>(g).muzzleFlash = Obj("MuzzleFlash", g, typeof(MeshRenderer)).transform;
 	}
 
 	static void BulletPrefab(GameObject g)
@@ -341,7 +363,7 @@ public static partial class Scenes
 		Add<ZombieAIIdleState>(g);
 		Add<ZombieAIWonderState>(g);
 		Add<ZombieAIOnHitState>(g);
-		Add<ZombieAIDeadState>(g);
+		Add<ZombieAIDeadState>(g).burySpeed = 1;
 		Add<ZombieAIDeadBlastState>(g).explosionPrefab = Template("Battle/Explosion");
 		Add<ZombieAIUnderGroundState>(g);
 		GameObject fx = Obj("attackFX", g, typeof(SphereCollider), typeof(ZombieAttackFX));

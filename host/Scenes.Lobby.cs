@@ -32,7 +32,11 @@ public static partial class Scenes
 	// points, the pause/score panel on the camera (its buttons go to MultiBattleNGUIEventHandler)
 	static void MultiBattle()
 	{
-		Add<MultiSceneManager>(GameObject.Find("BattleSceneManager"));
+		// the turret (a DefendCar of the item set) reports its loss to MultiSceneManager's object, where the
+		// single-play DefendModeController would take it too: the multiplayer maps' scenes hold none
+		GameObject manager = GameObject.Find("BattleSceneManager");
+		UnityEngine.Object.DestroyImmediate(manager.GetComponent<DefendModeController>());
+		Add<MultiSceneManager>(manager);
 		for (int i = 1; i <= CsConst.MAX_CONNECTION; i++)
 			Obj("Player Init Position " + i, null).transform.position = new Vector3(i * 2, 0, 0);
 		GameObject cam = GameObject.Find("Main Camera");

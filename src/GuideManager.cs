@@ -104,7 +104,7 @@ public class GuideManager
 	//进入战斗场景
 	public void OnEnterBattleScene()
 	{
-		if (PlayerStoreData.Instance.maxFinishedMapID == 0 && PlayerStoreData.Instance.HasGuide(0))
+		if (PlayerStoreData.Instance.maxFinishedMapID <= 0 && PlayerStoreData.Instance.HasGuide(0))
 		{
 			RegisterGuideProcess(GuideIdentifier.BattlePlayOperation);
 		}

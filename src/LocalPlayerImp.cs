@@ -113,7 +113,7 @@ public class LocalPlayerImp : PlayerControllerImp
     public override void OnGetGold(int gold)
     {
         int trueGold = charState.ActualCollectGold(gold);
-        PlayerStoreData.Instance.Gold += gold;
+        PlayerStoreData.Instance.Gold += trueGold;
         TaskModule.Instance.OnCollectGold(gold);
         playerStatistics.OnCollectGold(gold);
         nguiScript.ShowCharacterTempTip(goldText+" + " + trueGold, new Color(1,0.85f,0f,1), 20); 

@@ -55,7 +55,9 @@ namespace UnityEngine
             }
             Send("LateUpdate");
             Drawn.Clear();
-            Send("OnGUI");
+            // the OnGUI pass in GUI.depth order (as each script last set it): the nearest GUI takes the tap first
+            foreach (MonoBehaviour mb in System.Linq.Enumerable.OrderBy(Live(), m => guiDepth.TryGetValue(m, out int d) ? d : 0))
+                if (Has(mb.GetType(), "OnGUI") && mb.started && Runs(mb)) { GUI.depth = 0; Call(mb, "OnGUI"); guiDepth[mb] = GUI.depth; }
             RunRoutines(true);
 
             foreach (var d in destroyAt.ToArray())
@@ -97,7 +99,7 @@ namespace UnityEngine
         public static void Reset()
         {
             foreach (GameObject g in objects.ToArray()) if (g.transform.parent == null) DestroyNow(g);
-            objects.Clear(); routines.Clear(); invokes.Clear(); destroyAt.Clear(); loads.Clear();
+            objects.Clear(); routines.Clear(); invokes.Clear(); destroyAt.Clear(); loads.Clear(); guiDepth.Clear();
             Resources.cache.Clear();
             lock (Log) Log.Clear();
             Drawn.Clear(); TapGui = null; nextTap = null; nextKey = null; HasQuit = false;
@@ -146,6 +148,7 @@ namespace UnityEngine
             catch (ArgumentException ex) { Debug.LogException(ex); }
             return null;
         }
+        static readonly Dictionary<MonoBehaviour, int> guiDepth = new Dictionary<MonoBehaviour, int>();
         static List<MonoBehaviour> Live()
         {
             var list = new List<MonoBehaviour>();

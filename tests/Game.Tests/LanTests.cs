@@ -5,6 +5,7 @@
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using Assets.Scripts.Logic;
@@ -289,8 +290,13 @@ public class LanTests : Play
 		Assert.True(Faults() == "", Faults());
 	}
 
-	[Fact]
-	public void HostStartsTheBattleWithAPlayerAndBothComeBackToTheLobby()
+	static string Mesh(string path) { return GameObject.Find(path).GetComponent<TextMesh>().text; }
+
+	// the host plays the battle with a player to its end: every wave killed (won), or the turret lost
+	[Theory]
+	[InlineData(true)]
+	[InlineData(false)]
+	public void HostPlaysTheBattleWithAPlayerToItsEndAndBothComeBackToTheLobby(bool won)
 	{
 		EnterLobby("房主");
 		Assert.True(StandIn.Click("btnCreateRoom"));
@@ -318,15 +324,33 @@ public class LanTests : Play
 			// the host spawns the zombies and tells the others
 			SpawnZombieProto spawn = a.Next<SpawnZombieProto>();
 			Until(() => MultiPlayerGameModule.Instance.FindNetViewObject(spawn.m_iZombieViewID) != null);
-			Assert.NotNull(MultiPlayerGameModule.Instance.FindNetViewObject(spawn.m_iZombieViewID).GetComponent<ServerEnemyController>());
+			GameObject zombie = MultiPlayerGameModule.Instance.FindNetViewObject(spawn.m_iZombieViewID);
+			Assert.NotNull(zombie.GetComponent<ServerEnemyController>());
 			Assert.Null(GameObject.Find("LoadingCamera"));
-
-			// a zombie's blow destroys the turret (the physics that would carry it does nothing here):
-			// the host tells everyone, and the game is lost
-			GameObject.Find("DefendTurret").SendMessage("ApplyDamage", new BuffDmgInfo(100000, 0, MultiPlayerGameModule.Instance.FindNetViewObject(spawn.m_iZombieViewID)));
-			Assert.True(a.Next<ItemOnDamaged>().m_iDmg >= 100000);
-			a.Next<FailedGame>();
-			Until(() => GameObject.Find("btnEnter") != null);
+			if (won)
+			{
+				// the host's shots (the physics that would carry them does nothing here) kill each wave's zombies
+				ZombieSpawnManager zombies = GameObject.Find("ZombieSpawner").GetComponent<ZombieSpawnManager>();
+				Until(() =>
+				{
+					foreach (GameObject z in zombies.aliveZombies.ToArray())
+						if (z.GetComponent<EnemyStatus>().alive)
+							z.GetComponent<EnemyController>().ApplyDamage(new BulletInfo { dmg = 100000, shooter = me.charModel, direction = Vector3.forward });
+					return a.Got.ToArray().Any(p => p is FinishGame);
+				}, 30);
+				Assert.Empty(zombies.aliveZombies);
+				Until(() => GameObject.Find("btnEnter") != null);
+				Assert.Equal((StaticGameScripts.GetSceneScript("Balance").GetScript("Complete"), "15"), (Mesh("PausePanel/title"), Mesh("row0/textPlayerKilled")));	// map 10101: three waves of five
+			}
+			else
+			{
+				// a zombie's blow destroys the turret: the host tells everyone, and the game is lost
+				GameObject.Find("DefendTurret").SendMessage("ApplyDamage", new BuffDmgInfo(100000, 0, zombie));
+				Assert.True(a.Next<ItemOnDamaged>().m_iDmg >= 100000);
+				a.Next<FailedGame>();
+				Until(() => GameObject.Find("btnEnter") != null);
+				Assert.Equal(StaticGameScripts.GetSceneScript("Balance").GetScript("Failed"), Mesh("PausePanel/title"));
+			}
 			Assert.True(StandIn.Click("btnEnter"));
 			Until(() => GameObject.Find("LobbyPanel") != null);
 			Assert.Null(GameObject.Find("BattleSceneManager"));
@@ -335,9 +359,70 @@ public class LanTests : Play
 		{
 			a.Session.Close();
 		}
-		// the scene's single-play DefendModeController (disabled, never started) also gets the turret's
-		// OnDefendObjectDestroyed and throws: a fault of the shared battle scene, left alone (see the report)
-		string faults = Faults();
-		Assert.True(faults == "" || faults.StartsWith("Exception: System.NullReferenceException") && faults.Contains("DefendModeController.WaitForExitScene") && faults.Split("\n: ").Length == 1 && !faults.Contains("\nException"), faults);
+		Assert.True(Faults() == "", Faults());
+	}
+
+	// the game as a player in a host's battle: it loads, reports, and follows what the host sends (the
+	// start, a zombie, moves, drops, the turret's damage, the end)
+	[Fact]
+	public void PlayerPlaysTheHostsBattleToItsEndAndComesBackToTheLobby()
+	{
+		EnterLobby("客人");
+		Device lobby = Udp();
+		Host host = new Host();
+		try
+		{
+			lobby.Session.SendProtocol(new CreateRoom(new RoomInfo("老王", 0, 0, 0, 1, 0)), Lan);
+			Until(() => GameObject.Find("RoomList/127.0.0.1") != null);
+			Assert.True(StandIn.Click("127.0.0.1"));
+			uint sid = host.Next<EnterRoomRequire>().Item1;
+			host.Send(sid, new EnterRoomRespond(sid, 1), new PlayerEnterRoom(Player(0, 0, "老王")), new RoomSync(2, 0, 0, 0, 0));
+			Until(() => Shown("PlayerName0") == "老王");
+			host.Send(sid, new EnterGameScene());
+
+			Assert.Equal(sid, host.Next<FinishLoading>().Item2.m_iPlayerViewId);
+			MultiSceneManager battle = GameObject.Find("BattleSceneManager").GetComponent<MultiSceneManager>();
+			MultiPlayerData me = battle.playerManager.MyPlayer, other = battle.playerManager.GetPlayerBySID(0);
+			Assert.NotNull(me.charModel.GetComponent<ClientPlayerController>());
+			Assert.NotNull(me.charModel.GetComponent<LocalPlayerImp>());
+			Assert.NotNull(other.charModel.GetComponent<ClientPlayerController>());
+			Assert.NotNull(other.charModel.GetComponent<RemotePlayerImp>());
+
+			uint turret = WNetworkViewBase.reservedMaxViewID, zombie = turret + 1;
+			host.Send(sid, new SetSceneItemID(WNetworkViewBase.sceneManagerViewID, 0, turret, "DefendTurret"), new StartBattle(WNetworkViewBase.sceneManagerViewID, 0),
+				new SpawnZombieProto(WNetworkViewBase.spawnerViewID, 0, zombie, 1, new WitVector3(3, 0, 3)));
+			Until(() => MultiPlayerGameModule.Instance.FindNetViewObject(zombie) != null);
+			Assert.Null(GameObject.Find("LoadingCamera"));
+			GameObject z = MultiPlayerGameModule.Instance.FindNetViewObject(zombie);
+			Assert.NotNull(z.GetComponent<ClientEnemyController>());
+
+			// the others move as the host says; this player's stick goes to the host
+			host.Send(sid, new PlayerTransformSync(0, 0, new WitVector3(5, 0, 6), 90), new ZombieTransformSync(zombie, 1, new WitVector3(7, 0, 8), 0));
+			Until(() => other.charModel.transform.position == new Vector3(5, 0, 6) && z.transform.position == new Vector3(7, 0, 8));
+			me.charModel.GetComponent<PlayerController>().SetMoveDir(new Vector2(1, 0));
+			(uint from, PlayerMoveSync move) = host.Next<PlayerMoveSync>();
+			Assert.Equal((sid, me.Slot, 1f), (from, move.ViewId, move.m_sMoveDir.m_fX));
+
+			// the host's drops come out of the zombie; a zombie's blow wears the turret
+			DamagableItem item = GameObject.Find("DefendTurret").GetComponent<DamagableItem>();
+			float life = item.Life;
+			host.Send(sid, new DropGoldProto(zombie, 0, 60), new DropItemProto(zombie, 0, 2007), new ItemOnDamaged(turret, 0, zombie, 10));
+			Until(() => GameObject.Find("gold_2(Clone)") != null && GameObject.Find("DropItem_2007(Clone)") != null && item.Life < life);
+			Assert.Equal(60, GameObject.Find("gold_2(Clone)").GetComponentInChildren<Gold>().gold);
+			Assert.Equal(life - 10, item.Life);
+
+			host.Send(sid, new FinishGame(WNetworkViewBase.sceneManagerViewID, 0));
+			Until(() => GameObject.Find("btnEnter") != null);
+			Assert.Equal(StaticGameScripts.GetSceneScript("Balance").GetScript("Complete"), Mesh("PausePanel/title"));
+			Assert.True(StandIn.Click("btnEnter"));
+			Until(() => GameObject.Find("LobbyPanel") != null);
+			Assert.Equal(0u, NetworkManager.Instance.Sid);
+		}
+		finally
+		{
+			lobby.Session.Close();
+			NetworkManager.Instance.Close();
+		}
+		Assert.True(Faults() == "", Faults());
 	}
 }

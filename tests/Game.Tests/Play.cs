@@ -36,6 +36,10 @@ public abstract class Play : IDisposable
 			foreach (FieldInfo f in t.GetFields(BindingFlags.NonPublic | BindingFlags.Static))
 				if (f.FieldType == t && !f.IsInitOnly)
 					f.SetValue(null, null);
+		// and the battle counter starts outside any scene
+		foreach (FieldInfo f in typeof(Counter).GetFields(BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Static))
+			if (!f.IsLiteral && !f.IsInitOnly)
+				f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
 	}
 
 	// the engine starts the first scene

@@ -91,7 +91,7 @@ public class ShopTests : Play
 		Assert.True(Ps.HasGun(21));
 		Assert.Equal(21, Ps.SelectedChar.outfit.currentGunID);
 		Assert.Equal(1600, Ps.Gold);
-		Press(T("Upgrade"), 2);                             // its first upgrade, 100 gold
+		Press(T("Upgrade"), 1);                             // its first upgrade, 100 gold
 		Assert.Equal(1, Ps.GetGun(21).grade);
 		Assert.Equal(1500, Ps.Gold);
 		Press(T("Equip"));                                  // back to the pistol
@@ -130,13 +130,13 @@ public class ShopTests : Play
 		Assert.Equal(2300, Ps.Gold);
 
 		Tab(ShopCategory.Package);
-		Press(T("Buy"));                                    // item 2001, 100 gold, equipped at once
-		Assert.Equal(1, Ps.GetItemNum(2001));
-		Assert.Contains(2001, Ps.itemPackage);
+		Press(T("Buy"));                                    // item 2002, 100 gold, equipped at once
+		Assert.Equal(1, Ps.GetItemNum(2002));
+		Assert.Contains(2002, Ps.itemPackage);
 		Press(T("Unload"));
-		Assert.DoesNotContain(2001, Ps.itemPackage);
+		Assert.DoesNotContain(2002, Ps.itemPackage);
 		Press(T("Equip"));
-		Assert.Contains(2001, Ps.itemPackage);
+		Assert.Contains(2002, Ps.itemPackage);
 		Tab(ShopCategory.Innate);
 		Tab(ShopCategory.Package);
 		Assert.Equal("", Errors());
