@@ -57,7 +57,7 @@ public static partial class Scenes
 		foreach (string fx in new[] { "Buff/Buff_Stun", "Buff/Buff_slow", "Buff/Buff_Burning" })   // the zombie buffs' FX
 			StandIn.Prefabs[fx] = g => g.AddComponent<ParticleSystem>();
 		// drops: the picked-up part is a child of the dropped object (eating it destroys the parent)
-		StandIn.Prefabs["Item/gold_1"] = StandIn.Prefabs["Item/gold_2"] = g => Drop<Gold>(g, 2101);
+		StandIn.Prefabs["Item/gold_1"] = StandIn.Prefabs["Item/gold_2"] = g => Drop<Gold>(g, 2101).tag = "Gold";   // CollectAllGold finds the coins by tag
 		StandIn.Prefabs["Item/DropItem_2007"] = g => Drop<HealPackItem>(g, 2007).addHp = 100;
 		StandIn.Prefabs["Item/DropItem_2008"] = g => { CigarItem c = Drop<CigarItem>(g, 2008); c.duration = 15; c.extraAtkRate = 0.5f; };
 		StandIn.Prefabs["Item/DropItem_2009"] = g => Drop<ShoesItem>(g, 2009);

@@ -374,6 +374,7 @@ namespace Melvolin
                         }
                     }
                 }
+                catch (ObjectDisposedException) { }   // 会话已在本端关闭
             }
         }
 
