@@ -7,18 +7,6 @@ public class GuideTests : Play
 {
 	static PlayerStoreData Store { get { return PlayerStoreData.Instance; } }
 
-	static void Click(string name)
-	{
-		Assert.True(StandIn.Click(name), "no " + name);
-		StandIn.Frame();
-	}
-
-	static void WaitFor(string scene)
-	{
-		Assert.True(RunUntil(() => Application.loadedLevelName == scene, 5), "still in " + Application.loadedLevelName);
-		StandIn.Frame();
-	}
-
 	static void TapAt(Rect r)
 	{
 		StandIn.Tap(r.center.x, r.center.y);
@@ -30,9 +18,7 @@ public class GuideTests : Play
 	{
 		Store.firstPlayGame = false;
 		Start();
-		int frame = 0;
-		Assert.True(RunUntil(() => { if (++frame % 30 == 0) StandIn.Tap(480, 320); return Application.loadedLevelName == "MainMenu"; }, 30));
-		StandIn.Frame();
+		SkipToMainMenu();
 		Click("btnSingleGame");
 		WaitFor("SelectHero");
 		Store.maxFinishedMapID = maxFinishedMap;

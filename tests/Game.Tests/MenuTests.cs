@@ -9,31 +9,12 @@ public class MenuTests : Play
 	static GlobalPlayerInfo Info { get { return GlobalPlayerInfo.Instance; } }
 	static PlayerStoreData Store { get { return PlayerStoreData.Instance; } }
 
-	static void Click(string name)
-	{
-		Assert.True(StandIn.Click(name), "no " + name);
-		StandIn.Frame();
-	}
-
-	static void WaitFor(string scene)
-	{
-		Assert.True(RunUntil(() => Application.loadedLevelName == scene, 5), "still in " + Application.loadedLevelName);
-		StandIn.Frame();
-	}
-
 	// the start, the story skipped by taps, then the main menu (not the first play)
 	void ToMainMenu()
 	{
 		Store.firstPlayGame = false;
 		Start();
-		int frame = 0;
-		Assert.True(RunUntil(() =>
-		{
-			if (++frame % 30 == 0)
-				StandIn.Tap(480, 320);
-			return Application.loadedLevelName == "MainMenu";
-		}, 30));
-		StandIn.Frame();
+		SkipToMainMenu();
 	}
 
 	void ToSelectHero()

@@ -58,6 +58,27 @@ public abstract class Play : IDisposable
 		Start();
 	}
 
+	// the story skipped by taps, until the main menu
+	protected static void SkipToMainMenu()
+	{
+		int frame = 0;
+		Assert.True(RunUntil(() => { if (++frame % 30 == 0) StandIn.Tap(480, 320); return Application.loadedLevelName == "MainMenu"; }, 30));
+		StandIn.Frame();
+	}
+
+	// NGUI's click on the active object of that name, then a frame
+	protected static void Click(string name)
+	{
+		Assert.True(StandIn.Click(name), "no " + name);
+		StandIn.Frame();
+	}
+
+	protected static void WaitFor(string scene)
+	{
+		Assert.True(RunUntil(() => Application.loadedLevelName == scene, 5), "still in " + Application.loadedLevelName);
+		StandIn.Frame();
+	}
+
 	// runs frames until the condition holds (at most `seconds` of game time)
 	protected static bool RunUntil(Func<bool> done, float seconds = 30)
 	{

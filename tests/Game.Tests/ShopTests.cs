@@ -41,9 +41,7 @@ public class ShopTests : Play
 	static void ToSelectHero()
 	{
 		Start();
-		int frame = 0;
-		Assert.True(RunUntil(() => { if (++frame % 30 == 0) StandIn.Tap(480, 320); return Application.loadedLevelName == "MainMenu"; }, 30));
-		StandIn.Frame();
+		SkipToMainMenu();
 		Assert.True(StandIn.Click("btnSingleGame"));
 		Assert.True(RunUntil(() => Application.loadedLevelName == "SelectHero", 5));
 		StandIn.Frames(5);
@@ -450,9 +448,7 @@ public class ShopTests : Play
 		Start();
 		if (channel == IAPPlugin.NbPay)
 			GameObject.Find(agent).SendMessage("CanBeginScene", "");   // the SDK's ready answer starts the story
-		int frame = 0;
-		Assert.True(RunUntil(() => { if (++frame % 30 == 0) StandIn.Tap(480, 320); return Application.loadedLevelName == "MainMenu"; }, 30));
-		StandIn.Frame();
+		SkipToMainMenu();
 	}
 
 	// each channel's pay call reaches its SDK through the Java bridge, which never answers: still locked, the game goes on
