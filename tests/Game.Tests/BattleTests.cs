@@ -134,12 +134,6 @@ public class BattleTests : BattlePlay
 		Assert.True(RunUntil(() => panel.enabled, 10), Errors());
 	}
 
-	static void TapAt(Rect r)
-	{
-		StandIn.Tap(r.center.x, r.center.y);
-		StandIn.Frames(2);
-	}
-
 	// job 7: the death panel's "again" costs 3 diamonds at the first death and the hero lives again; at the
 	// second it costs 6: refused with 5, the diamond shop opens
 	[Fact]
@@ -150,14 +144,14 @@ public class BattleTests : BattlePlay
 		CharacterStatus hero = Hero.GetComponent<CharacterStatus>();
 		Die();
 		PlayerStoreData.Instance.Diamond = 8;
-		TapAt(CsGUI.CRect(608, 612, 120, 57));   // "again"
+		TapAt(CsGUI.CRect(608, 612, 120, 57), 2);   // "again"
 		Assert.False(panel.enabled);
 		Assert.Equal(5, PlayerStoreData.Instance.Diamond);
 		Assert.True(RunUntil(() => hero.alive && Hero.GetComponent<PadInput>().enabled, 10), Errors());
 		Assert.Equal(hero.MaxHp, hero.CurrentHp);
 		StandIn.RunFor(10);   // the rebirth's invincibility wears off
 		Die();
-		TapAt(CsGUI.CRect(608, 612, 120, 57));
+		TapAt(CsGUI.CRect(608, 612, 120, 57), 2);
 		Assert.True(panel.enabled && panel.CurrentPanel == PanelType.Dead);
 		Assert.True(Camera.main.GetComponent<MoneyPurchasePanel>().enabled);
 		Assert.Equal(5, PlayerStoreData.Instance.Diamond);
@@ -173,7 +167,7 @@ public class BattleTests : BattlePlay
 		int gold = PlayerStoreData.Instance.Gold;
 		Die();
 		Assert.Equal(PanelType.Dead, Camera.main.GetComponent<OverlayPanelGUI>().CurrentPanel);
-		TapAt(CsGUI.CRect(300, 612, 120, 57));   // "give up"
+		TapAt(CsGUI.CRect(300, 612, 120, 57), 2);   // "give up"
 		Assert.True(RunUntil(() => Application.loadedLevelName == "SelectLevel", 10), Errors());
 		Assert.Equal(gold, PlayerStoreData.Instance.Gold);
 		Assert.Equal(1f, Time.timeScale);
@@ -192,7 +186,7 @@ public class BattleTests : BattlePlay
 		Die();
 		Assert.True(Settled(false));
 		StandIn.Frames(30);
-		TapAt(CsGUI.CRect(400, 610, 206, 89));   // OK
+		TapAt(CsGUI.CRect(400, 610, 206, 89), 2);   // OK
 		Assert.True(RunUntil(() => Application.loadedLevelName == "SelectHero", 10), Errors());
 		Assert.Equal(points, PlayerStoreData.Instance.SelectedChar.endlessRecord.points);
 		Assert.Equal(1, PlayerStoreData.Instance.ChallengeEndlessTimes);
@@ -214,7 +208,7 @@ public class BattleTests : BattlePlay
 		Assert.Equal(0f, Time.timeScale);
 		Assert.False(Hero.GetComponent<PadInput>().enabled);
 		StandIn.Frame();
-		TapAt(CsGUI.CRect(605, 575, 206, 89));   // continue
+		TapAt(CsGUI.CRect(605, 575, 206, 89), 2);   // continue
 		Assert.False(panel.enabled);
 		Assert.Equal(1f, Time.timeScale);
 		Assert.True(Hero.GetComponent<PadInput>().enabled);
@@ -233,9 +227,9 @@ public class BattleTests : BattlePlay
 		Assert.Contains(data.mapData, m => m.mapID == 102);
 		Assert.True(TaskModule.Instance.SceneKills >= 10);   // the two waves' 10 at least
 		StandIn.Frames(30);
-		TapAt(CsGUI.CRect(400, 610, 206, 89));   // continue (to the tasks), then OK
+		TapAt(CsGUI.CRect(400, 610, 206, 89), 2);   // continue (to the tasks), then OK
 		StandIn.Frames(90);
-		TapAt(CsGUI.CRect(400, 610, 206, 89));
+		TapAt(CsGUI.CRect(400, 610, 206, 89), 2);
 		Assert.True(RunUntil(() => Application.loadedLevelName == "SelectLevel", 10), Errors());
 		Restart();
 		Assert.Equal(stars, PlayerStoreData.Instance.GetMapScore(101));

@@ -7,12 +7,6 @@ public class GuideTests : Play
 {
 	static PlayerStoreData Store { get { return PlayerStoreData.Instance; } }
 
-	static void TapAt(Rect r)
-	{
-		StandIn.Tap(r.center.x, r.center.y);
-		StandIn.Frames(20);
-	}
-
 	// a saved profile (not the first play) through the menus to the map screen
 	void ToSelectLevelAfter(int maxFinishedMap, int gold)
 	{
@@ -25,6 +19,58 @@ public class GuideTests : Play
 		Store.Gold = gold;
 		Click("btnStart");
 		WaitFor("SelectLevel");
+	}
+
+	// after map 102 with 300 gold: the skill guide's board, the shop button, the skill tab,
+	// the first skill's Buy, back to the map screen; its id leaves the save at once
+	[Fact]
+	public void SkillGuideLeadsThroughTheShopToBuyASkill()
+	{
+		Assert.Equal(10, Store.remainGuides.Count);              // a new profile has them all left
+		ToSelectLevelAfter(102, 300);
+		GuideProcessBase guide = GuideManager.Instance.GetGuide(GuideIdentifier.BuySkillOperation);
+		Assert.False(Store.HasGuide(2));
+		StandIn.Frames(10);
+		TapAt(CsGUI.CRect(406, 460, 206, 89));                // the board's "got it"
+		Assert.Equal(1, guide.Phase);
+		Click("btnShop");
+		WaitFor("Shop");
+		StandIn.Frames(10);
+		foreach (Rect finger in new[] { CsGUI.CRect(621, 84, 130, 70), CsGUI.CRect(450, 375, 120, 55), CsGUI.CRect(5, 5, 97, 97) })
+			TapAt(finger);                                    // the skill tab, Buy, back
+		Assert.True(Store.SelectedChar.HasSkill(5001));
+		Assert.Equal(100, Store.Gold);
+		Assert.True(RunUntil(() => Application.loadedLevelName == "SelectLevel", 2));
+		StandIn.Frame();
+		Assert.False(GuideManager.Instance.Activated);
+		Click("Map_101");                                     // the map screen takes clicks again
+		Assert.True(GameObject.Find("LevelTaskPanel").GetComponent<TweenPosition>().enabled);
+		Restart();
+		Assert.False(Store.HasGuide(2));
+		Assert.True(Store.HasGuide(1));
+		Assert.Equal("", Errors());
+	}
+
+	// which guide the map screen starts, by what the player has done; while it runs, maps refuse clicks
+	[Theory]
+	[InlineData(101, 400, 1, false, GuideIdentifier.EnterShopOperation)]
+	[InlineData(103, 200, 1, true, GuideIdentifier.UpgradeWeapon)]
+	[InlineData(202, 200, 4, false, GuideIdentifier.LearnInnate)]
+	[InlineData(202, 200, 3, false, GuideIdentifier.MaxIndex)]
+	[InlineData(101, 399, 1, false, GuideIdentifier.MaxIndex)]
+	public void MapScreenStartsTheGuideTheProfileIsReadyFor(int maxFinishedMap, int gold, int level, bool shotgun, GuideIdentifier id)
+	{
+		Assert.Equal(10, Store.remainGuides.Count);
+		Store.level = level;
+		if (shotgun)
+			Store.BuyGun(21);
+		ToSelectLevelAfter(maxFinishedMap, gold);
+		Assert.Equal(id == GuideIdentifier.MaxIndex ? 10 : 9, Store.remainGuides.Count);
+		Assert.False(Store.HasGuide((int)id));
+		Assert.Equal(id != GuideIdentifier.MaxIndex, GuideManager.Instance.GetGuide(id) != null);
+		Click("Map_101");
+		Assert.Equal(id == GuideIdentifier.MaxIndex, GameObject.Find("LevelTaskPanel").GetComponent<TweenPosition>().enabled);
+		Assert.Equal("", Errors());
 	}
 
 	// the shop guides: the board, the map screen's shop button, gun 21's Buy (or twice its Upgrade)

@@ -73,6 +73,13 @@ public abstract class Play : IDisposable
 		StandIn.Frame();
 	}
 
+	// a tap at the rect's centre (GUI coordinates), then the frames the screen takes to answer
+	protected static void TapAt(Rect r, int frames = 20)
+	{
+		StandIn.Tap(r.center.x, r.center.y);
+		StandIn.Frames(frames);
+	}
+
 	protected static void WaitFor(string scene)
 	{
 		Assert.True(RunUntil(() => Application.loadedLevelName == scene, 5), "still in " + Application.loadedLevelName);

@@ -69,12 +69,6 @@ public class ShopTests : Play
 		StandIn.Frames(20);
 	}
 
-	static void TapAt(Rect r)
-	{
-		StandIn.Tap(r.center.x, r.center.y);
-		StandIn.Frames(20);
-	}
-
 	static string T(string key, string scene = "Shop") { return StaticGameScripts.GetSceneScript(scene).GetScript(key); }
 
 	// the shop's category tabs (ShopGUI.CategorySelection)
