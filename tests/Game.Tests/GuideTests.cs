@@ -8,7 +8,7 @@ public class GuideTests : Play
 	static PlayerStoreData Store { get { return PlayerStoreData.Instance; } }
 
 	// a saved profile (not the first play) through the menus to the map screen
-	void ToSelectLevelAfter(int maxFinishedMap, int gold)
+	static void ToSelectLevelAfter(int maxFinishedMap, int gold)
 	{
 		Store.firstPlayGame = false;
 		Start();
@@ -23,19 +23,27 @@ public class GuideTests : Play
 
 	// after map 102 with 300 gold: the skill guide's board, the shop button, the skill tab,
 	// the first skill's Buy, back to the map screen; its id leaves the save at once
-	[Fact]
-	public void SkillGuideLeadsThroughTheShopToBuyASkill()
+	// the map screen starts the profile's guide (its id leaves the save at once); its board's "got it",
+	// then the map screen's shop button
+	static GuideProcessBase ToShopWithTheGuide(GuideIdentifier id, int maxFinishedMap, int gold)
 	{
-		Assert.Equal(10, Store.remainGuides.Count);              // a new profile has them all left
-		ToSelectLevelAfter(102, 300);
-		GuideProcessBase guide = GuideManager.Instance.GetGuide(GuideIdentifier.BuySkillOperation);
-		Assert.False(Store.HasGuide(2));
+		ToSelectLevelAfter(maxFinishedMap, gold);
+		GuideProcessBase guide = GuideManager.Instance.GetGuide(id);
+		Assert.False(Store.HasGuide((int)id));
 		StandIn.Frames(10);
-		TapAt(CsGUI.CRect(406, 460, 206, 89));                // the board's "got it"
+		TapAt(Board);
 		Assert.Equal(1, guide.Phase);
 		Click("btnShop");
 		WaitFor("Shop");
 		StandIn.Frames(10);
+		return guide;
+	}
+
+	[Fact]
+	public void SkillGuideLeadsThroughTheShopToBuyASkill()
+	{
+		Assert.Equal(10, Store.remainGuides.Count);              // a new profile has them all left
+		ToShopWithTheGuide(GuideIdentifier.BuySkillOperation, 102, 300);
 		foreach (Rect finger in new[] { CsGUI.CRect(621, 84, 130, 70), CsGUI.CRect(450, 375, 120, 55), CsGUI.CRect(5, 5, 97, 97) })
 			TapAt(finger);                                    // the skill tab, Buy, back
 		Assert.True(Store.SelectedChar.HasSkill(5001));
@@ -86,15 +94,7 @@ public class GuideTests : Play
 			Store.BuyGun(21);
 			Store.remainGuides.Remove(2);                    // the skill guide is done
 		}
-		ToSelectLevelAfter(maxFinishedMap, gold);
-		GuideProcessBase guide = GuideManager.Instance.GetGuide(id);
-		Assert.False(Store.HasGuide((int)id));
-		StandIn.Frames(10);
-		TapAt(CsGUI.CRect(406, 460, 206, 89));                // the board's "got it"
-		Assert.Equal(1, guide.Phase);
-		Click("btnShop");
-		WaitFor("Shop");
-		StandIn.Frames(10);
+		GuideProcessBase guide = ToShopWithTheGuide(id, maxFinishedMap, gold);
 		Assert.Equal(2, guide.Phase);
 		Rect finger = grade == 0 ? CsGUI.CRect(455, 630, 120, 55) : CsGUI.CRect(510, 625, 120, 55);
 		for (int i = 0; i < Math.Max(1, grade); i++)
