@@ -99,6 +99,7 @@ public static partial class Scenes
 	// ---- SelectHero (NGUI): the four heroes, the shown model, money and level, the unlock panel ----
 	static void SelectHero()
 	{
+		olderScreens = false;
 		Obj("Main Camera", null, typeof(Camera), typeof(AudioSource), typeof(SoundFXController)).tag = "MainCamera";
 		GameObject cam = Obj("Camera", null, typeof(Camera), typeof(RotateHero));
 		GameObject anchor = Obj("Anchor", cam);
@@ -162,24 +163,11 @@ public static partial class Scenes
 		warn.transform.localPosition = new Vector3(0, 1500, -400);
 	}
 
-	// ---- SelectCharacter (OnGUI): the older hero screen, which the shop goes back to when opened from it.
-	// The components stand in the order of their GUI.depth (the topmost first), as the engine hands input.
+	// ---- SelectCharacter (OnGUI): the older hero screen, which the shop goes back to when opened from it ----
 	static void SelectCharacter()
 	{
-		GameObject cam = Obj("Main Camera", null, typeof(Camera), typeof(AudioSource), typeof(SoundFXController));
-		cam.tag = "MainCamera";
-		Add<UISceneLoadingMask>(cam).enabled = false;
-		CommonInfoBroad broad = Add<CommonInfoBroad>(cam);
-		broad.soundPlayer = cam.GetComponent<SoundFXController>();
-		broad.enabled = false;
-		SettingPanel setting = Add<SettingPanel>(cam);
-		setting.musicSlider = new HorizontalSlider();
-		setting.soundSlider = new HorizontalSlider();
-		setting.enabled = false;
-		MoneyPurchasePanel money = Add<MoneyPurchasePanel>(cam);
-		money.texDiamondPack = Blanks<Texture2D>("Shop/diamondPack", 6);
-		money.texGoldPack = Blanks<Texture2D>("Shop/goldPack", 4);
-		money.enabled = false;
+		olderScreens = true;
+		GameObject cam = OnGuiCamera(false, true);
 		Add<MenuLayoutPanel>(cam).enabled = false;
 		Add<UpperFrameUI>(cam);
 		GUISelectCharacter select = Add<GUISelectCharacter>(cam);
@@ -187,9 +175,58 @@ public static partial class Scenes
 		select.charIcons = Blanks<Texture2D>("SelectCharacter/char", 4);
 	}
 
+	// the older OnGUI screens lead to each other: the older hero screen's Start, and the shop's back when
+	// the shop was opened from the older map view, open the older map view under the same scene name
+	static bool olderScreens;
+
+	// the main camera of an OnGUI screen with the panels it shares (hidden). The components stand in the
+	// order of their GUI.depth (the topmost first), as the engine hands input.
+	static GameObject OnGuiCamera(bool guides, bool settings)
+	{
+		GameObject cam = Obj("Main Camera", null, typeof(Camera), typeof(AudioSource), typeof(SoundFXController));
+		cam.tag = "MainCamera";
+		Add<UISceneLoadingMask>(cam).enabled = false;
+		if (guides)
+			Add<GuideUI>(cam).enabled = false;
+		CommonInfoBroad broad = Add<CommonInfoBroad>(cam);
+		broad.soundPlayer = cam.GetComponent<SoundFXController>();
+		broad.enabled = false;
+		if (settings)
+		{
+			SettingPanel setting = Add<SettingPanel>(cam);
+			setting.musicSlider = new HorizontalSlider();
+			setting.soundSlider = new HorizontalSlider();
+			setting.enabled = false;
+		}
+		MoneyPurchasePanel money = Add<MoneyPurchasePanel>(cam);
+		money.texDiamondPack = Blanks<Texture2D>("Shop/diamondPack", 6);
+		money.texGoldPack = Blanks<Texture2D>("Shop/goldPack", 4);
+		money.enabled = false;
+		return cam;
+	}
+
+	// ---- SelectLevel (OnGUI): the older map view, a row of maps a scene, with the level's task panel ----
+	static void OlderSelectLevel()
+	{
+		GameObject cam = OnGuiCamera(true, true);
+		Add<ItemDiscount>(cam).enabled = false;
+		Add<MenuLayoutPanel>(cam).enabled = false;
+		Add<NewShopItemAlert>(cam).enabled = false;
+		Add<UpperFrameUI>(cam);
+		SelectLevelGUI view = Add<SelectLevelGUI>(cam);
+		view.texScenePreviews = Blanks<Texture2D>("SelectLevel/scene", StaticGameData.SceneDatas.Count);
+		view.texMapGrade = Blanks<Texture2D>("SelectLevel/grade", 4);
+		Add<SalePromotion>(cam);
+	}
+
 	// ---- SelectLevel (NGUI): a button per map, the level task panel and the promotion panels ----
 	static void SelectLevel()
 	{
+		if (olderScreens)
+		{
+			OlderSelectLevel();
+			return;
+		}
 		GameObject main = Obj("Main Camera", null, typeof(Camera), typeof(AudioSource), typeof(SoundFXController));
 		main.tag = "MainCamera";
 		Add<GuideUI>(main).enabled = false;        // the guides' OnGUI layer (finger, tip board)

@@ -111,20 +111,9 @@ public static partial class Scenes
 		Label("Label", page.sureBtnLab);
 	}
 
-	// the components stand in the order of their GUI.depth (the topmost first), as the engine hands input
 	static void Shop()
 	{
-		GameObject cam = Obj("Main Camera", null, typeof(Camera), typeof(AudioSource), typeof(SoundFXController));
-		cam.tag = "MainCamera";
-		Add<UISceneLoadingMask>(cam).enabled = false;
-		Add<GuideUI>(cam).enabled = false;
-		CommonInfoBroad broad = Add<CommonInfoBroad>(cam);
-		broad.soundPlayer = cam.GetComponent<SoundFXController>();
-		broad.enabled = false;
-		MoneyPurchasePanel money = Add<MoneyPurchasePanel>(cam);
-		money.texDiamondPack = Blanks<Texture2D>("Shop/diamondPack", 6);
-		money.texGoldPack = Blanks<Texture2D>("Shop/goldPack", 4);
-		money.enabled = false;
+		GameObject cam = OnGuiCamera(true, false);
 		ShopGUI shop = Add<ShopGUI>(cam);
 		shop.playerPosition = Obj("PlayerPosition", null).transform;
 		shop.normalCategoryIcons = Blanks<Texture2D>("Shop/category", 5);

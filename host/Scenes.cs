@@ -88,6 +88,7 @@ public static partial class Scenes
 	// ---- the start ----
 	static void BeginScene()
 	{
+		olderScreens = false;
 		// GlobalPlayerInfo wakes first: it loads the texts in the player's language before the story reads them
 		GameObject global = Obj("GlobalData", null, typeof(AudioSource), typeof(SoundFXController), typeof(CommonInfoBroad), typeof(EndlessUnlock), typeof(GlobalPlayerInfo));
 		global.GetComponent<CommonInfoBroad>().soundPlayer = global.GetComponent<SoundFXController>();

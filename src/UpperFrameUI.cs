@@ -121,6 +121,12 @@ public class UpperFrameUI : MonoBehaviour
 			GetComponent<SettingPanel>().Popup(CsGUI.CRect(263f, 150f, 495f, 394f, UIRelative.AllRelative));
 		}
 		GUI.DrawTexture(CsGUI.CRect(945f, 28f, 51f, 52f, UIRelative.AllRelative), settingIcon);
+		GUI.enabled = bSignEnable;
+		if (GUI.Button(CsGUI.CRect(922f, 305f, 97f, 97f, UIRelative.AllRelative), string.Empty, optionStyle))
+		{
+			GetComponent<MenuLayoutPanel>().ShowPanel(MenuPanelID.Sign);
+		}
+		GUI.DrawTexture(CsGUI.CRect(942f, 328f, 56f, 53f, UIRelative.AllRelative), texSign);
 		GUI.enabled = true;
 		if (GUI.Button(CsGUI.CRect(922f, 105f, 97f, 97f, UIRelative.AllRelative), string.Empty, optionStyle))
 		{

@@ -153,10 +153,7 @@ public class BattleItemTests : BattlePlay
 
 	static void TapButton(string text)
 	{
-		var m = StandIn.Drawn.Select(l => System.Text.RegularExpressions.Regex.Match(l, @"^\w+ """ + text + @""" \((-?\d+),(-?\d+),(-?\d+),(-?\d+)\)")).FirstOrDefault(x => x.Success);
-		Assert.True(m != null, "no " + text + " in:\n" + string.Join("\n", StandIn.Drawn));
-		StandIn.Tap(int.Parse(m.Groups[1].Value) + int.Parse(m.Groups[3].Value) / 2f, int.Parse(m.Groups[2].Value) + int.Parse(m.Groups[4].Value) / 2f);
-		StandIn.Frame();
+		TapDrawn("\"" + text + "\"");
 	}
 
 	// the in-battle shop (OverlayPanelGUI): an item bought with gold; without the gold refused and the gold panel shown

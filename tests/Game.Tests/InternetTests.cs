@@ -283,10 +283,7 @@ public class InternetTests : Play
 	// the test clients' immediate-mode GUI: tap the middle of the control drawn with that text
 	static void Press(string text)
 	{
-		Match m = Regex.Match(StandIn.Drawn.Find(l => l.Contains("\"" + text + "\" (")), @"\((-?\d+),(-?\d+),(\d+),(\d+)\)");
-		Func<int, float> at = i => float.Parse(m.Groups[i].Value);
-		StandIn.Tap(at(1) + at(3) / 2, at(2) + at(4) / 2);
-		StandIn.Frame();
+		TapDrawn("\"" + text + "\"");
 	}
 
 	// the number drawn after that text

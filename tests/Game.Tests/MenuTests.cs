@@ -276,8 +276,7 @@ public class MenuTests : Play
 	}
 
 	// ---- 6. the older hero screen, reached by the shop's back when the shop was opened from it ----
-	[Fact]
-	public void OlderHeroScreenUnlocksAndPicksAHeroThenStartsLevelSelection()
+	void ToOlderHeroScreen()
 	{
 		ToSelectHero();
 		Click("btnShop");
@@ -285,6 +284,12 @@ public class MenuTests : Play
 		Info.lastLevelName = "SelectCharacter";
 		TapAt(CsGUI.CRect(5, 5, 97, 97));                     // the shop's back
 		WaitFor("SelectCharacter");
+	}
+
+	[Fact]
+	public void OlderHeroScreenUnlocksAndPicksAHeroThenStartsLevelSelection()
+	{
+		ToOlderHeroScreen();
 		Store.Gold = 6000;
 		TapAt(CsGUI.CRect(360, 80, 156, 155));                // Roy, locked: 5000 gold
 		Assert.Equal(2, Store.selectedCharID);
@@ -296,6 +301,53 @@ public class MenuTests : Play
 		WaitFor("SelectLevel");
 		Assert.Equal("SelectCharacter", Info.lastLevelName);
 		Assert.Equal(2, Store.selectedCharID);
+		Assert.Equal("", Errors());
+	}
+
+	// the older map view that its Start opens: a locked map only says so, an open one shows its task panel,
+	// whose Start loads the map
+	[Fact]
+	public void OlderMapViewRefusesALockedMapAndStartsAnOpenOne()
+	{
+		ToOlderHeroScreen();
+		TapAt(CsGUI.CRect(667, 680, 206, 89));                // Start
+		WaitFor("SelectLevel");
+		StandIn.Frames(30);
+		MenuLayoutPanel panel = Camera.main.GetComponent<MenuLayoutPanel>();
+		TapDrawn("[texMapLock]");                             // map 102
+		StandIn.Frames(20);
+		Assert.True(Camera.main.GetComponent<CommonInfoBroad>().enabled);
+		Assert.False(panel.enabled);
+		Assert.Equal(0, Info.currentMapID);
+		TapDrawn("\"" + StaticGameScripts.GetSceneScript("SelectLevel").GetScript("Yes") + "\"");
+		StandIn.Frames(20);
+		TapDrawn("[grade0]");                                 // map 101, not played yet
+		Assert.True(panel.enabled);
+		StandIn.Frame();                                      // the panel comes on top once it has drawn
+		TapAt(CsGUI.CRect(665, 560, 206, 89));                // the task panel's Start, through the loading page
+		WaitFor("scene_1");
+		Assert.Equal(101, Info.currentMapID);
+		Assert.Equal("scene_1", Info.nextLevelName);
+		Assert.Equal("", Errors());
+	}
+
+	// the older sign-in panel, opened from the upper frame: the day's gift once, the button off after that
+	[Fact]
+	public void OlderSignPanelGivesTheDaysGiftOnce()
+	{
+		ToOlderHeroScreen();
+		int gold = Store.Gold, diamond = Store.Diamond, signs = Store.specSignCount;
+		TapAt(CsGUI.CRect(922, 305, 97, 97));                 // the sign button
+		TapAt(CsGUI.CRect(423, 513, 206, 89));                // Get
+		Assert.Equal(gold + StaticGameData.SignReward.DailyGain1.GainGold, Store.Gold);
+		Assert.Equal(diamond + StaticGameData.GetSignReward(signs).GainMoney, Store.Diamond);
+		Assert.Equal(signs + 1, Store.specSignCount);
+		TapAt(CsGUI.CRect(667, 680, 206, 89));                // Start: the map view has the same frame
+		WaitFor("SelectLevel");
+		StandIn.Frames(30);
+		TapAt(CsGUI.CRect(922, 305, 97, 97));
+		Assert.False(Camera.main.GetComponent<MenuLayoutPanel>().enabled);
+		Assert.Equal(gold + StaticGameData.SignReward.DailyGain1.GainGold, Store.Gold);
 		Assert.Equal("", Errors());
 	}
 }

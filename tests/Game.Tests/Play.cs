@@ -4,6 +4,7 @@ using System;
 using System.IO;
 using System.Reflection;
 using System.Runtime.CompilerServices;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -78,6 +79,17 @@ public abstract class Play : IDisposable
 	{
 		StandIn.Tap(r.center.x, r.center.y);
 		StandIn.Frames(frames);
+	}
+
+	// a tap at the middle of the first control drawn as `drawn` ("text" or [texture]), then a frame
+	protected static void TapDrawn(string drawn)
+	{
+		string line = StandIn.Drawn.Find(l => l.Contains(drawn + " ("));
+		Assert.True(line != null, "no " + drawn + " in:\n" + string.Join("\n", StandIn.Drawn));
+		Match m = Regex.Match(line.Substring(line.IndexOf(drawn + " (")), @"\((-?\d+),(-?\d+),(\d+),(\d+)\)");
+		Func<int, float> at = i => float.Parse(m.Groups[i].Value);
+		StandIn.Tap(at(1) + at(3) / 2, at(2) + at(4) / 2);
+		StandIn.Frame();
 	}
 
 	protected static void WaitFor(string scene)
