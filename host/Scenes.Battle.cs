@@ -51,6 +51,13 @@ public static partial class Scenes
 		StandIn.Prefabs["Item/Grenade_2"] = g => { g.AddComponent<Rigidbody>(); g.AddComponent<SphereCollider>(); Add<Grenade>(g).explosionPrefab = Template("Battle/Explosion"); };
 		StandIn.Prefabs["Battle/wings_1"] = g => g.AddComponent<Animation>();
 		StandIn.Prefabs["Item/BoxWeapon"] = g => Obj("box", g, typeof(ParticleSystem), typeof(BoxCollider), typeof(HeroChangeGun));
+		StandIn.Prefabs["FunctionPanel/GetWeapoonAni"] = g =>
+		{
+			ShowChangeGun show = Add<ShowChangeGun>(g);
+			show.weaponInfo = Obj("WeaponInfo", g);
+			Label("Label", show.weaponInfo);
+			show.effect = Add<UITexture>(Obj("Effect", g));
+		};
 		StandIn.Prefabs["Battle/fx_leida"] = g => g.AddComponent<ParticleSystem>();
 		StandIn.Prefabs["Battle/CollectBox"] = g => g.AddComponent<BoxCollider>();
 		StandIn.Prefabs["Battle/Explosion"] = g => { g.AddComponent<ParticleSystem>(); g.AddComponent<Animation>(); g.AddComponent<SphereCollider>(); };   // the blast's trigger (ExplosionDmg)
@@ -108,10 +115,10 @@ public static partial class Scenes
 		GlobalPlayerInfo info = GameObject.Find("GlobalData").GetComponent<GlobalPlayerInfo>();
 		GameObject cam = Obj("Main Camera", null, typeof(Camera), typeof(AudioSource), typeof(Animation));
 		cam.tag = "MainCamera";
-		// the NGUI root is the camera's first child (BattleSceneNGUI.Start lifts it out)
-		GameObject root = Obj("UI Root", cam);
-		GameObject ngui = Obj("NGUICamera", root, typeof(Camera));
-		GameObject panel = Obj("Panel", ngui, typeof(UIPanel));
+		// the NGUI root is the camera's first child (BattleSceneNGUI.Start lifts it out; the trial gun box finds its panel by path)
+		GameObject root = Obj("BattleScene UI Root (2D)", cam);
+		GameObject ngui = Obj("Camera", root, typeof(Camera));
+		GameObject panel = Obj("Panel", Obj("Anchor", ngui), typeof(UIPanel));
 		foreach (MapData m in AllMaps())
 		{
 			AnimationClip clip = (AnimationClip)Resources.Load("Camera Animation" + m.mapID, typeof(AnimationClip));

@@ -43,6 +43,20 @@ public class HeroChangeGun : MonoBehaviour
     private GameObject MyPlayer;
     private GameObject btnPause;
 
+    //英雄碰到箱子：换上体验武器
+    void OnTriggerEnter(Collider other)
+    {
+        if (other.gameObject.tag != "Player" || boxWeaponInfo != null)
+            return;
+        BoxWeaponBuff boxWeaponBuff = new BoxWeaponBuff();
+        boxWeaponBuff.PlayerName = PlayerStoreData.Instance.SelectedChar.charName;
+        boxWeaponBuff.WeaponId = CsConst.ExperienceWeaponId;
+        boxWeaponBuff.WeaponName = CsConst.ExperienceWeaponName;
+        boxWeaponBuff.WeaponType = CsConst.ExperienceWeaponType;
+        boxWeaponBuff.DurationTime = CsConst.DurationTime;
+        GetBoxWeaponInfo(boxWeaponBuff);
+    }
+
     public void GetBoxWeaponInfo(BoxWeaponBuff boxWeaponBuff)
     {
         MyPlayer = GameObject.FindGameObjectWithTag("Player");

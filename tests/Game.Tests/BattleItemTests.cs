@@ -280,4 +280,24 @@ public class BattleItemTests : BattlePlay
 		Assert.Contains(StandIn.Drawn, l => l.Contains("Cancel | "));
 		Assert.True(Errors() == "", Errors());
 	}
+
+	// job 9: the survival map's trial gun box, ten seconds in: the hero who walks into it fights with the trial
+	// gun for its time (the lent gun leaves the pack at once), then has his own gun again
+	[Fact]
+	public void TrialGunBoxLendsItsGunForItsTimeThenGivesTheHeroHisOwnBack()
+	{
+		EnterBattle(CsConst.ProperMapId);
+		int own = PlayerStoreData.Instance.SelectedChar.outfit.currentGunID;
+		GameObject box = null;
+		Assert.True(RunUntil(() => (box = GameObject.Find("WeaponInBox/box")) != null, 15), Errors());
+		Assert.True(PlayerStoreData.Instance.HasGun(CsConst.ExperienceWeaponId));
+		box.SendMessage("OnTriggerEnter", Hero.GetComponent<Collider>());
+		StandIn.Frame();                                      // the old hero goes at the frame's end
+		Assert.Equal(CsConst.ExperienceWeaponId, Status.gamingCharData.gunID);
+		Assert.False(PlayerStoreData.Instance.HasGun(CsConst.ExperienceWeaponId));
+		Assert.True(RunUntil(() => Status.gamingCharData.gunID == own, CsConst.DurationTime + 5), Errors());
+		Assert.True(RunUntil(() => Hero.GetComponent<PadInput>().enabled, 5));
+		Assert.NotNull(GameObject.Find("btnPause"));
+		Assert.True(Errors() == "", Errors());
+	}
 }
