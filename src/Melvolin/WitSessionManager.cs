@@ -270,11 +270,11 @@ namespace Melvolin
             sSocket.ReceiveCB = OnSessionRead;
 
             pSession.Init(sSocket, sAddr, WitSessionType.PEER, null);
-            pSession.StartRecieve();
 
             pSession.State = SessionState.STATE_ACTIVATED;
 
             OnSessionStart(iSid, pSession);
+            pSession.StartRecieve();   // 登记后再收：先到的协议要能找到会话
 
             return false;
         }

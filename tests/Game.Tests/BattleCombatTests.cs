@@ -74,8 +74,9 @@ public class BattleCombatTests : BattlePlay
 		Assert.IsType<SingleHandGun>(gun);
 		int exp = PlayerStoreData.Instance.Exp, level = PlayerStoreData.Instance.Level;
 		int shots = 0;
-		while (status.alive && shots < 40)
+		while (status.alive && shots < 40)   // asked right after the hit: a dead zombie soon rises again from the pool
 		{
+			StandIn.Frames(2);
 			float hp = status.currentHealth;
 			Push(true, 2);
 			shots++;
@@ -85,7 +86,6 @@ public class BattleCombatTests : BattlePlay
 			Assert.True(HitWhenReached(zombie));
 			Assert.False(bullet.enabled);   // it does not go through
 			Assert.Equal(System.Math.Max(hp - dmg, 0), System.Math.Max(status.currentHealth, 0), 3);
-			StandIn.Frames(2);
 		}
 		Assert.False(status.alive);
 		Assert.True(status.currentHealth <= 0);

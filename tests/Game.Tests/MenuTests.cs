@@ -350,4 +350,35 @@ public class MenuTests : Play
 		Assert.Equal(gold + StaticGameData.SignReward.DailyGain1.GainGold, Store.Gold);
 		Assert.Equal("", Errors());
 	}
+
+	// the older map view after a battle left unwon from its task panel: with map 204 open it offers the
+	// failed battle's sale (SalePromotion's board); with 203 open and six minutes played, the item discount
+	[Theory]
+	[InlineData(204, 0, false)]
+	[InlineData(203, 360, true)]
+	public void OlderMapViewAfterABattleOffersTheSaleOrTheDiscount(int open, int playedSeconds, bool discount)
+	{
+		ToOlderHeroScreen();
+		Store.remainGuides.Clear();                           // past the first battle's guides
+		Store.UnlockMap(open);
+		Store.Level = 5;                                      // the discounted pack's level
+		Info.playTimeInSec = playedSeconds;
+		Info.playedSceneCountSinceLastPromote = 0;
+		TapAt(CsGUI.CRect(667, 680, 206, 89));                // Start
+		WaitFor("SelectLevel");
+		StandIn.Frames(30);
+		TapDrawn("[grade0]");                                 // the first open map in view
+		StandIn.Frame();
+		TapAt(CsGUI.CRect(665, 560, 206, 89));                // the task panel's Start
+		Assert.True(RunUntil(() => Application.loadedLevelName == Info.nextLevelName && GameObject.FindGameObjectWithTag("Player").GetComponent<PadInput>().enabled, 20), Errors());
+		Assert.True(StandIn.Click("btnPause"));
+		StandIn.Frame();
+		TapAt(CsGUI.CRect(225, 575, 206, 89), 2);             // the pause panel's Exit
+		WaitFor("SelectLevel");
+		StandIn.Frames(30);
+		Assert.Equal(discount, Camera.main.GetComponent<ItemDiscount>().enabled);
+		string buy = "button \"" + StaticGameScripts.GetSceneScript("Global").GetScript("Buy") + "\"";
+		Assert.Equal(!discount, Camera.main.GetComponent<CommonInfoBroad>().enabled && StandIn.Drawn.Exists(l => l.StartsWith(buy)));
+		Assert.Equal("", Errors());
+	}
 }
