@@ -125,6 +125,7 @@ public class UpperFrameUI : MonoBehaviour
 		if (GUI.Button(CsGUI.CRect(922f, 305f, 97f, 97f, UIRelative.AllRelative), string.Empty, optionStyle))
 		{
 			GetComponent<MenuLayoutPanel>().ShowPanel(MenuPanelID.Sign);
+			bSignEnable = false;
 		}
 		GUI.DrawTexture(CsGUI.CRect(942f, 328f, 56f, 53f, UIRelative.AllRelative), texSign);
 		GUI.enabled = true;

@@ -331,7 +331,8 @@ public class MenuTests : Play
 		Assert.Equal("", Errors());
 	}
 
-	// the older sign-in panel, opened from the upper frame: the day's gift once, the button off after that
+	// the older sign-in panel, opened from the upper frame: the day's gift once, the button off after that,
+	// and off on the next screen
 	[Fact]
 	public void OlderSignPanelGivesTheDaysGiftOnce()
 	{
@@ -342,6 +343,8 @@ public class MenuTests : Play
 		Assert.Equal(gold + StaticGameData.SignReward.DailyGain1.GainGold, Store.Gold);
 		Assert.Equal(diamond + StaticGameData.GetSignReward(signs).GainMoney, Store.Diamond);
 		Assert.Equal(signs + 1, Store.specSignCount);
+		TapAt(CsGUI.CRect(922, 305, 97, 97));                 // again: off
+		Assert.False(Camera.main.GetComponent<MenuLayoutPanel>().enabled);
 		TapAt(CsGUI.CRect(667, 680, 206, 89));                // Start: the map view has the same frame
 		WaitFor("SelectLevel");
 		StandIn.Frames(30);
@@ -379,6 +382,27 @@ public class MenuTests : Play
 		Assert.Equal(discount, Camera.main.GetComponent<ItemDiscount>().enabled);
 		string buy = "button \"" + StaticGameScripts.GetSceneScript("Global").GetScript("Buy") + "\"";
 		Assert.Equal(!discount, Camera.main.GetComponent<CommonInfoBroad>().enabled && StandIn.Drawn.Exists(l => l.StartsWith(buy)));
+		Assert.Equal("", Errors());
+	}
+
+	// the older map view's new-item alert (scene 4 open, two maps played since the last): a skill the hero's
+	// level allows and he lacks; its tap opens the shop at that skill
+	[Fact]
+	public void OlderMapViewAlertsANewSkillAndOpensTheShopAtIt()
+	{
+		ToOlderHeroScreen();
+		Store.UnlockMap(401);
+		Info.playedSceneCountSinceLastAlert = 2;
+		TapAt(CsGUI.CRect(667, 680, 206, 89));                // Start
+		WaitFor("SelectLevel");
+		Assert.True(RunUntil(() => Camera.main.GetComponent<NewShopItemAlert>().enabled, 2));
+		StandIn.Frames(60);                                   // slid in
+		SkillData skill = StaticGameData.CharSkillData[Store.selectedCharID].Find(d => !Store.SelectedChar.HasSkill(d.SkillID) && Store.Level >= d.GetUpgradeLv(1));
+		TapDrawn("[texPanelBg]");
+		WaitFor("Shop");
+		Assert.Equal(ShopCategory.Skill, Info.shopSceneInfo.defaultCategory);
+		Assert.Equal(skill.SkillID, Info.shopSceneInfo.defaultItemID);
+		Assert.Equal(0, Info.playedSceneCountSinceLastAlert);
 		Assert.Equal("", Errors());
 	}
 }
