@@ -304,6 +304,20 @@ public class MenuTests : Play
 		Assert.Equal("", Errors());
 	}
 
+	// the older achievements list, opened from the upper frame's trophy, closed by its X
+	[Fact]
+	public void OlderAchievementsPanelListsTheAchievementsAndCloses()
+	{
+		ToOlderHeroScreen();
+		MenuLayoutPanel panel = Camera.main.GetComponent<MenuLayoutPanel>();
+		TapAt(CsGUI.CRect(922, 105, 97, 97));                 // the trophy
+		Assert.True(panel.enabled);
+		Assert.Contains(StaticGameData.AchievementList, a => StandIn.Drawn.Exists(l => l.StartsWith("label \"" + a.Name + "\"")));
+		TapAt(CsGUI.CRect(845, 77, 77, 77));                  // X
+		Assert.False(panel.enabled);
+		Assert.Equal("", Errors());
+	}
+
 	// the older map view that its Start opens: a locked map only says so, an open one shows its task panel,
 	// whose Start loads the map
 	[Fact]
