@@ -265,13 +265,10 @@ public static partial class Scenes
 		Label("Label", strings.CloseButton);
 		foreach (string b in new[] { "BigBack", "BigBack2" })
 			Obj(b, anchor, typeof(UITexture));
+		Widgets(strings, tasks);
 		foreach (FieldInfo f in typeof(TaskStringAll).GetFields())
 		{
-			if (f.FieldType == typeof(UILabel))
-				f.SetValue(strings, Label(f.Name, tasks));
-			else if (f.FieldType == typeof(UITexture))
-				f.SetValue(strings, Add<UITexture>(Obj(f.Name, tasks)));
-			else if (f.FieldType == typeof(List<UILabel>))
+			if (f.FieldType == typeof(List<UILabel>))
 				f.SetValue(strings, new List<UILabel> { Label(f.Name + 0, tasks), Label(f.Name + 1, tasks), Label(f.Name + 2, tasks) });
 			else if (f.FieldType == typeof(List<UITexture>))
 				f.SetValue(strings, new List<UITexture>());

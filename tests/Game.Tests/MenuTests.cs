@@ -286,6 +286,14 @@ public class MenuTests : Play
 		WaitFor("SelectCharacter");
 	}
 
+	// the older hero screen's Start, and the older map view it opens, settled
+	void ToOlderMapView()
+	{
+		TapAt(CsGUI.CRect(667, 680, 206, 89));
+		WaitFor("SelectLevel");
+		StandIn.Frames(30);
+	}
+
 	[Fact]
 	public void OlderHeroScreenUnlocksAndPicksAHeroThenStartsLevelSelection()
 	{
@@ -297,8 +305,7 @@ public class MenuTests : Play
 		TapAt(CsGUI.CRect(550, 460, 206, 89));                // Yes
 		Assert.False(Store.charData[1].isLocked);
 		Assert.Equal(1000, Store.Gold);
-		TapAt(CsGUI.CRect(667, 680, 206, 89));                // Start
-		WaitFor("SelectLevel");
+		ToOlderMapView();
 		Assert.Equal("SelectCharacter", Info.lastLevelName);
 		Assert.Equal(2, Store.selectedCharID);
 		Assert.Equal("", Errors());
@@ -324,9 +331,7 @@ public class MenuTests : Play
 	public void OlderMapViewRefusesALockedMapAndStartsAnOpenOne()
 	{
 		ToOlderHeroScreen();
-		TapAt(CsGUI.CRect(667, 680, 206, 89));                // Start
-		WaitFor("SelectLevel");
-		StandIn.Frames(30);
+		ToOlderMapView();
 		MenuLayoutPanel panel = Camera.main.GetComponent<MenuLayoutPanel>();
 		TapDrawn("[texMapLock]");                             // map 102
 		StandIn.Frames(20);
@@ -359,9 +364,7 @@ public class MenuTests : Play
 		Assert.Equal(signs + 1, Store.specSignCount);
 		TapAt(CsGUI.CRect(922, 305, 97, 97));                 // again: off
 		Assert.False(Camera.main.GetComponent<MenuLayoutPanel>().enabled);
-		TapAt(CsGUI.CRect(667, 680, 206, 89));                // Start: the map view has the same frame
-		WaitFor("SelectLevel");
-		StandIn.Frames(30);
+		ToOlderMapView();                                     // the same upper frame
 		TapAt(CsGUI.CRect(922, 305, 97, 97));
 		Assert.False(Camera.main.GetComponent<MenuLayoutPanel>().enabled);
 		Assert.Equal(gold + StaticGameData.SignReward.DailyGain1.GainGold, Store.Gold);
@@ -381,9 +384,7 @@ public class MenuTests : Play
 		Store.Level = 5;                                      // the discounted pack's level
 		Info.playTimeInSec = playedSeconds;
 		Info.playedSceneCountSinceLastPromote = 0;
-		TapAt(CsGUI.CRect(667, 680, 206, 89));                // Start
-		WaitFor("SelectLevel");
-		StandIn.Frames(30);
+		ToOlderMapView();
 		TapDrawn("[grade0]");                                 // the first open map in view
 		StandIn.Frame();
 		TapAt(CsGUI.CRect(665, 560, 206, 89));                // the task panel's Start
@@ -407,8 +408,7 @@ public class MenuTests : Play
 		ToOlderHeroScreen();
 		Store.UnlockMap(401);
 		Info.playedSceneCountSinceLastAlert = 2;
-		TapAt(CsGUI.CRect(667, 680, 206, 89));                // Start
-		WaitFor("SelectLevel");
+		ToOlderMapView();
 		Assert.True(RunUntil(() => Camera.main.GetComponent<NewShopItemAlert>().enabled, 2));
 		StandIn.Frames(60);                                   // slid in
 		SkillData skill = StaticGameData.CharSkillData[Store.selectedCharID].Find(d => !Store.SelectedChar.HasSkill(d.SkillID) && Store.Level >= d.GetUpgradeLv(1));
