@@ -78,7 +78,7 @@ public class PadInput : MonoBehaviour {
 		actualButtonMoveRange = ctrlButtonMoveRange * CsGUI.YRate;
 		sqrActualButtonMoveRange = actualButtonMoveRange * actualButtonMoveRange;
 		sqrActualButtonActiveRange = ctrlButtonActiveRange * CsGUI.YRate * ctrlButtonActiveRange * CsGUI.YRate;
-		autoAimAngleRangeInCos = Mathf.Cos(0.5f * autoAimAngleRange);
+		autoAimAngleRangeInCos = Mathf.Cos(0.5f * autoAimAngleRange * Mathf.Deg2Rad);
 		sqrAutoAimDistanceRange = autoAimDistanceRange * autoAimDistanceRange;
 		Input.multiTouchEnabled = true;
 	}

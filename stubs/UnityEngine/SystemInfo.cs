@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine.SystemInfo and Ping: a device id that stays the same from run to run
-// (derived from the machine name), and a real ICMP ping run on a thread (time -1 on failure).
+// (derived from the machine name), and a real ICMP ping run on a thread (done only on a reply;
+// without one it stays not done, time -1).
 using System;
 using System.Security.Cryptography;
 using System.Text;
@@ -26,10 +27,13 @@ namespace UnityEngine
                 try
                 {
                     var reply = new System.Net.NetworkInformation.Ping().Send(address, 1000);
-                    if (reply.Status == System.Net.NetworkInformation.IPStatus.Success) time = (int)reply.RoundtripTime;
+                    if (reply.Status == System.Net.NetworkInformation.IPStatus.Success)
+                    {
+                        time = (int)reply.RoundtripTime;
+                        done = true;
+                    }
                 }
                 catch (Exception) { }
-                done = true;
             }) { IsBackground = true }.Start();
         }
     }

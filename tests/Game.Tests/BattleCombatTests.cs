@@ -96,6 +96,28 @@ public class BattleCombatTests : BattlePlay
 		Assert.Equal("", Errors());
 	}
 
+	// the fire pad's auto-aim (a 90° range) turns to a zombie within 45° of the push, not to one beyond
+	[Fact]
+	public void FirePadAimsAtAZombieWithinHalfTheAutoAimRangeOnly()
+	{
+		EnterBattle(101);
+		GameObject hero = Hero;
+		hero.transform.position = far;
+		PlayerMovementMoter moter = hero.GetComponent<PlayerMovementMoter>();
+		Vector3 up = ScreenUp;
+		GameObject zombie = LiveZombie();
+		foreach (float angle in new[] { 50f, 40f })
+		{
+			Vector3 toZombie = Quaternion.AngleAxis(angle, Vector3.up) * up;
+			zombie.transform.position = hero.transform.position + toZombie * 5;
+			Push(true, 1);
+			Vector3 aimed = angle < 45 ? toZombie : up;
+			Assert.True(Vector3.Dot(moter.FaceDir, aimed) > 0.999f, angle + "°: " + moter.FaceDir);
+			StandIn.RunFor(1);
+		}
+		Assert.Equal("", Errors());
+	}
+
 	// job 3: each gun kind as the heroes carry it: a push of the fire pad spends rounds; an empty magazine
 	// reloads (at once for the single-shot guns, at the next pull of the trigger for the automatic ones:
 	// that pull fires nothing) and is full again when the reload ends
