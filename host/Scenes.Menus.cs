@@ -74,7 +74,8 @@ public static partial class Scenes
 		Label("Label", Button("btnClickSureBtn", name, multi, "InputName"));
 		Label("WarnName_head_00", name);
 		Label("WarnName_head_01", name);
-		Label("Label", Obj("InputName", name));
+		UILabel input = Label("Label", Obj("InputName", name));
+		Add<SetDefaultName>(input.gameObject).nameLabel = input;
 		GameObject pass = Obj("MuitGamePass", anchor, typeof(UIPanel), typeof(BoxCollider));
 		Label("Label", Button("btnPassPanelSure", pass, multi, "InputPassWord"));
 		Label("Label", Button("btnPassPanelClose", pass, multi, "InputPassWord"));

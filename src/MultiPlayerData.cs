@@ -32,9 +32,12 @@ public class MultiPlayerData
         get { return info.m_iId; }
     }
 
-    // 按角色与枪械生成模型；其他玩家的模型放在otherPlayer层
+    // 按角色与枪械生成模型；自己沿用选人时留下的公用角色（退出房间时只移开不销毁）；其他玩家的模型放在otherPlayer层
     public GameObject GenerateModel(bool isMyPlayer)
     {
+        charModel = isMyPlayer ? GameObject.FindGameObjectWithTag("Player") : null;
+        if (charModel != null)
+            return charModel;
         WeaponData weaponData = StaticGameData.GetWeaponData(charData.gunID);
         string charName = PlayerStoreData.Instance.charData[charData.charID - 1].charName;
         charModel = CharacterModelManager.CreateNewCharacter(charName + "-" + weaponData.weaponType, weaponData);

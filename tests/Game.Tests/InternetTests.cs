@@ -90,13 +90,10 @@ public class InternetTests : Play
 
 	static string Text(string key) { return StaticGameScripts.GetSceneScript("Lobby").GetScript(key); }
 
-	// the menus' part: Internet chosen, a name given, a hero chosen, Start -> the Lobby, which enters the server
+	// the menus' part: Internet chosen, the name given, a hero chosen, Start -> the Lobby, which enters the server
 	void EnterLobby(string name)
 	{
-		Start();
-		GlobalPlayerInfo.Instance.currentGameMode = GameMode.InterGame;
-		PlayerStoreData.Instance.playerName = name;
-		Application.LoadLevel("Lobby");
+		MenusToLobby("InternetBtn", name);
 		Assert.True(Until(() => NetworkManager.Instance.PlayerID != 0));
 	}
 

@@ -125,13 +125,10 @@ public class LanTests : Play
 		}
 	}
 
-	// the menus' part: WLAN chosen, a name given, a hero chosen, Start -> the Lobby
+	// the menus' part: WLAN chosen, the name given, a hero chosen, Start -> the Lobby
 	void EnterLobby(string name)
 	{
-		Start();
-		GlobalPlayerInfo.Instance.currentGameMode = GameMode.LANGame;
-		PlayerStoreData.Instance.playerName = name;
-		Application.LoadLevel("Lobby");
+		MenusToLobby("WlanBtn", name);
 		Until(() => LobbyData != null && LobbyData.LocalIP != null);
 	}
 

@@ -67,6 +67,22 @@ public abstract class Play : IDisposable
 		StandIn.Frame();
 	}
 
+	// the player's way to the Lobby: the main menu's multiplayer, WLAN or Internet (`line`), the name panel
+	// with the profile's name, a hero, Start
+	protected static void MenusToLobby(string line, string name)
+	{
+		PlayerStoreData.Instance.firstPlayGame = false;
+		PlayerStoreData.Instance.playerName = name;
+		Start();
+		SkipToMainMenu();
+		Click("btnMuitGame");
+		Click(line);
+		Click("btnCanelNamePanel");
+		WaitFor("SelectHero");
+		Click("btnStart");
+		WaitFor("Lobby");
+	}
+
 	// NGUI's click on the active object of that name, then a frame
 	protected static void Click(string name)
 	{
