@@ -43,12 +43,16 @@ public static partial class Scenes
 
 		SettingSenceWords words = Obj("Panel", anchor, typeof(SettingSenceWords)).GetComponent<SettingSenceWords>();
 		words.LogoPic = Add<UITexture>(Obj("Logo", anchor));
+		words.SingleGameWord = Label("SingleGameWord", single);
+		words.ChallengeWord = Label("ChallengeWord", challenge);
+		words.MuitGameWord = Label("MuitGameWord", multi);
+		UILabel settingWord = Label("SettingWord", setting);
 		foreach (StartSenceEventHandle h in new[] { handle, multi.GetComponent<StartSenceEventHandle>() })
 		{
-			h.SingleGameWord = words.SingleGameWord = Label("SingleGameWord", single);
-			h.ChallengeWord = words.ChallengeWord = Label("ChallengeWord", challenge);
-			h.MuitGameWord = words.MuitGameWord = Label("MuitGameWord", multi);
-			h.settingStr = Label("SettingWord", setting);
+			h.SingleGameWord = words.SingleGameWord;
+			h.ChallengeWord = words.ChallengeWord;
+			h.MuitGameWord = words.MuitGameWord;
+			h.settingStr = settingWord;
 		}
 		Add<UIMuneScript>(anchor).btnEnableState = challenge.GetComponent<UIImageButton>();
 
@@ -328,7 +332,8 @@ public static partial class Scenes
 		gift.getGainBtn = Button("btnGetGain", bags, handler, "ReceiveDailyGain");
 		Label("Label", Button("btnSignClose", p, handler, "CloseSignPanel"));
 		GameObject week = Obj("WeekHandler", Obj("Group", Obj("Weeks", p)), typeof(AllFunctionBtnClick));
-		Label("Label", Button("btnWeek1", week, week, "WeekButtonClick")).text = "第1周";
+		// the tab's label in the form WeekButtonClick parses for the player's language
+		Label("Label", Button("btnWeek1", week, week, "WeekButtonClick")).text = GlobalPlayerInfo.Instance.Language == ScriptLanguage.English ? "Week 1" : "第1周";
 	}
 
 	static void AchievementPanel(GameObject p)

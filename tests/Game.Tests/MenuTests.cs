@@ -229,6 +229,27 @@ public class MenuTests : Play
 		Assert.Equal("", Errors());
 	}
 
+	// in English the week tab's label ends with its number, which its click reads
+	[Fact]
+	public void WeekTabShowsItsWeekInEnglish()
+	{
+		Application.systemLanguage = SystemLanguage.English;
+		try
+		{
+			ToSelectHero();
+			Click("GiftBack");
+			UILabel bag = GameObject.Find("Bag0").GetComponent<UILabel>();
+			bag.text = "";
+			Click("btnWeek1");
+			Assert.Equal("x100  x0", bag.text);
+			Assert.Equal("", Errors());
+		}
+		finally
+		{
+			Application.systemLanguage = SystemLanguage.Chinese;
+		}
+	}
+
 	// ---- 10. today's tasks: shown on the level's task panel, a finished one pays once ----
 	[Fact]
 	public void AFinishedTaskPaysItsRewardOnce()
