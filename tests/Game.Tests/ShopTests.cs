@@ -274,6 +274,18 @@ public class ShopTests : Play
 		Assert.True(Errors() == "", Errors());
 	}
 
+	// a new day's wheel as saved: each of its 16 places holds one prize, no prize twice
+	[Fact]
+	public void FreshWheelHoldsSixteenDifferentPrizes()
+	{
+		Profile(0, 0);
+		EnterWheel();
+		System.Xml.Linq.XElement[] saved = System.Xml.Linq.XDocument.Load(GameObject.Find("LuckWheel").GetComponent<ProductionBoutiques>().FliePath).Root.Elements("TempItem").ToArray();
+		Assert.Equal(Enumerable.Range(1, 16), saved.Select(e => int.Parse(e.Attribute("PositionNumber").Value)).OrderBy(p => p));
+		Assert.Equal(16, saved.Select(e => e.Attribute("Id").Value).Distinct().Count());
+		Assert.Equal("", Errors());
+	}
+
 	[Fact]
 	public void WheelRefusesSpinsRefreshAndBoostWithoutDiamonds()
 	{
