@@ -423,7 +423,7 @@ public class ShopTests : Play
 		ClickOn("btnBuyDiamond");
 		ClickOn("btnAddUp");                                 // the gifts: the first-charge tier first
 		Assert.Equal(T("FirstChongZhiTiShi", "SignPanel"), GameObject.Find("Gift1").GetComponent<PrizeItemInfo>().RevealStr.text);
-		Assert.Equal(T("OneChongZhi", "SignPanel") + 105 + T("Diamonds", "SignPanel"), GameObject.Find("Gift2").GetComponent<PrizeItemInfo>().RevealStr.text);
+		Assert.Equal("单笔充值105钻石", GameObject.Find("Gift2").GetComponent<PrizeItemInfo>().RevealStr.text);   // the tests read the Chinese texts
 		Assert.Equal(new[] { T("ToUnlock", "SelectCharacter") + T("CharName4", "SelectCharacter"), "3", "0", "1000" }, Gifts());
 		ClickOn("Gift2");                                    // gun 22, 3 + 3 items, 2000 gold
 		Assert.Equal(new[] { T("ZhanDouLi", "SignPanel") + 31, "3", "3", "0", "2000" }, Gifts());
