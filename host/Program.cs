@@ -3,6 +3,7 @@
 //   tap X Y      a touch at (X, Y) in GUI coordinates (origin top-left), as `screen` prints them
 //   click NAME   NGUI's OnClick on the active object of that name
 //   key NAME     a key for one frame (e.g. Escape)
+//   type NAME TEXT  TEXT typed into the input field NAME (the label under it); `type NAME` empties it
 //   wait SECONDS let the game run before the next line is read
 //   screen       what the last frame drew (GUI labels and buttons, the active NGUI labels)
 //   quit
@@ -50,12 +51,22 @@ public static class Program
 		case "tap": StandIn.Tap(float.Parse(w[1]), float.Parse(w[2])); break;
 		case "click": if (!StandIn.Click(w[1])) Console.WriteLine("no active object named " + w[1]); break;
 		case "key": StandIn.Key((KeyCode)Enum.Parse(typeof(KeyCode), w[1])); break;
+		case "type": Type(w[1], string.Join(" ", w, 2, w.Length - 2)); break;
 		case "wait": waitFrames = (int)(float.Parse(w[1]) * 30); break;
 		case "screen": Screen(); break;
 		case "quit": return false;
-		default: Console.WriteLine("tap X Y | click NAME | key NAME | wait SECONDS | screen | quit"); break;
+		default: Console.WriteLine("tap X Y | click NAME | key NAME | type NAME TEXT | wait SECONDS | screen | quit"); break;
 		}
 		return true;
+	}
+
+	public static void Type(string name, string text)
+	{
+		GameObject g = GameObject.Find(name);
+		if (g == null)
+			Console.WriteLine("no active object named " + name);
+		else
+			g.GetComponentInChildren<UILabel>().text = text;
 	}
 
 	static void Screen()

@@ -85,7 +85,7 @@ public class MenuTests : Play
 		Click(line);
 		Assert.Equal(line == "WlanBtn" ? GameMode.LANGame : GameMode.InterGame, Info.currentGameMode);
 		Assert.True(GameObject.Find("MuitGameName").GetComponent<UIPanel>().enabled);
-		GameObject.Find("InputName").GetComponentInChildren<UILabel>().text = name;
+		Program.Type("InputName", name);
 		Click("btnCanelNamePanel");
 		StandIn.Frames(3);
 		Assert.Equal(accepted ? "SelectHero" : "MainMenu", Application.loadedLevelName);
