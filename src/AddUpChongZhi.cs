@@ -341,7 +341,7 @@ public class AddUpChongZhi : MonoBehaviour {
             //领取累计充值信息
             UIEventListener.Get(btnGetGift).onClick = GetAllChongZhiItem;
         }
-        if (tempDiamond - CsConst.CommodityDiamondNum[clickId] >= 0 && 
+        else if (tempDiamond - CsConst.CommodityDiamondNum[clickId] >= 0 && 
             !PlayerStoreData.Instance.AddUpGetPrizeStates[clickId] && PlayerStoreData.Instance.PrizeHaveOrNo[clickId])
         {
             if (!PlayerStoreData.Instance.AddUpGetPrizeStates[clickId])
