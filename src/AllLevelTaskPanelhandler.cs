@@ -168,7 +168,7 @@ public class AllLevelTaskPanelhandler : MonoBehaviour
             mission.ChaepScaleStr = "-" + SaleWeapon.discount.ToString() + "%";
             mission.ChaepItemName = SaleWeapon.WeaponName;
 
-            mission.ItemBigTu = (Texture)Resources.Load("Shop/bg_" + SaleWeapon.id) as Texture;
+            mission.ItemBigTu = (Texture)Resources.Load("Shop/bg_" + SaleWeapon.modelName) as Texture;
 
             mission.PanelSelf = CommoditymarketPanel;
             mission.TokenPic =SaleWeapon.payType==0? TuGold:TuDiamond;
@@ -246,6 +246,7 @@ public class AllLevelTaskPanelhandler : MonoBehaviour
     private void DecideDiscountItem()
     {
         SaleWeapon = null;
+        discountItem = null;
         //武器限定
         CharacterShopData weaponsShops = StaticGameData.ShopWeapons[GameObject.Find("GlobalData").GetComponent<GlobalPlayerInfo>().SelectedCharID];
         WeaponData currentWeaponData = StaticGameData.GetWeaponData(PlayerStoreData.Instance.SelectedChar.outfit.currentGunID);
@@ -272,12 +273,13 @@ public class AllLevelTaskPanelhandler : MonoBehaviour
                     }
                 }
 
-        if (SaleWeapon != null && UnityEngine.Random.value < weaponDiscountRate)
+        if (SaleWeapon != null && (itemP.Count == 0 || UnityEngine.Random.value < weaponDiscountRate))
         {
             discountPrice = (int)(SaleWeapon.Price * (100 - SaleWeapon.discount) / 100.0f);
         }
-        else
+        else if (itemP.Count > 0)
         {
+            SaleWeapon = null;
             discountItem = itemP[UnityEngine.Random.Range(0, itemP.Count)];
             discountPrice = (int)(discountItem.Price * (100 - discountItem.discountRate) / 100.0f);
 
@@ -289,7 +291,7 @@ public class AllLevelTaskPanelhandler : MonoBehaviour
         PlayerStoreData shopData = PlayerStoreData.Instance;
         if (packData.BuyType == 0)
         {
-            if (shopData.Gold >= packData.Price)
+            if (shopData.Gold >= discountPrice)
             {
                 shopData.Gold -= discountPrice;
                 StoreItem(packData);
@@ -305,7 +307,7 @@ public class AllLevelTaskPanelhandler : MonoBehaviour
         }
         else
         {
-            if (shopData.Diamond >= packData.Price)
+            if (shopData.Diamond >= discountPrice)
             {
                 shopData.Diamond -= discountPrice;
                 StoreItem(packData);
@@ -346,7 +348,7 @@ public class AllLevelTaskPanelhandler : MonoBehaviour
 
         if (weaponData.payType == 0)
         {
-            if (shopData.Gold >= weaponData.Price)
+            if (shopData.Gold >= discountPrice)
             {
                 shopData.Gold -= discountPrice;
                 PlayerStoreData.Instance.BuyGun(weaponData.id);
@@ -361,7 +363,7 @@ public class AllLevelTaskPanelhandler : MonoBehaviour
         }
         else
         {
-            if (shopData.Diamond >= weaponData.Price)
+            if (shopData.Diamond >= discountPrice)
             {
                 shopData.Diamond -= discountPrice;
                 PlayerStoreData.Instance.BuyGun(weaponData.id);

@@ -421,6 +421,28 @@ public class MenuTests : Play
 		Assert.Equal("", Errors());
 	}
 
+	// the map view after a long battle: no discounted pack below its level offers nothing (and throws nothing);
+	// at its level the pack is offered and sells at the discounted price
+	[Fact]
+	public void MapViewAfterALongBattleSellsADiscountedPackOnlyWhenOneIsOpen()
+	{
+		ToSelectLevel();
+		Store.UnlockMap(203);
+		foreach (int level in new[] { 1, 5 })
+		{
+			Store.Level = level;
+			Info.lastLevelName = "BattleScene";
+			Info.playTimeInSec = 360;
+			Application.LoadLevel("SelectLevel");
+			StandIn.Frames(2);
+			Assert.Equal(level == 5, GameObject.Find("CheapSong").GetComponent<TweenPosition>().enabled);
+			Assert.Equal("", Errors());
+		}
+		Store.Diamond = 25;
+		Assert.True(GameObject.Find("StringOnTask").GetComponent<AllLevelTaskPanelhandler>().BuyItemPack(StaticGameData.ItemPackMap[3002]));
+		Assert.Equal(1, Store.Diamond);
+	}
+
 	// the older map view's new-item alert (scene 4 open, two maps played since the last): a skill the hero's
 	// level allows and he lacks; its tap opens the shop at that skill
 	[Fact]
