@@ -90,9 +90,9 @@ public class AutoTurretAI : MonoBehaviour {
 			foreach(GameObject zombie in ZombieManager.aliveZombies) {
 				ZombieAIStateController FSM = zombie.GetComponent<ZombieAIStateController>();
 				int zPriorty = 0;
-				if(FSM.CurrentState != ZombieState.Chasing) {
+				if(FSM.CurrentState == ZombieState.Chasing) {
 					zPriorty = 1;
-				} else if (FSM.CurrentState != ZombieState.Attacking) {
+				} else if (FSM.CurrentState == ZombieState.Attacking) {
 					zPriorty = 2;
 					if(zombie.GetComponent<EnemyController> ().Target.targetTransform == atkApplier.transform) {
 						zPriorty = 3;
