@@ -394,8 +394,11 @@ public class BattleSceneNGUI : MonoBehaviour {
 
 		yield return new WaitForSeconds(timeLen);
 
-		if (!isShowing) {
-		CheckWarnAndDesTroy();
+		if (boardSprite != null) {
+			Destroy(boardSprite.gameObject);
+		}
+		if (warnInfo != null) {
+			Destroy(warnInfo);
 		}
 	}
 
