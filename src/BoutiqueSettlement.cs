@@ -272,9 +272,9 @@ public class BoutiqueSettlement : MonoBehaviour {
             settlement.Integral += 1;
         }
 
-        if (settlement.Integral >= 50)
+        if (settlement.Integral >= AddUpIntegral)
         {
-            settlement.Integral -= 50;
+            settlement.Integral -= AddUpIntegral;
         }
 
         GetComponent<ProductionBoutiques>().SaveSettlementNeedData(settlement);
@@ -412,10 +412,12 @@ public class BoutiqueSettlement : MonoBehaviour {
                    if (currallldata.UseGold(maxSKLevel))
                    {
                        returnData.Type = Prizetype.Gold;
+                       ShowUpdateGoldByBoutique(sySKillPriceMax / 2);
                    }
                    else
                    {
                        returnData.Type = Prizetype.Diamond;
+                       ShowUpdateDFI(sySKillPriceMax / 2);
                    }
                    returnData.Num = sySKillPriceMax / 2;
                    return returnData;

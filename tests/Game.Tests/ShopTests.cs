@@ -337,6 +337,7 @@ public class ShopTests : Play
 		Assert.Null(win(4, 5001, 1));
 		Assert.Equal(3, Ps.SelectedChar.GetSkill(5001).skillLevel);
 		Assert.Equal(500, win(4, 5001, 1).Num);              // at its top: half of 1000 gold
+		Assert.Equal(800, Ps.Gold);                          // and credited
 		Assert.Null(win(6, 2, 1));
 		Assert.False(Ps.charData[1].isLocked);
 		Assert.Equal(2500, win(6, 2, 1).Num);                // unlocked: half of 5000 gold
