@@ -64,12 +64,12 @@ public class BoutiqueStoreHouseManager : MonoBehaviour {
 		for(int i =0;i < levelCountsList.Length;i++){     //随机选出五个tem
 			for(int j=0;j < levelCountsList[i];j++){
 				TempNum = UnityEngine.Random.Range(0,MainList[i].Count);
-				if(AmongTemp.Contains(MainList[i][TempNum])){
+				if(AmongTemp.Exists(t => t.Id == MainList[i][TempNum].Id)){
 					j--;continue;
 				}
 				Num ++;
-				MainList[i][TempNum].PositionNumber = Num;
-				AmongTemp.Add(MainList[i][TempNum]);
+				AmongTemp.Add(MainList[i][TempNum].Copy());
+				AmongTemp[AmongTemp.Count - 1].PositionNumber = Num;
 			}
 		}
 		bool IsOldDay = GetComponent<BoutiqueChecker>().IsHasSaveList();
@@ -113,6 +113,7 @@ public class BoutiqueStoreHouseManager : MonoBehaviour {
 	}
 
 	public void InitAllBoutiqueList(List<TempItem> itDataList){
+		LuckyBoutiques.Clear();
 		for(int i =0;i<itDataList.Count;i++){
 			BoutiqueItem bd = new BoutiqueItem();
 			bd.TextrueNum = i+1;
@@ -294,7 +295,7 @@ public class BoutiqueStoreHouseManager : MonoBehaviour {
 			foreach(var TT in itemsDataList){              //对3级进行补平
 				if(TT.Level == 3){
 					float buOdds = OddsSum - 1;
-					float buCheck = (AmongDataCount - (countlevel[4] + countlevel[5]));
+					float buCheck = (AmongDataCount - ((countlevel.ContainsKey(4) ? countlevel[4] : 0) + (countlevel.ContainsKey(5) ? countlevel[5] : 0)));
 					Debug.Log("BuCount 剩下的个数 ====" + buCheck);
 					TT.Odds -= buOdds / buCheck;
 				}
@@ -304,7 +305,7 @@ public class BoutiqueStoreHouseManager : MonoBehaviour {
 			foreach(TempItem TSS in itemsDataList){
 				if(TSS.Level == 3){
 					float buOdds = 1 - OddsSum;
-					float buCheck = (AmongDataCount - (countlevel[4] + countlevel[5]));
+					float buCheck = (AmongDataCount - ((countlevel.ContainsKey(4) ? countlevel[4] : 0) + (countlevel.ContainsKey(5) ? countlevel[5] : 0)));
 					TSS.Odds += buOdds / buCheck;
 				}
 			}
@@ -330,7 +331,8 @@ public class BoutiqueStoreHouseManager : MonoBehaviour {
 			ChangeOdds = UnityEngine.Random.Range(0f,1f);
 			foreach(TempItem item in itemsDataList){
 				if(item.IsShield == false){
-					if(ChangeOdds - item.Odds <= 0){
+					ChangeOdds -= item.Odds;
+					if(ChangeOdds <= 0){
 						tempReturn = item;
 						return tempReturn;	
 					}
@@ -346,6 +348,7 @@ public class BoutiqueStoreHouseManager : MonoBehaviour {
 		foreach(var Ti in itemsDataList){
 			if(Ti.PositionNumber == boutiqueNum){
 				TempItem rebackTemp = RandomElementByLevelCount(itemsDataList,isImproveLuck);
+				Ti.Id = rebackTemp.Id;
 				Ti.Image = rebackTemp.Image;
 				Ti.IsShield = rebackTemp.IsShield;
 				Ti.ItemBack = rebackTemp.ItemBack;
@@ -408,7 +411,7 @@ public class BoutiqueStoreHouseManager : MonoBehaviour {
 			if(levelCounts.ContainsKey(TItem.Level)){
 				count = levelCounts[TItem.Level];
 				count++;
-				if((LevelCapDatas[TItem.Level] >= count) && !itemsDataList.Contains(TItem)){
+				if((LevelCapDatas[TItem.Level] >= count) && !itemsDataList.Exists(x => x.Id == TItem.Id)){
 					return TItem;
 				}
 			}else{
@@ -419,8 +422,9 @@ public class BoutiqueStoreHouseManager : MonoBehaviour {
 		return RandomElement (UnityEngine.Random.Range(3,5));     //如果没有当前随机值，随机出一个3个或者4个等级的
 	}
 	private void OddsClearUp(bool isBig,List<TempItem> listItem,float oddsSum){
-		float smallChange = (oddsSum - 1.0f) / 6.0f;
-		float bigChange = (1.0f - oddsSum) / 6.0f;
+		int changeCount = listItem.Count(x => x.IsShield != true && (x.Level == 1 || x.Level == 2 || x.Level == 3));
+		float smallChange = (oddsSum - 1.0f) / changeCount;
+		float bigChange = (1.0f - oddsSum) / changeCount;
 		if(isBig){
 			foreach(var gg in listItem){
 				if(gg.IsShield != true){
@@ -473,14 +477,15 @@ public class BoutiqueStoreHouseManager : MonoBehaviour {
 		}
 		List<float> oddsList = new List<float>();
 		for(int i=0;i<temp.Count;i++){
-			float any = temp[i].Odds/sum * 10;
+			float any = temp[i].Odds/sum;
 			oddsList.Add(any);
 		}
 		float jonsOdds;
 		while(true){
 		jonsOdds = UnityEngine.Random.Range(0f,1f);
 			for(int i=0;i<oddsList.Count;i++){
-				if(jonsOdds - oddsList[i] <= 0){
+				jonsOdds -= oddsList[i];
+				if(jonsOdds <= 0){
 					return temp[i];
 				}
 			}
@@ -499,6 +504,7 @@ public class BoutiqueStoreHouseManager : MonoBehaviour {
 		Debug.Log("level==3  de  count|" + downData.Count);
 		//因为第一次进来前三个固定为 钻石1  金币5 还有宝箱不固定
 		if(!checkWantBoutique(downData,14)){    //如果没有钻石进来的话，就强制置换
+			oldList[oldList.IndexOf(downData[0])] = downData[0] = new TempItem();
 			downData[0].Id = 14;
 			downData[0].Image = "bg_diamond";
 			downData[0].IsShield = false;

@@ -748,4 +748,5 @@ public class TempItem
         get { return positionNumber; }
         set { positionNumber = value; }
     }
+    public TempItem Copy() { return (TempItem)MemberwiseClone(); }
 }

@@ -252,6 +252,7 @@ public class ShopTests : Play
 
 		ClickOn("btnUpdate");                                // a new prize list for 2 diamonds
 		Assert.Equal(21, Ps.Diamond);
+		Assert.Equal(16, System.Xml.Linq.XDocument.Load(GameObject.Find("LuckWheel").GetComponent<ProductionBoutiques>().FliePath).Root.Elements("TempItem").Select(e => e.Attribute("Id").Value).Distinct().Count());
 		ClickOn("btnGetLuck");                               // the luck boost: low prizes hidden
 		Assert.True(GameObject.Find("Tu_GetLuck").GetComponent<UITexture>().enabled);
 		int before = Ps.Diamond;
