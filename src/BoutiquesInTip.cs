@@ -73,6 +73,7 @@ public class BoutiquesInTip : MonoBehaviour {
 	public void WarnImproveLevelOrOther(string targetName,Texture boutique,bool isUnLock, bool isSheid = false){
 		lab_01.text = targetName;
 		lab_02.text = isUnLock ? "被解锁" : "的等级已提升";
+		tex_03.mainTexture = boutique;
 		ShowJiFen(isSheid);
 		isShowWarn = true;
 		StartCoroutine(FadeOut());
