@@ -116,7 +116,7 @@ public class BulletSpawner
 				GameObject bulletObj 	= (GameObject)MonoBehaviour.Instantiate(bulletPrefab);
 				bulletObj.transform.position 	= spawnTrans.position;
 				bulletObj.transform.rotation 	= spawnTrans.rotation;
-				bulletObj.name			= gunName + "-bullet-" + (bulletInstanceList.Count + i);
+				bulletObj.name			= gunName + "-bullet-" + bulletInstanceList.Count;
 			    Bullet b = bulletObj.GetComponent<Bullet>();
 				b.speed 				= bullet.speed;
 		        b.lifeTime 				= bullet.lifeTime;
