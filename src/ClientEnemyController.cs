@@ -42,7 +42,7 @@ public class ClientEnemyController : EnemyController
     {
         if (duration > 0)
         {
-            StartCoroutine(ApplyContinueDamage(new BuffDmgInfo(dmg / duration, 3, applier, DamageType.Other, 0), duration));
+            StartCoroutine(ApplyContinueDamage(new BuffDmgInfo(dmg * 0.2f, 3, applier, DamageType.Other, 0), duration));
         }
         else
         {
