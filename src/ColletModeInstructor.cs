@@ -41,12 +41,12 @@ public class ColletModeInstructor : BattleSceneManager {
 		parentNgui = new GameObject();
 		parentNgui.name = "BattleLeidaPre";
 		parentNgui.transform.parent = GameObject.Find("Panel").transform;
-		parentNgui.transform.localRotation = new Quaternion(0,0,0,0);
+		parentNgui.transform.localRotation = Quaternion.identity;
 		parentNgui.AddComponent<TimeControlToInstructor>();
 		
 		cloneObj.transform.parent = parentNgui.transform;
 		cloneObj.transform.localPosition = new Vector3(0,0,0);
-		cloneObj.transform.localRotation = new Quaternion(0,0,0,0);
+		cloneObj.transform.localRotation = Quaternion.identity;
 		cloneObj.AddComponent<TimeIntervalForInstructor>();
 	}
 	
