@@ -108,7 +108,7 @@ public class DailyGainS1
                 itemList = new List<ItemUnit>();
                 string[] gainStr = this.GainItemIDs.Split(' ');
                 string[] numStr = this.ItemNum.Split(' ');
-                UnityEngine.Debug.Log("strId"+ gainStr);
+                UnityEngine.Debug.Log("strId"+ string.Join(" ", gainStr));
                 if (gainStr.Length != numStr.Length)
                 {
                     UnityEngine.Debug.LogError("NewDailyGain1 num not equal!");
