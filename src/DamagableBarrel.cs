@@ -43,7 +43,8 @@ public class DamagableBarrel : DamagableItem {
 	protected virtual void OnItemDestroyed(GameObject applier) {
 		Destroy(collider);
 		PlayDestroySound();
-		Destroy(healthBar.gameObject);
+		if(healthBar != null)
+			Destroy(healthBar.gameObject);
 		TaskModule.Instance.OnDestroyObj(objId);
 		StartCoroutine(WaitForDestroyObject());
 	}
