@@ -81,7 +81,7 @@ public class DamagableItem : DamagableObject {
     }
     public virtual void OnDamageApplying(int dmg, GameObject applier) {
         try {
-            if ( applier.tag != "Player" || Life < 0)
+            if ( applier == null || applier.tag != "Player" || Life < 0)
                 return;
         } catch { }
 
