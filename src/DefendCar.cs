@@ -50,7 +50,8 @@ public class DefendCar : DamagableItem {
     protected void OnItemDestroyed(GameObject applier) {
         alive = false;
         animation.Play(destroyAnim.name);
-        PlayDestroySound();
+        if(explosionPrefab == null)
+            PlayDestroySound();
         healthBar.gameObject.SetActive(false);
 
         if(explosionPrefab != null) {
