@@ -58,7 +58,7 @@ public class DefendMapTypeCheck : MonoBehaviour {
 		
 		CloneXiaoGuo = Instantiate(xiaoGuo) as GameObject;  //实例化特效
 		
-		CloneXiaoGuo.transform.rotation = new Quaternion(270,0,0,1);
+		CloneXiaoGuo.transform.rotation = Quaternion.Euler(270,0,0);
 		CloneXiaoGuo.transform.position = new Vector3(turretPos.x, turretPos.y + 1.5f, turretPos.z);
 		
         particles = CloneXiaoGuo.GetComponentsInChildren<ParticleSystem>();
