@@ -49,7 +49,7 @@ public abstract class DragableItemBase
 		inPlace = false;
 		dir = place.pos - centerPos;
 		speed = dir.magnitude;
-		dir /= speed;
+		dir = dir.normalized;
 		speed *= 2.0f;
 		speed = Mathf.Clamp(speed, 150, 250);
 	}
@@ -64,7 +64,10 @@ public abstract class DragableItemBase
 		if (!inPlace)
 		{
 			Vector2 ds = dir * speed * Time.deltaTime;
-			centerPos += ds;
+			if (ds.sqrMagnitude >= (targetPlace.pos - centerPos).sqrMagnitude)
+				centerPos = targetPlace.pos;
+			else
+				centerPos += ds;
 			if (targetPlace.IsIn(centerPos))
 			{
 				centerPos = targetPlace.pos;
