@@ -65,8 +65,11 @@ public class DropItem : MonoBehaviour {
         if(!goldItemMutual && Random.value < goldProb)
             dropMethod.TryDropGold(ActualDropGold);
 
-        if(!StaticGameData.DropItemObjMap.ContainsKey(itemName))
+        if(!StaticGameData.DropItemObjMap.ContainsKey(itemName)) {
+            if(goldItemMutual && Random.value < goldProb)
+                dropMethod.TryDropGold(ActualDropGold);
             return;
+        }
 
         float p = Random.value;
         float probSum = 0;
