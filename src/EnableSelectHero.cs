@@ -30,6 +30,8 @@ public class EnableSelectHero : MonoBehaviour
 	public UITexture RTexture;
 	public UILabel where;
 	
+	private int clickedHeroID;
+	
 	void Awake()
 	{
 		Resources.UnloadUnusedAssets();
@@ -88,6 +90,7 @@ public class EnableSelectHero : MonoBehaviour
 		//从输入参数中加载每个角色的信息对象（worldMap上没有用到）
 		HeroHome myData = this.GetComponent<HeroHome>();
 		myData.HeroId = btnID;
+		this.clickedHeroID = btnID;
 		
 		//设置人物的human
 		HeroMan targetHero = myData.AllHero;
@@ -153,7 +156,7 @@ public class EnableSelectHero : MonoBehaviour
 			
 			this.get.GetComponent<UILabel>().enabled = true;
 			
-			if(PlayerStoreData.Instance.selectedCharID == 2)
+			if(this.clickedHeroID == 2)
 			{
 				this.RTexture.GetComponent<UITexture>().enabled = false;
 				this.where.GetComponent<UILabel>().enabled = false;
