@@ -41,7 +41,7 @@ public class EscapeModeController : MonoBehaviour
 		
 		if(playedTime < timeInSec)
 		{
-		GUI.DrawTexture(CsGUI.CRect(430, 67, clicktex.height, clicktex.width, UIRelative.AllRelative),clicktex,ScaleMode.StretchToFill);
+		GUI.DrawTexture(CsGUI.CRect(430, 67, clicktex.width, clicktex.height, UIRelative.AllRelative),clicktex,ScaleMode.StretchToFill);
 		
 			// 时间
 	  		 GUI.Label(CsGUI.CRect(455f, 78,165,30, UIRelative.AllRelative), "   "+CsUtil.GetFullStrBySeconds(timeInSec - playedTime), infoMsgStyle);
