@@ -35,7 +35,7 @@ public class EventHandleFunction : MonoBehaviour
 	int n;
 	void Update()
 	{
-		if(isFlash)
+		if(isFlash && !this.IsInvoking("FlashInterval"))
 		{
 			this.Invoke("FlashInterval", 0.5f);
 		}
@@ -401,7 +401,7 @@ public class EventHandleFunction : MonoBehaviour
 		temp.transform.parent = GameObject.Find("FunctionPanelParent").transform;
 		temp.transform.localPosition = new Vector3(0, 0, -1400);
 		temp.GetComponent<UIPanel>().enabled = true;
-		(load.GetComponent<LoadingAnimation>() as MonoBehaviour).enabled = true;
+		(temp.GetComponent<LoadingAnimation>() as MonoBehaviour).enabled = true;
 		
 		temp.transform.localScale = new Vector3(1, 1, 1);
 	}

@@ -15,11 +15,13 @@ namespace UnityEngine
             return e == null ? null : StandIn.StartRoutine(this, e, methodName);
         }
         public void StopCoroutine(string methodName) { StandIn.StopRoutines(c => c.owner == this && c.methodName == methodName); }
+        public void StopCoroutine(Coroutine routine) { StandIn.StopRoutines(c => c == routine); }
 
         public void Invoke(string methodName, float time) { StandIn.invokes.Add(new StandIn.Timer { owner = this, name = methodName, at = Time.time + time, rate = -1 }); }
         public void InvokeRepeating(string methodName, float time, float repeatRate) { StandIn.invokes.Add(new StandIn.Timer { owner = this, name = methodName, at = Time.time + time, rate = repeatRate }); }
         public void CancelInvoke() { StandIn.invokes.RemoveAll(t => t.owner == this); }
         public void CancelInvoke(string methodName) { StandIn.invokes.RemoveAll(t => t.owner == this && t.name == methodName); }
+        public bool IsInvoking(string methodName) { return StandIn.invokes.Exists(t => t.owner == this && t.name == methodName); }
 
         public static void print(object message) { Debug.Log(message); }
     }
