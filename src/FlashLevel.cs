@@ -29,7 +29,7 @@ public class FlashLevel : MonoBehaviour {
             else if (n <= 120)
             {
                 transform.localScale = Vector3.Lerp(transform.localScale, new Vector3(40, 40, 1), 0.05f);
-                StartCoroutine("Reset");
+                if (n == 120) StartCoroutine("Reset");
             }
         }
         else
@@ -42,7 +42,7 @@ public class FlashLevel : MonoBehaviour {
             else if (n <= 140)
             {
                 transform.localPosition = Vector3.Lerp(transform.localPosition, new Vector3(250,-160, -5), 0.03f);
-                StartCoroutine("Reset");
+                if (n == 140) StartCoroutine("Reset");
             }
         }
      
