@@ -61,6 +61,7 @@ public class GameStartOnLoad : MonoBehaviour {
 		ShowHeadWord();
         yield return new WaitForSeconds(2f);  //这边注意时间和上面的函数显示要一致
         
+        CancelInvoke("DisplayShowWarn");
         OnShowWarnTexTwo();
 
 		yield return new WaitForSeconds(2f);
