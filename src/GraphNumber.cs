@@ -39,6 +39,8 @@ public class GraphNumber
 
     public void SetNumberToDraw(float x, float y, int number)
     {
+        this.startX = x;
+        this.startY = y;
         char[] digits = number.ToString().ToCharArray();
         numbers = new int[digits.Length];
         for (int i = 0; i < numbers.Length; i++)
