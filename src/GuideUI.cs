@@ -142,6 +142,10 @@ public class GuideUI : MonoBehaviour
     /// </summary>
     private GUIStyle shopButtonStyle;
     /// <summary>
+    /// Identifies the current auto close request.
+    /// </summary>
+    private int autoCloseId;
+    /// <summary>
     /// Gets the instance.
     /// </summary>
     /// <value>
@@ -405,10 +409,14 @@ public class GuideUI : MonoBehaviour
     /// </summary>
     IEnumerator WaitForAutoClose ()
     {
+        int id = autoCloseId;
         float timeCounter = 0;
         while (timeCounter < 3f) {
             timeCounter += 0.03f;
             yield return new WaitForEndOfFrame  ();
+        }
+        if (id != autoCloseId) {
+            yield break;
         }
         StartCoroutine (ShrenkIn ());
     }
@@ -497,6 +505,7 @@ public class GuideUI : MonoBehaviour
         StartCoroutine (PopUp ());
         enabled = true;
         ResetFingerGuideUIState ();
+        autoCloseId++;
         StartCoroutine (WaitForAutoClose ());
     }
     
@@ -519,6 +528,7 @@ public class GuideUI : MonoBehaviour
             return;
         }
         
+        autoCloseId++;
         showYesButton = true;
         showGuideBroad = true;
         infoFunc = broadUIFunc;
@@ -532,8 +542,8 @@ public class GuideUI : MonoBehaviour
     
     IEnumerator WaitForShowGuideInfoBroad (ShowInfoFunc broadUIFunc, NotifyInfoFun onConfirmFunc, float delay)
     {
-        while (delay > 0f) {
-            delay -= 0.03f;
+        float end = Time.realtimeSinceStartup + delay;
+        while (Time.realtimeSinceStartup < end) {
             yield return new WaitForEndOfFrame ();
         }
         ShowGuideInfoBroad (broadUIFunc, onConfirmFunc, 0);
