@@ -197,7 +197,7 @@ public class HeroChangeGun : MonoBehaviour
         go.transform.parent = GameObject.Find("BattleScene UI Root (2D)/Camera/Anchor/Panel").transform;
         go.transform.localPosition = new Vector3(505.0f,-320.0f, -5.0f);
         go.transform.localScale = new Vector3(0.3f, 0.3f, 1.0f);
-        go.transform.localRotation = new Quaternion(0.0f, 0.0f, 0.0f, 0.0f);
+        go.transform.localRotation = Quaternion.identity;
         go.GetComponent<ShowChangeGun>().weaponInfo.GetComponentInChildren<UILabel>().text = StaticGameData.GetWeaponData(CsConst.ExperienceWeaponId).WeaponName;
     }
 
