@@ -30,7 +30,7 @@ public class HeroHome : MonoBehaviour
             foreach (SkillData skillData in StaticGameData.CharSkillData[HeroId]) {
                 if (skillData.SkillType == 1) {
                     SkillDataInfo skillDataInfo =new SkillDataInfo();
-                    skillDataInfo.SkillId = skillData.CharID;
+                    skillDataInfo.SkillId = skillData.SkillID;
                      skillDataInfo.SkillDes = StaticGameScripts.GetSceneScript("SelectCharacter").GetScript("SkillDesc"+skillData.SkillID);
 
                         skillDataInfo.SkillPic = Resources.Load("Skill/bg_"+skillData.SkillID+"_128") as Texture ;
