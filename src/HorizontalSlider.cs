@@ -28,7 +28,7 @@ public class HorizontalSlider
 
     public float Draw(UnityEngine.Rect rect, float start, float end, float current)
     {
-        return Draw(rect, start, end, current, new UnityEngine.Vector2(thumb.width,thumb.height));
+        return Draw(rect, start, end, current, thumb ? new UnityEngine.Vector2(thumb.width,thumb.height) : UnityEngine.Vector2.zero);
     }
 
     public float Draw(UnityEngine.Rect rect, float start, float end, float current, UnityEngine.Vector2 thumbSize)
