@@ -107,6 +107,10 @@ public class HorizontalTouchSlidePanel
 		{
 			SetViewAttribute(views[0].Width);
 		}
+		else
+		{
+			SetViewAttribute(width);
+		}
 	}
 
 	private void SetViewAttribute(float viewWidth)
@@ -203,7 +207,7 @@ public class HorizontalTouchSlidePanel
 
 	private void FingerSlideUpdate()
 	{
-		Vector3 vector = Input.touches[0].position;
+		Vector3 vector = (Input.touchCount > 0) ? (Vector3)Input.touches[0].position : new Vector3(lastMouseX, 0f, 0f);
 		float num = vector.x - lastMouseX;
 		float num2 = 1f;
 		if (currentPosX > 0f)
