@@ -77,7 +77,7 @@ public class InnateShowcaseView : ITouchSlidePanelView
             btnLabel = StaticGameScripts.GetSceneScript("Innate").GetScript("ReqLvl") + showData.NeedCharLV;
             GUI.enabled = false;
         }
-        else if (PlayerStoreData.Instance.Gold < showData.Gold)
+        else if (showData.PayType != 1 && PlayerStoreData.Instance.Gold < showData.Gold)
         {
             btnLabel = StaticGameScripts.GetSceneScript("Innate").GetScript("ReqGold") + showData.Gold;
         }
