@@ -19,7 +19,9 @@ public class InternetRobot
         {
             if (strategy == TestStrategy.CreateRoom)
             {
-                return totalSendProtocolCount - totalRecieveProtocolCount;
+                return totalRecieveProtocolCount > totalSendProtocolCount
+                    ? totalRecieveProtocolCount - totalSendProtocolCount
+                    : totalSendProtocolCount - totalRecieveProtocolCount;
             }
             else
             {
@@ -76,6 +78,7 @@ public class InternetRobot
 
     public void Disconnect()
     {
+        this.removed = true;
         if (this.connected)
         {
             RobotNetwork.Instance.CloseSession(this.session);
@@ -100,7 +103,11 @@ public class InternetRobot
 
     private void HandleConnection(bool connected)
     {
-        if (connected)
+        if (connected && this.removed)
+        {
+            WitSessionManager.Instance.CloseSession(session.Sid);
+        }
+        else if (connected)
         {
             StressTestLog.Log("[Robot] On Connected");
             this.connected = true;
@@ -174,6 +181,7 @@ public class InternetRobot
 
     private bool stimulate;
     private bool connected;
+    private bool removed;
 
     private float timeAcumm = 0;
     private float secPerSend = 1.0f;
