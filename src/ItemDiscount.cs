@@ -150,7 +150,7 @@ public class ItemDiscount : MonoBehaviour {
 		}
 		if (weaponData.payType == 0)
 		{
-			if (store.Gold >= weaponData.Price)
+			if (store.Gold >= discountPrice)
 			{
 				store.Gold -= discountPrice;
 				PlayerStoreData.Instance.BuyGun(weaponData.id);
@@ -162,7 +162,7 @@ public class ItemDiscount : MonoBehaviour {
 				SendMessage("ShowNotEnoughMoneyBroad", true);
 			}
 		} else {
-			if (store.Diamond >= weaponData.Price)
+			if (store.Diamond >= discountPrice)
 			{
 				store.Diamond -= discountPrice;
 				PlayerStoreData.Instance.BuyGun(weaponData.id);
@@ -211,7 +211,7 @@ public class ItemDiscount : MonoBehaviour {
 		PlayerStoreData store = PlayerStoreData.Instance;
 		if (packData.BuyType == 0)
 		{
-			if (store.Gold >= packData.Price)
+			if (store.Gold >= discountPrice)
 			{
 				store.Gold -= discountPrice;
 				StoreItem(packData);			
@@ -221,7 +221,7 @@ public class ItemDiscount : MonoBehaviour {
 				SendMessage("ShowNotEnoughMoneyBroad", true);
 			}
 		} else {
-			if (store.Diamond >= packData.Price)
+			if (store.Diamond >= discountPrice)
 			{
 				store.Diamond -= discountPrice;
 				StoreItem(packData);				

@@ -418,6 +418,12 @@ public class MenuTests : Play
 		Assert.Equal(discount, Camera.main.GetComponent<ItemDiscount>().enabled);
 		string buy = "button \"" + StaticGameScripts.GetSceneScript("Global").GetScript("Buy") + "\"";
 		Assert.Equal(!discount, Camera.main.GetComponent<CommonInfoBroad>().enabled && StandIn.Drawn.Exists(l => l.StartsWith(buy)));
+		if (discount)
+		{
+			Store.Diamond = 25;                               // pack 3002: 30 diamonds, 24 after its 20% off
+			TapAt(CsGUI.CRect(367, 578, 200, 50));            // Buy
+			Assert.Equal(1, Store.Diamond);
+		}
 		Assert.Equal("", Errors());
 	}
 
