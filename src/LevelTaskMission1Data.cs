@@ -46,7 +46,10 @@ public class LevelTaskMission1Data
     {
         get
         {
-            btnImmBuyStr1 = StaticGameScripts.GetSceneScript("Global").GetScript("Check");
+            if (string.IsNullOrEmpty(btnImmBuyStr1))
+            {
+                btnImmBuyStr1 = StaticGameScripts.GetSceneScript("Global").GetScript("Check");
+            }
             return btnImmBuyStr1;
         }
         set
