@@ -112,7 +112,7 @@ public class LoadingGUI : MonoBehaviour {
 
 	// Update is called once per frame
 	void Update () {
-		if (!enableScripts && loadAsync.isDone)
+		if (!enableScripts && loadAsync != null && loadAsync.isDone)
 		{
 			enableScripts = true;
 			GameObject _inited = GameObject.Find("BattleSceneManager");
