@@ -150,7 +150,7 @@ public class LobbyClient
     /// <param name="ipe"></param>
     private void Decoding(string receivedMsg, IPEndPoint ipe)
     {
-        var data = receivedMsg.Split(' ');
+        var data = receivedMsg.Split(new char[] { ' ' }, 3);
         var protoId = Int32.Parse(data[0]);
         if (protoId == 0)
         {
@@ -227,8 +227,7 @@ public class LobbyClient
     {
         try
         {
-            sender.Connect(groupIP, listenPort);
-            sender.Send(msg, msg.Length);
+            sender.Send(msg, msg.Length, new IPEndPoint(groupIP, listenPort));
         }
         catch (Exception e)
         {
@@ -240,8 +239,7 @@ public class LobbyClient
     {
         try
         {
-            sender.Connect(addr, listenPort);
-            sender.Send(msg, msg.Length);
+            sender.Send(msg, msg.Length, new IPEndPoint(addr, listenPort));
         }
         catch (Exception e)
         {
