@@ -46,11 +46,15 @@ public class LobbyLANAgent : MonoBehaviour {
         NetworkManager.Instance.AddModule(LobbyNetwork.Instance);
         try
         {
-            NetworkManager.Instance.StartServer();
+            if (!NetworkManager.Instance.StartServer())
+            {
+                return;
+            }
         }
         catch (System.Exception ex)
         {
             Debug.Log(ex);
+            return;
         }
         NetworkManager.Instance.IsHost = true;
 
