@@ -70,7 +70,7 @@ public class LobbySceneManager : MonoBehaviour
 		lobbyUIPanel.transform.Find("Lab_Map").GetComponent<UILabel>().text = map.GetScript("Map");
 		lobbyUIPanel.transform.FindChild("Lab_Player").GetComponent<UILabel>().text = map.GetScript("PlayerNumber");
 		lobbyUIPanel.transform.FindChild("Lab_Type").GetComponent<UILabel>().text = map.GetScript("Mode");
-		roomUIPanel.transform.FindChild("BottomBtn/Label").GetComponent<UILabel>().text = map.GetScript("CreateGame");
+		lobbyUIPanel.transform.FindChild("btnCreateRoom/Label").GetComponent<UILabel>().text = map.GetScript("CreateGame");
 		
 		
 	}
