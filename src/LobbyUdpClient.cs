@@ -84,6 +84,7 @@ public class LobbyUdpClient
 			else
 			{
 				Debug.Log("[UDP]Init Session Error: " + iPort);
+				return false;
 			}
 			m_iPort = iPort;
 		}
@@ -113,7 +114,9 @@ public class LobbyUdpClient
 	
 	public bool PostProtocol(WitProtocol pProto, WitIpAddress pAddr)
 	{
+		eventListMutex.WaitOne();
 		m_vUdpEvents.Add(new UdpEvent(pAddr, pProto));
+		eventListMutex.ReleaseMutex();
 		return true;
 	}
 
