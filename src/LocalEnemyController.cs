@@ -67,7 +67,7 @@ public class LocalEnemyController : EnemyController
         if (dmgInfo.duration > 0)
         {
             StartCoroutine(ApplyContinueDamage(
-                new BuffDmgInfo(dmgInfo.dmg / dmgInfo.duration, 
+                new BuffDmgInfo(dmgInfo.dmg * 0.2f, 
                     3, 
                     dmgInfo.applier, 
                     dmgInfo.dmgType, 

@@ -311,6 +311,11 @@ public class BattleCombatTests : BattlePlay
 		StandIn.RunFor(3.5f);
 		Assert.True(status.currentHealth < hp - 10);
 		Assert.False(FindChild(z.transform, "Buff_Burning"));
+		burn.burnDmgPerSec = 20;   // 20 a second for 2 seconds
+		hp = status.currentHealth;
+		fire.SendMessage("OnTriggerEnter", z.GetComponent<Collider>());
+		StandIn.RunFor(3.5f);
+		Assert.Equal(hp - 10 - 20 * 2, status.currentHealth, 0);
 		Assert.Equal("", Errors());
 	}
 
