@@ -136,18 +136,25 @@ public class LuckyWheelController : MonoBehaviour {
         else { 
          MessageSettlementWriteIntegral(getBoutuque.GetComponent<UITexture>().enabled);
         }
-       CheckEndBoutique(endItem);
+       PrizeData returnPrize = CheckEndBoutique(endItem);
         yield return new WaitForSeconds(2.5f);
         endItem01.GetComponent<UITexture>().enabled = false;
         IsPlayShowPrize = false;
         boutiqueTrans.localScale = new Vector3(63,63,1);
         
-        BoutiqueByBuyCar(endItem, false);
+        if (returnPrize != null)
+        {
+            BoutiqueByBuyCar(new TempItem() { Image = returnPrize.Type.ToString(), ValueNumber = returnPrize.Num }, true);
+        }
+        else
+        {
+            BoutiqueByBuyCar(endItem, false);
+        }
 
         StartCoroutine(CheckIntegralIsEnough());
         yield return new WaitForSeconds(0.5f);
         GameObject.Find("bg_Flash").GetComponent<UITexture>().enabled = false;
-        transform.localRotation = new Quaternion(0, 0, 0, 0);
+        transform.localRotation = Quaternion.identity;
         yield return new WaitForSeconds(0.5f);
         UpdateWheelInEnd();
         UpdateBtnState();
@@ -180,7 +187,7 @@ public class LuckyWheelController : MonoBehaviour {
     }
 
     //根据是否触发返还策略弹出对应提示
-    public void CheckEndBoutique(TempItem endItem)
+    public PrizeData CheckEndBoutique(TempItem endItem)
     {
 
         PrizeData prizeCheck = Boutisettlement.ReturnPackage(endItem);
@@ -199,7 +206,7 @@ public class LuckyWheelController : MonoBehaviour {
             Debug.Log("level >3 lihua");
             StartCoroutine("PlayLiHua");
         }
-       
+        return prizeCheck;
     }
 
     /// <summary>
