@@ -12,7 +12,7 @@ namespace Melvolin
     // ip address, endpoint
     public class WitIpAddress
     {
-        protected IPAddress[] m_sIpAddr;
+        protected IPAddress[] m_sIpAddr = new IPAddress[0];
         protected int m_iPort;
 
         public WitIpAddress(string sAddr)	// 127.0.0.1:8080, *:8080
@@ -66,7 +66,7 @@ namespace Melvolin
 
         public override string ToString()
         {
-            return m_sIpAddr[0].ToString() + ":" + m_iPort;
+            return Ip + ":" + m_iPort;
         }
         public IPEndPoint GetEP()
         {
