@@ -42,7 +42,7 @@ namespace Melvolin
 
         public void Commit()
         {
-            m_vData.RemoveRange(m_iTransactionPos, m_iPos);
+            m_vData.RemoveRange(m_iTransactionPos, m_iPos - m_iTransactionPos);
             m_iPos = m_iTransactionPos;
             m_iTransactionPos = 0;
         }
