@@ -321,10 +321,10 @@ namespace Melvolin
                     return false;
                 }
                 
-                SendRawData(xOS.ToArray(), xOS.AvailableSize, sAddr);
+                bool bSent = SendRawData(xOS.ToArray(), xOS.AvailableSize, sAddr);
                 xOS = null;
 
-                return true;
+                return bSent;
             }
             return false;
         }
