@@ -29,7 +29,9 @@ public class LevelTaskMission2Data{
 	public string BtnImmBuyStr2{
 		
 				get{
-					btnImmBuyStr2 = StaticGameScripts.GetSceneScript(SceneList.Global.ToString()).GetScript(ScriptList.Buy.ToString());
+					if(string.IsNullOrEmpty(btnImmBuyStr2)){
+						btnImmBuyStr2 = StaticGameScripts.GetSceneScript(SceneList.Global.ToString()).GetScript(ScriptList.Buy.ToString());
+					}
 					return btnImmBuyStr2;
 				}
 				set{
