@@ -10,6 +10,7 @@ public class Missle : MonoBehaviour
 	public LayerMask ignoreLayers;
 	[HideInInspector]
 	public BuffDmgInfo info;
+	private bool exploded;
 
 	void Update()
 	{
@@ -18,6 +19,9 @@ public class Missle : MonoBehaviour
 
 	void Bomb()
 	{
+		if(exploded)
+			return;
+		exploded = true;
 		GameObject explosion = GameObject.Instantiate(explosionPrefab, transform.position, Quaternion.identity) as GameObject;
 		ExplosionDmg script = explosion.AddComponent<ExplosionDmg>();
 		script.dmgObjectLayer = dmgLayers;
