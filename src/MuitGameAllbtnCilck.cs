@@ -92,7 +92,7 @@ public class MuitGameAllbtnCilck : MonoBehaviour {
     {
         string inputStr = GameObject.Find("InputName").GetComponentInChildren<UILabel>().text;
         Debug.Log(inputStr);
-        if (System.Text.RegularExpressions.Regex.IsMatch(inputStr, "^[^%&',;=?$\"]+$") && inputStr.Length >10)
+        if (inputStr.Length > 0 && (!System.Text.RegularExpressions.Regex.IsMatch(inputStr, "^[^%&',;=?$\"]+$") || inputStr.Length >10))
         {
             Debug.Log("zhengze tongguo ");
             GameObject.Find("WarnName_head_01").GetComponent<UILabel>().text = StaticGameScripts.GetSceneScript(SceneList.MainMenu.ToString()).GetScript(ScriptList.CheckNameWarn.ToString());
