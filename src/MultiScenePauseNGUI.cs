@@ -20,6 +20,9 @@ public class MultiScenePauseNGUI : MonoBehaviour
 
     void Awake()
     {
+        GameMode mode = GlobalPlayerInfo.Instance.currentGameMode;
+        if (mode == GameMode.LANGame || mode == GameMode.InterGame)
+            InitWords();
     }
 
     public TextMesh GetTextItem(int playerIndex, string category)
