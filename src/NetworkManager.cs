@@ -149,8 +149,12 @@ public class NetworkManager
 		WitSessionManager.Instance.CloseAllSession();
 		Debug.Log("[NetworkManager] Finish Close All Session");
 		m_vModule.Clear();
+		LockClientMutex();
 		m_vClientProtoList.Clear();
+		ReleaseClientMutex();
+		LockServerMutex();
 		m_vServerProtoList.Clear();
+		ReleaseServerMutex();
 		SendedProtocolCount.Clear();
 		m_bServer = false;
 		m_iSid = 0;
