@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections;
 
 public class OpenPlatformShare : MonoBehaviour {
 
@@ -29,6 +30,12 @@ public class OpenPlatformShare : MonoBehaviour {
         SinaWeibo.instance.OnCallBack += new OpenPlatformBase.CallBack (OnUpdateReturn);
         SinaWeibo.instance.OnOauthCallBack +=new OpenPlatformBase.OauthCallBack(OnOauthCallback);
 	}
+
+	void OnDestroy()
+	{
+		SinaWeibo.instance.OnCallBack -= new OpenPlatformBase.CallBack (OnUpdateReturn);
+		SinaWeibo.instance.OnOauthCallBack -= new OpenPlatformBase.OauthCallBack(OnOauthCallback);
+	}
 	
 	void OnGUI()
 	{
@@ -37,11 +44,17 @@ public class OpenPlatformShare : MonoBehaviour {
 		
 		if (GUI.Button(CsGUI.CRect(10, 120, 64, 64, UIRelative.AllRelative), string.Empty, "Label"))
 		{
-			screenShot.ReadPixels(new Rect(0, 0, Screen.width, Screen.height), 0, 0);
-			screenShot.Apply();
-			sceneManager.PauseGame(true, 0);
-            SinaWeibo.instance.ShareWithImage(shareInfo, screenShot.EncodeToPNG());
+			StartCoroutine(CaptureAndShare());
 		}
+	}
+
+	private IEnumerator CaptureAndShare()
+	{
+		yield return new WaitForEndOfFrame();
+		screenShot.ReadPixels(new Rect(0, 0, Screen.width, Screen.height), 0, 0);
+		screenShot.Apply();
+		sceneManager.PauseGame(true, 0);
+		SinaWeibo.instance.ShareWithImage(shareInfo, screenShot.EncodeToPNG());
 	}
 
     public void OnOauthCallback()
@@ -53,8 +66,11 @@ public class OpenPlatformShare : MonoBehaviour {
     {
         debug = res.returnType + " | " + res.description;
         Debug.Log(res.returnType + " | " + res.description);
-        if (res.returnType == UniShare.ReturnType.OauthInvalid || res.returnType == UniShare.ReturnType.Cancel) {
+        if (res.returnType == UniShare.ReturnType.OauthInvalid) {
 			SinaWeibo.instance.Authorize();
+        }
+        else if (res.returnType == UniShare.ReturnType.Cancel) {
+			sceneManager.PauseGame(false, 0);
         }
         else if (res.returnType == UniShare.ReturnType.Success) {
             Debug.Log("Success Shared");

@@ -268,7 +268,7 @@ public class BattleItemTests : BattlePlay
 		Assert.True(Errors() == "", Errors());
 	}
 
-	// the share button: a screenshot to the share SDK, whose stand-in never authorises: the cancel path, re-authorising
+	// the share button: a screenshot to the share SDK, whose stand-in never authorises: the cancel path, the game resumes
 	[Fact]
 	public void ShareIsCancelledWithoutException()
 	{
@@ -278,6 +278,7 @@ public class BattleItemTests : BattlePlay
 		StandIn.Frames(2);
 		Assert.Contains(StandIn.Log, l => l.StartsWith("Cancel | "));
 		Assert.Contains(StandIn.Drawn, l => l.Contains("Cancel | "));
+		Assert.Equal(1f, Time.timeScale);
 		Assert.True(Errors() == "", Errors());
 	}
 
