@@ -201,7 +201,7 @@ public class MoveAnimState : AnimStateBase
                     }
                 }
                 animController.animation.CrossFade(bestAnimation.clip.name,0.2f, PlayMode.StopSameLayer);
-                animController.animation[bestAnimation.clip.name].speed = animController.speed / Mathf.Abs(bestAnimation.velocity.x + bestAnimation.velocity.y + bestAnimation.velocity.z);
+                animController.animation[bestAnimation.clip.name].speed = animController.speed / bestAnimation.velocity.magnitude;
             }else//从站立转到移动
             {
                 animController.animation[animController.run.name].weight = 1 - idleWeight;
