@@ -123,7 +123,7 @@ public class PlayerBuffManager : MonoBehaviour {
 		} else {
 			buffIconList.Add(buffIcon);
 			buffIconSet.Add(buffID,buffIcon);
-			if(buffList.Count == 1) {
+			if(!IsInvoking("UpdateBuffIconCD")) {
 				InvokeRepeating("UpdateBuffIconCD",0.1f,0.5f);
 			}
 		}
