@@ -4,6 +4,7 @@ using System.IO;
 using System.Collections.Generic;
 using System.Text;
 using System;
+using System.Globalization;
 public class ProductionBoutiques : MonoBehaviour {
 
     private string fliePath;
@@ -104,7 +105,7 @@ public class ProductionBoutiques : MonoBehaviour {
             tempItem.Level = int.Parse(node.Attributes["Level"].Value);
             tempItem.MainType = int.Parse(node.Attributes["MainType"].Value);
             tempItem.Type = int.Parse(node.Attributes["Type"].Value);
-            tempItem.Odds = float.Parse(node.Attributes["Odds"].Value);
+            tempItem.Odds = float.Parse(node.Attributes["Odds"].Value, CultureInfo.InvariantCulture);
             tempItem.ValueNumber = int.Parse(node.InnerText);
             tempItem.Image = "bg_" + node.Attributes["Image"].Value;
             tempItem.ItemBack = LoadBackPicByLevel(tempItem.Level);
