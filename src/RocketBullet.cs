@@ -18,6 +18,7 @@ public class RocketBullet : Bullet {
 	{
 		if (smoke != null)
 		{
+			smoke.emit = true;
 			smoke.Emit();
 		}
 		
