@@ -84,6 +84,7 @@ public class RoomInternetAgent : MonoBehaviour
         NetworkManager.Instance.AddModule(MultiPlayerGameModule.Instance);
         NetworkManager.Instance.UseRemoteServer = true;
         LobbyNetwork.Instance.onProtocol -= new HandleTcpProtocol(OnTcpProtocol);
+        inRoom = false;
 
         roomController.StartGame();
     }
