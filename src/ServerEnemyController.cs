@@ -113,8 +113,8 @@ public class ServerEnemyController : EnemyController
                         new ZombieWonderDir(NetView.ViewID,
                             (int)0,
                             new WitVector2(faceDir.x, faceDir.z)));
+            this.lastTime = Time.time;
         }
-        this.lastTime = Time.time;
     }
 
 #endregion
@@ -182,6 +182,7 @@ public class ServerEnemyController : EnemyController
                     (int)0,
                     0,
                     true));
+            lastDeterminatedTarget = new AvaliableTarget(decoyObj, transform);
             return;
         }
         AvaliableTarget newTarget = null;
@@ -258,7 +259,7 @@ public class ServerEnemyController : EnemyController
         if (duration > 0)
         {
             StartCoroutine(ApplyContinueDamage(
-                new BuffDmgInfo(dmg / duration,
+                new BuffDmgInfo(dmg * 0.2f,
                     3,
                     applier,
                     DamageType.Other,
