@@ -75,7 +75,7 @@ public class SettingSenceWords : MonoBehaviour
 
     public static string InsertFormat(string input, int interval, string value = "\r")
     {
-        for (int i = interval; i < input.Length; input = input.Insert(i, value), i += (interval + 1));
+        for (int i = interval; i < input.Length; input = input.Insert(i, value), i += (interval + value.Length));
         return input;
     }
 
