@@ -46,6 +46,11 @@ public class SkillButton : MonoBehaviour {
             }
             else
             {
+                if (collider)
+                {
+                    collider.enabled = false;
+                }
+
                 if (cdMask)
                 {
                     cdMask.fillAmount = 1;
