@@ -62,7 +62,7 @@ public class SkillShowcaseView : ITouchSlidePanelView
         if (GUI.Button(CsGUI.CRect(posX, posY, 250, 180, UIRelative.AllRelative), string.Empty, "btnWeaponPreview")
             && commonData.selectedSkillID != skillData[i].SkillID  && buttonActive)
         {
-            if (Input.touches[0].deltaPosition.x < 10)          // 避免滑动关闭按钮的问题
+            if (Input.touchCount == 0 || Mathf.Abs(Input.touches[0].deltaPosition.x) < 10)          // 避免滑动关闭按钮的问题
                 commonData.selectedSkillID = skillData[i].SkillID;
         }
 
