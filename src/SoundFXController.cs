@@ -67,7 +67,7 @@ public class SoundFXController : MonoBehaviour {
 		{
 			if(type == SoundType.SFX)
 			{
-				Volume = maxVolume*PlayerStoreData.Instance.settings.sound;
+				Volume = PlayerStoreData.Instance.settings.sound;
 			}
 			else
 			{
