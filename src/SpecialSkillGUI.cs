@@ -54,7 +54,8 @@ public class SpecialSkillGUI : MonoBehaviour {
 				                     itemData.Price, itemData.BuyType == 0);
 			}
 			else{
-				button.SetItemButton(itemData.ItemID, "bg_" + itemData.ItemID + "_100", PlayerStoreData.Instance.GetItem(itemData.ItemID).number, 
+				CharacterItemData itemData2 = PlayerStoreData.Instance.GetItem(itemData.ItemID);
+				button.SetItemButton(itemData.ItemID, "bg_" + itemData.ItemID + "_100", (itemData2 == null) ? 0 : itemData2.number, 
 					itemData.Price, itemData.BuyType == 0);
 				button.IsEnable = true;
 			}
@@ -130,7 +131,7 @@ public class SpecialSkillGUI : MonoBehaviour {
 		if(buttonInteractives[index] != null) {
 			if(buttonInteractives[index].ItemID == 2007) {
 				buttonInteractives[index].altButton = null;
-				buttonInteractives[2].button.itemSkillID = itemID;
+				buttonInteractives[2].button.itemSkillID = 2007;
 				buttonInteractives[2].altButton = null;
 			}
 		}

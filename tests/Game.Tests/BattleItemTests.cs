@@ -129,6 +129,10 @@ public class BattleItemTests : BattlePlay
 		store.BuyItem(2007, 1);
 		Press(ItemButton(2007));
 		Assert.Equal(Status.MaxHp, Status.CurrentHp);
+		OverlayPanelGUI shop = Camera.main.GetComponent<OverlayPanelGUI>();
+		shop.EquipItem(StaticGameData.GetItem(2007));                 // the heal bag into slot 0, then an item not owned in its place
+		shop.EquipItem(StaticGameData.GetItem(2002));
+		Assert.Equal(2007, Hero.GetComponent<SpecialSkillGUI>().GetItemButtonUI(2).itemSkillID);
 		Assert.True(Errors() == "", Errors());
 	}
 
