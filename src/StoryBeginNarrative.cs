@@ -221,7 +221,7 @@ public class StoryBeginNarrative : MonoBehaviour
         yield return new WaitForSeconds(lineInterval);
 
         showNarrative = false;
-        StartCoroutine(PlayPictureAnimation());
+        StartCoroutine("PlayPictureAnimation");
     }
 
     IEnumerator PlayPictureAnimation()
