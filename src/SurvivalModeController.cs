@@ -59,7 +59,7 @@ public class SurvivalModeController : MonoBehaviour
 
             if (playSec < timeInSec)
             {
-                GUI.DrawTexture(CsGUI.CRect(430, 67, clicktex.height, clicktex.width, UIRelative.AllRelative), clicktex, ScaleMode.ScaleToFit);//倒计时时钟
+                GUI.DrawTexture(CsGUI.CRect(430, 67, clicktex.width, clicktex.height, UIRelative.AllRelative), clicktex, ScaleMode.ScaleToFit);//倒计时时钟
                
                 GUI.Label(CsGUI.CRect(455, 78, 165, 30, UIRelative.AllRelative), "   " + CsUtil.GetFullStrBySeconds(timeInSec - playSec), infoMsgStyle);//倒计时时间
                    
