@@ -174,7 +174,11 @@ public class TaskModule
                     if (thatDay.DayOfYear != dtFlushTime.DayOfYear)
                     {
                         Debug.Log("Check Task");
+                        bool endless = HasTask(CsConst.ENDLESS_MAPID);
+                        m_TaskData.taskData.Clear();
                         CheckTask();
+                        if (endless)
+                            RandomTaskByMapId(CsConst.ENDLESS_MAPID);
                         m_TaskData.flushTime = thatDay.ToString();
                     }
                 }

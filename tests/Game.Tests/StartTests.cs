@@ -181,7 +181,7 @@ public class StartTests : Play
 		}
 	}
 
-	// a map without tasks gets its daily ones on the next day only; maps holding tasks keep them
+	// on a new day every map's daily tasks are rolled again, the endless map's too; the same day keeps them
 	[Theory]
 	[InlineData(0, 0)]
 	[InlineData(1, 2)]
@@ -190,10 +190,12 @@ public class StartTests : Play
 		PlayerStoreData p = PlayerStoreData.Instance;
 		p.mapData.Add(new MapStoreData(102, 0, 0));
 		p.taskData.taskData.Add(new TaskData { MapId = 101, TaskId = 1, State = TaskState.Finished });
+		p.taskData.taskData.Add(new TaskData { MapId = CsConst.ENDLESS_MAPID, TaskId = 3, State = TaskState.Finished });
 		string flushed = DateTime.Now.AddHours(-3).AddDays(-daysSinceFlush).ToString();
 		p.taskData.flushTime = flushed;
 		TaskModule.Instance.Init();
-		Assert.Single(p.taskData.taskData, t => t.MapId == 101);
+		foreach (int map in new[] { 101, CsConst.ENDLESS_MAPID })
+			Assert.Equal(Math.Max(1, rolled), p.taskData.taskData.FindAll(t => t.MapId == map).Count);
 		TaskData[] tasks = p.taskData.taskData.FindAll(t => t.MapId == 102).ToArray();
 		Assert.Equal(rolled, tasks.Length);
 		Assert.All(tasks, t => Assert.Contains(t.TaskId, StaticGameData.GetMapTask(102).m_MissionList));
