@@ -291,7 +291,9 @@ public class TaskStringAll : MonoBehaviour {
 		tweenPosition.to = new Vector3	(0, 0, -185);
 		tweenPosition.enabled = true;
 		isPause = true;
-		GameObject.Find("CheapSong").SetActive(false);
+		GameObject cheapSong = GameObject.Find("CheapSong");
+		if (cheapSong != null)
+			cheapSong.SetActive(false);
 	}
 	
 	//开启解锁新关卡的任务面板
@@ -313,7 +315,7 @@ public class TaskStringAll : MonoBehaviour {
 			yield return new WaitForSeconds (1); //等待1秒
 			if (!isPause)
 			{
-			TimingStr.text = leftSecond-- + "s";
+			TimingStr.text = --leftSecond + "s";
 			}
 		}
 		StartCoroutine("TimeOutToClose", songData);
