@@ -78,7 +78,10 @@ public class TestInternet : MonoBehaviour
 
     void OnGUI()
     {
-        NetworkManager.Instance.ProcessEvent();
+        if (Event.current.type == EventType.Layout)
+        {
+            NetworkManager.Instance.ProcessEvent();
+        }
 
         GUILayout.BeginHorizontal(GUILayout.Width(Screen.width));
 
@@ -99,7 +102,11 @@ public class TestInternet : MonoBehaviour
         if (val && autoSend != val)
         {
             autoSend = val;
-            StartCoroutine(SendTestProtocolConstantly());
+            if (autoSendRoutine != null)
+            {
+                StopCoroutine(autoSendRoutine);
+            }
+            autoSendRoutine = StartCoroutine(SendTestProtocolConstantly());
         }
         autoSend = val;
 
@@ -295,6 +302,7 @@ public class TestInternet : MonoBehaviour
     private bool canConnect = true;
     private bool canSendProtocol;
     private bool autoSend;
+    private Coroutine autoSendRoutine;
 
     private Vector2 clientScrollPosition = Vector2.zero;
     private Vector2 receiveScrollPosition = Vector2.zero;
