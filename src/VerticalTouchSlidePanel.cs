@@ -110,10 +110,7 @@ public class VerticalTouchSlidePanel
 	public void AddView(ITouchSlidePanelView view)
 	{
 		views.Add(view);
-		if (height == 0f)
-		{
-			SetViewAttribute(views[0].Height);
-		}
+		SetViewAttribute(views[0].Height);
 	}
 
 	private void SetViewAttribute(float viewHeight)
@@ -186,7 +183,7 @@ public class VerticalTouchSlidePanel
 
 	private void FingerSlideUpdate()
 	{
-		Vector3 vector = Input.touches[0].position;
+		Vector3 vector = (Input.touchCount > 0) ? (Vector3)Input.touches[0].position : new Vector3(0f, (float)Screen.height - lastMouseY, 0f);
 		vector.y = (float)Screen.height - vector.y;
 		float num = vector.y - lastMouseY;
 		float num2 = 1f;
