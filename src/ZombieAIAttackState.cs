@@ -66,7 +66,8 @@ public class ZombieAIAttackState : ZombieAIBaseAtkState
 		if(!enabled)
 			yield break;
 		
-		fxScript.enabled = true;
+		if(fxScript)
+			fxScript.enabled = true;
 		if(fxScriptExtra)
 			fxScriptExtra.enabled = true;
 		
@@ -78,7 +79,8 @@ public class ZombieAIAttackState : ZombieAIBaseAtkState
 			yield break;
 		
 		//turn off the attack fx collider
-		fxScript.enabled = false;
+		if(fxScript)
+			fxScript.enabled = false;
 		if(fxScriptExtra)
 			fxScriptExtra.enabled = false;
 		
