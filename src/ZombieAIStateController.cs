@@ -50,7 +50,7 @@ public class ZombieAIStateController : MonoBehaviour
 
     void Start()
     {
-        if (states.Count == 0)
+        if (states == null || states.Count == 0)
         {
             enabled = false;
         }
