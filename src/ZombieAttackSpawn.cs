@@ -135,7 +135,7 @@ public class ZombieAttackSpawn : MonoBehaviour
                 BurstSpawnZombie();
             }
 
-            if (maxGeneralAliveZombieNumber >= SpawnManager.CurrentAliveZombieNum)
+            if (maxGeneralAliveZombieNumber > SpawnManager.CurrentAliveZombieNum)
             {
                 //全局生成
                 SpawnZombie(SpawnManager.RandomPosition(SpawnStrategy.Global));
