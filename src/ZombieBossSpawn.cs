@@ -164,7 +164,6 @@ public class ZombieBossSpawn : MonoBehaviour
         while (isActive)
         {
             Camera.mainCamera.GetComponent<BattleSceneNGUI>().ShowWaveInfo(0, 0);
-            StopCoroutine("SummonWave");
             StopCoroutine("SpawnWaveZombie");
             if (unspawnZombies != null)
             {
@@ -172,6 +171,7 @@ public class ZombieBossSpawn : MonoBehaviour
             }
 
             int totalZombieThisWave = 0;
+            totalUnspawnZombieNum = 0;
             unspawnZombies = new List<WaveZombie>();
             foreach (WaveZombie wave in SummonWaveInfo.zombieList)
             {
@@ -179,7 +179,10 @@ public class ZombieBossSpawn : MonoBehaviour
                 wZombie.zombieID = wave.zombieID;
                 wZombie.num = wave.num;
 
-                unspawnZombies.Add(wZombie);
+                if (wZombie.num > 0)
+                {
+                    unspawnZombies.Add(wZombie);
+                }
 
                 totalUnspawnZombieNum += wave.num;
                 totalZombieThisWave += wave.num;
@@ -217,12 +220,12 @@ public class ZombieBossSpawn : MonoBehaviour
     //根据概率随机选取某僵尸布置生成
     protected void SpawnZombie(Vector3 pos)
     {
-        totalUnspawnZombieNum--;
-        if (totalUnspawnZombieNum == 0)
+        if (totalUnspawnZombieNum <= 0)
         {
             startSummon = false;
             return;
         }
+        totalUnspawnZombieNum--;
 
         int index = Random.Range(0, unspawnZombies.Count);
 

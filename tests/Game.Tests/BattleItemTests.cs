@@ -267,6 +267,12 @@ public class BattleItemTests : BattlePlay
 		// the bar is set as a hit comes in (EnemyStatus.OnHurt is raised before the hit's damage): the next hit shows it
 		boss.SendMessage("ApplyDamage", new BulletInfo { dmg = 1, shooter = Hero, direction = boss.transform.forward });
 		Assert.Equal(295 * hp / status.MaxHP, bar.healthBar.transform.localScale.x, 2);
+		// the boss summons a wave every summonCD (20 s), also after the live cap held one back and its summons are shot down
+		StandIn.RunFor(40);
+		for (int t = 0; t < 6; t++, StandIn.RunFor(5))
+			foreach (GameObject z in Spawner.aliveZombies.Where(z => z != boss).ToArray())
+				z.SendMessage("ApplyDamage", new BulletInfo { dmg = 100000, shooter = Hero, direction = z.transform.forward });
+		Assert.True(RunUntil(() => Spawner.CurrentAliveZombieNum > 1, 21), Errors());
 		boss.SendMessage("ApplyDamage", new BulletInfo { dmg = status.MaxHP * 10, shooter = Hero, direction = boss.transform.forward });
 		Assert.True(RunUntil(() => bar == null, 5), Errors());
 		Assert.True(Errors() == "", Errors());
