@@ -125,9 +125,13 @@ public class ZombieSpawnManager : MonoBehaviour
     {
         get
         {
-            if (players == null)
+            if (players == null || players.Count == 0)
             {
                 players = new List<GameObject>(GameObject.FindGameObjectsWithTag("Player"));
+            }
+            if (players.Count == 0)
+            {
+                return null;
             }
 
             if (players.Count == 1)
@@ -304,12 +308,13 @@ public class ZombieSpawnManager : MonoBehaviour
     public Vector3 NearbyRandomPosition()
     {
         //防止空档时
-        if (!TargetPlayerPosition)
+        Transform target = TargetPlayerPosition;
+        if (!target)
         {
             return GlobalRandomPosition();
         }
         Vector2 offset = Random.insideUnitCircle * Random.Range(1, 3);
-        Vector3 targetPos = TargetPlayerPosition.position + new Vector3(offset.x, 0f, offset.y);
+        Vector3 targetPos = target.position + new Vector3(offset.x, 0f, offset.y);
 
         foreach (SpawnArea area in spawnAreas)
         {
@@ -327,7 +332,7 @@ public class ZombieSpawnManager : MonoBehaviour
         int end = 0;
         for (int i = 0; i < spawnAreas.Count; i++)
         {
-            float tmpDistance = new Vector2(TargetPlayerPosition.position.x - spawnAreas[i].centerX, TargetPlayerPosition.position.z - spawnAreas[i].centerZ).sqrMagnitude;
+            float tmpDistance = new Vector2(target.position.x - spawnAreas[i].centerX, target.position.z - spawnAreas[i].centerZ).sqrMagnitude;
             if (distance[0] > tmpDistance)
             {
                 distance[0] = tmpDistance;
