@@ -98,7 +98,10 @@ public class ZombieWaveSpawn : MonoBehaviour
             zombie.zombieID = rawZombie.zombieID;
             zombie.num = rawZombie.num;
 
-            unspawnZombies.Add(zombie);
+            if (zombie.num > 0)
+            {
+                unspawnZombies.Add(zombie);
+            }
             totalUnspawnZombieNum += rawZombie.num;
 
             maxZombieNum += rawZombie.num;
@@ -116,7 +119,7 @@ public class ZombieWaveSpawn : MonoBehaviour
         while (spawning)
         {
             yield return new WaitForSeconds(spawnCD);
-            if (maxExistZombieNum >= SpawnManager.CurrentAliveZombieNum)
+            if (maxExistZombieNum > SpawnManager.CurrentAliveZombieNum)
             {
                 SpawnZombie(SpawnManager.CloseAroundRandomPosition());
             }
@@ -135,6 +138,11 @@ public class ZombieWaveSpawn : MonoBehaviour
     /// <param name="pos"></param>
     protected void SpawnZombie(Vector3 pos)
     {
+        if (totalUnspawnZombieNum <= 0 || unspawnZombies.Count == 0)
+        {
+            spawning = false;
+            return;
+        }
         totalUnspawnZombieNum--;
         if (totalUnspawnZombieNum == 0)
         {
