@@ -75,7 +75,7 @@ public class ZombieContinuousSpawn : MonoBehaviour
             {
                 BurstSpawnZombie();
             }
-            else if (maxExistZombieNum >= SpawnManager.CurrentAliveZombieNum)
+            else if (maxExistZombieNum > SpawnManager.CurrentAliveZombieNum)
             {
                 SpawnZombie(SpawnManager.RandomPosition(spawnStrategy));
             }
