@@ -62,7 +62,7 @@ public class GunShowcaseView : ITouchSlidePanelView
         if (GUI.Button(CsGUI.CRect(posX, posY, 250, 180, UIRelative.AllRelative), string.Empty, "btnWeaponPreview")
             && commonData.selectedGunID != weaponData[i].id  && buttonActive)
         {
-            if (Input.touchCount == 0 || Input.GetTouch(0).deltaPosition.x < 10)          // 避免滑动关闭按钮的问题
+            if (Input.touchCount == 0 || Mathf.Abs(Input.GetTouch(0).deltaPosition.x) < 10)          // 避免滑动关闭按钮的问题
             {
                 if (canUse)
                     commonData.ChangeGun(weaponData[i]);

@@ -58,7 +58,7 @@ public class InnateShowcaseView : ITouchSlidePanelView
         if (GUI.Button(CsGUI.CRect(posX, posY, 250, 180, UIRelative.AllRelative), string.Empty, "btnWeaponPreview")
             && commonData.selectedInnateID != data.InnateID  && buttonActive)
         {
-            if (Input.touches[0].deltaPosition.x < 10)          // 避免滑动关闭按钮的问题
+            if (Input.touchCount == 0 || Mathf.Abs(Input.touches[0].deltaPosition.x) < 10)          // 避免滑动关闭按钮的问题
                 commonData.selectedInnateID = data.InnateID;
         }
 
