@@ -12,6 +12,7 @@ public class ZombieMissle : MonoBehaviour
 	public GameObject applier;
 	[HideInInspector]
 	public float dmg;
+	private bool exploded;
 
 	void Update()
 	{
@@ -23,8 +24,9 @@ public class ZombieMissle : MonoBehaviour
 
 	void OnTriggerEnter(Collider other)
 	{
-		if (other.gameObject.tag == "Zombie")
+		if (other.gameObject.tag == "Zombie" || exploded)
 			return;
+		exploded = true;
 		if (other.gameObject.tag == "Player" || other.gameObject.tag == "ZombieTarget")
 			other.gameObject.SendMessage("ApplyDamage", new BuffDmgInfo(dmg, 0, applier, DamageType.Other), SendMessageOptions.DontRequireReceiver);
 		if (explosionPrefab != null)
