@@ -38,7 +38,7 @@ public class AchievePanelCenter : MonoBehaviour {
                 GameObject go = (GameObject)Instantiate(AchieveItemPre);
                 go.transform.parent = GameObject.Find("AchieveUIGrid").transform;
                 go.transform.localPosition = new Vector3(0, -150 * i, -550);
-                go.transform.localRotation = new Quaternion(0, 0, 0, 0);
+                go.transform.localRotation = Quaternion.identity;
                 go.transform.localScale = new Vector3(1, 1, 1);
                 AchieveItemCenter achieve = go.GetComponent<AchieveItemCenter>();
                 if (data.State == TaskState.Started)
@@ -64,7 +64,7 @@ public class AchievePanelCenter : MonoBehaviour {
                 GameObject go = (GameObject)Instantiate(AchieveItemPre);
                 go.transform.parent = GameObject.Find("AchieveUIGrid").transform;
                 go.transform.localPosition = new Vector3(0, -150 * i, -550);
-                go.transform.localRotation = new Quaternion(0, 0, 0, 0);
+                go.transform.localRotation = Quaternion.identity;
                 go.transform.localScale = new Vector3(1, 1, 1);
                 AchieveItemCenter achieve = go.GetComponent<AchieveItemCenter>();
                 AchieveDataToItem(achieve, achievement);

@@ -323,7 +323,7 @@ public class BattleSceneNGUI : MonoBehaviour {
 				pre.transform.parent = iObj.instructUI.transform;
 				
 				pre.transform.localPosition = new Vector3(0,0,0);
-				pre.transform.localRotation = new Quaternion(0,0,0,0);
+				pre.transform.localRotation = Quaternion.identity;
 				pre.AddComponent<TimeIntervalForInstructor>();
 			}
 			
@@ -375,7 +375,7 @@ public class BattleSceneNGUI : MonoBehaviour {
 		warnInfo.GetComponentInChildren<TextMesh>().fontSize = 30;
 		warnInfo.GetComponentInChildren<TextMesh>().text = text;
 		warnInfo.transform.localPosition = new Vector3(512,-550,-1);
-		warnInfo.transform.localRotation = new Quaternion(0,0,0,0);
+		warnInfo.transform.localRotation = Quaternion.identity;
 		warnInfo.transform.localScale = new Vector3(27,26,1);
 		if (isShowing) {
 			fristTime = Time.time;		
