@@ -57,7 +57,8 @@ public class DefendBarrel : DamagableBarrel {
         collider.enabled = false;
         animation.Play(damageAnimations[2].name);
         PlayDestroySound();
-        healthBar.gameObject.SetActive(false);
+        if(healthBar != null)
+            healthBar.gameObject.SetActive(false);
     }
 
     void OnTriggerStay(Collider other) {

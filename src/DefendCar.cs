@@ -52,7 +52,8 @@ public class DefendCar : DamagableItem {
         animation.Play(destroyAnim.name);
         if(explosionPrefab == null)
             PlayDestroySound();
-        healthBar.gameObject.SetActive(false);
+        if(healthBar != null)
+            healthBar.gameObject.SetActive(false);
 
         if(explosionPrefab != null) {
             PlayDestroySound();

@@ -37,7 +37,8 @@ public class DefendTurret : DamagableItem {
         alive = false;
         animation.Play(destroyAnim.name);
         PlayDestroySound();
-        healthBar.gameObject.SetActive(false);
+        if(healthBar != null)
+            healthBar.gameObject.SetActive(false);
         if (isActive) {
             StopCoroutine("WaitForDisactive");
             OnDisactive();
