@@ -104,8 +104,8 @@ public class ItemDiscount : MonoBehaviour {
 	{
 		GameObject.Find("GlobalData").GetComponent<GlobalPlayerInfo>().playTimeInSec = 0;
 		StartCoroutine("TimeCounting");		
-		DecideDiscountItem();
 		enabled = true;
+		DecideDiscountItem();
 		isPause = false;
 		leftSecond = 30;
 	}
@@ -272,7 +272,7 @@ public class ItemDiscount : MonoBehaviour {
 				newPackList.Add(pack);
 		}
 		
-		if (discountWeapon != null && Random.value < weaponDiscountRate)
+		if (discountWeapon != null && (newPackList.Count == 0 || Random.value < weaponDiscountRate))
 		{
 			discountPrice = (int)(discountWeapon.Price * (100 - discountWeapon.discount) / 100.0f);
 			showWeaponDiscount = true;
@@ -280,6 +280,11 @@ public class ItemDiscount : MonoBehaviour {
 		else
 		{
 			showWeaponDiscount = false;
+			if (newPackList.Count == 0)
+			{
+				ClosePanel();
+				return;
+			}
 			discountItem = newPackList[Random.Range(0, newPackList.Count)];
 			discountPrice = (int)(discountItem.Price * (100 - discountItem.discountRate) / 100.0f);
 		}
