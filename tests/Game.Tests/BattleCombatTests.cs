@@ -1,4 +1,4 @@
-// Issue 6, jobs 3 and 4: the pads move and aim the hero, his gun shoots, reloads and kills; the zombies
+// The pads move and aim the hero, his gun shoots, reloads and kills; the zombies
 // spawn from the pool, change AI states by the hero's distance and damage, pick targets by hate, and
 // carry buffs. Physics does nothing here: where the engine would report a contact, the test hands
 // OnTriggerEnter to the object that would get it, as the engine would; the rest is the game's code.
@@ -47,7 +47,7 @@ public class BattleCombatTests : BattlePlay
 		return Spawner.aliveZombies.First(z => z.GetComponent<EnemyStatus>().alive && z.GetComponent<ZombieAIStateController>().CurrentState != ZombieState.Birthing);
 	}
 
-	// job 3: the move pad turns the hero, the fire pad shoots the pistol, the bullet's contact hurts and kills a zombie
+	// the move pad turns the hero, the fire pad shoots the pistol, the bullet's contact hurts and kills a zombie
 	[Fact]
 	public void PadsMoveAndAimTheHeroAndHisBulletsKillAZombie()
 	{
@@ -118,7 +118,7 @@ public class BattleCombatTests : BattlePlay
 		Assert.Equal("", Errors());
 	}
 
-	// job 3: each gun kind as the heroes carry it: a push of the fire pad spends rounds; an empty magazine
+	// each gun kind as the heroes carry it: a push of the fire pad spends rounds; an empty magazine
 	// reloads (at once for the single-shot guns, at the next pull of the trigger for the automatic ones:
 	// that pull fires nothing) and is full again when the reload ends
 	[Theory]
@@ -170,7 +170,7 @@ public class BattleCombatTests : BattlePlay
 		zombie.SendMessage("ApplyDamage", new BulletInfo { dmg = dmg, shooter = Hero, direction = (zombie.transform.position - from).normalized });
 	}
 
-	// job 4: birth, idle, wander while the hero is far, chase him when he comes in range, attack (the blow's contact
+	// birth, idle, wander while the hero is far, chase him when he comes in range, attack (the blow's contact
 	// hurts him) and chase again when he steps back; hit back by heavy damage; dying (buried or blasted) goes
 	// underground, and the pool brings the same zombie back to life
 	[Theory]
@@ -222,7 +222,7 @@ public class BattleCombatTests : BattlePlay
 		Assert.Equal("", Errors());
 	}
 
-	// job 4: the target a zombie picks when it starts wandering: a decoy before all; else the live target of the
+	// the target a zombie picks when it starts wandering: a decoy before all; else the live target of the
 	// highest priority met first (buildings before players), then the highest hate, (baseHate + damage) * hateCoeff - distance
 	[Theory]
 	[InlineData(5f, 0f, 0, true, false, "Building")]    // nearer
@@ -257,7 +257,7 @@ public class BattleCombatTests : BattlePlay
 		Assert.Equal("", Errors());
 	}
 
-	// job 4: the buffs: mad zombies run faster; the red smoke slows those inside it until they leave; a stun holds
+	// the buffs: mad zombies run faster; the red smoke slows those inside it until they leave; a stun holds
 	// a zombie idle for its time; a fire's hit sets it burning, which hurts on and goes out by itself
 	[Fact]
 	public void ZombieBuffsChangeSpeedStunAndBurn()

@@ -1,4 +1,4 @@
-// Issue 6, jobs 5, 6 and 9: skills and items, drops and pickups, the trial gun box, the boss life bar, the share.
+// Skills and items, drops and pickups, the trial gun box, the boss life bar, the share.
 using System.Linq;
 using Assets.Scripts.Logic;
 using UnityEngine;
@@ -292,7 +292,7 @@ public class BattleItemTests : BattlePlay
 		Assert.True(Errors() == "", Errors());
 	}
 
-	// job 9: the survival map's trial gun box, ten seconds in: the hero who walks into it fights with the trial
+	// the survival map's trial gun box, ten seconds in: the hero who walks into it fights with the trial
 	// gun for its time (the lent gun leaves the pack at once), then has his own gun again
 	[Fact]
 	public void TrialGunBoxLendsItsGunForItsTimeThenGivesTheHeroHisOwnBack()

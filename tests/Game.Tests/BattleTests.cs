@@ -1,4 +1,4 @@
-// Issue 6: the single-player battle, from the loading page through a mode's end to the settlement.
+// The single-player battle, from the loading page through a mode's end to the settlement.
 using System.Linq;
 using Assets.Scripts.Logic;
 using UnityEngine;
@@ -134,7 +134,7 @@ public class BattleTests : BattlePlay
 		Assert.True(RunUntil(() => panel.enabled, 10), Errors());
 	}
 
-	// job 7: the death panel's "again" costs 3 diamonds at the first death and the hero lives again; at the
+	// the death panel's "again" costs 3 diamonds at the first death and the hero lives again; at the
 	// second it costs 6: refused with 5, the diamond shop opens
 	[Fact]
 	public void DeadHeroIsResurrectedForDiamondsOnlyWhenHeHasThem()
@@ -159,7 +159,7 @@ public class BattleTests : BattlePlay
 		Assert.Equal("", Errors());
 	}
 
-	// job 7: giving up after death leaves the battle for the map screen, with no reward
+	// giving up after death leaves the battle for the map screen, with no reward
 	[Fact]
 	public void GivingUpAfterDeathGoesBackToTheMaps()
 	{
@@ -193,7 +193,7 @@ public class BattleTests : BattlePlay
 		Assert.Equal("", Errors());
 	}
 
-	// job 8: the first map won again after the first play (pausing and resuming on the way): its stars and best
+	// the first map won again after the first play (pausing and resuming on the way): its stars and best
 	// time, the gold and exp (a level up), the next map unlocked, the map's kills counted, all in the save
 	[Fact]
 	public void WinningAMapScoresItUnlocksTheNextAndIsSaved()

@@ -1,4 +1,4 @@
-// Issue 4 jobs 8 and 9: the guides (map screen, shop, the first play's battle) and the scene's closing story.
+// The guides (map screen, shop, the first play's battle) and the scene's closing story.
 using System;
 using UnityEngine;
 using Xunit;
@@ -199,7 +199,7 @@ public class GuideTests : Play
 		Assert.Equal("", Errors());
 	}
 
-	// ---- job 9: the last map of scene 1 won, its story, Continue -> the map screen ----
+	// ---- the last map of scene 1 won, its story, Continue -> the map screen ----
 	[Fact]
 	public void WinningSceneOnesLastMapTellsItsStoryThenGoesToTheMaps()
 	{

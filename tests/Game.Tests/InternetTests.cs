@@ -1,4 +1,4 @@
-// Issue 8: the internet game over 127.0.0.1 against the game server stand-in (stubs/GameServer).
+// The internet game over 127.0.0.1 against the game server stand-in (stubs/GameServer).
 // One process holds one engine and one NetworkManager connection, so the other players are Peers:
 // sockets of their own that speak the game's protocol classes on the server stand-in's wire.
 using System;

@@ -1,4 +1,4 @@
-// Issue 7: the LAN game over 127.0.0.1. One process holds one engine and one UDP port 9696 (the
+// The LAN game over 127.0.0.1. One process holds one engine and one UDP port 9696 (the
 // socket allows no second bind), so the other devices are the game's own network classes driven by
 // the test: a WitSession on another UDP port for a lobby elsewhere, a WitSession TCP client for a
 // player joining, and the session manager's server side for a host elsewhere.

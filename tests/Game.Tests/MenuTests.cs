@@ -1,4 +1,4 @@
-// Issue 4: the menus, driven from the start by taps and NGUI clicks.
+// The menus, driven from the start by taps and NGUI clicks.
 using System;
 using Assets.Scripts.Logic;
 using UnityEngine;

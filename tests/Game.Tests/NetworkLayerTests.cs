@@ -1,4 +1,4 @@
-// Issue 9: the Melvolin socket and protocol layer over 127.0.0.1, as NetworkManager and the
+// The Melvolin socket and protocol layer over 127.0.0.1, as NetworkManager and the
 // LAN lobby's WitSession use it.
 using System;
 using System.Collections.Concurrent;

@@ -1,4 +1,4 @@
-// Issue 2: the player loop runs the game's MonoBehaviours the way the engine does.
+// The player loop runs the game's MonoBehaviours the way the engine does.
 using UnityEngine;
 using Xunit;
 

@@ -1,4 +1,4 @@
-// Issue 3: the start (BeginScene's story to the tutorial's loading page or the main menu), the save,
+// The start (BeginScene's story to the tutorial's loading page or the main menu), the save,
 // the data tables, the internet time, the daily tasks and the achievements.
 using System;
 using System.Collections.Generic;
