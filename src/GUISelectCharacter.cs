@@ -139,8 +139,8 @@ public class GUISelectCharacter : MonoBehaviour {
         } else if (playerInfo.currentGameMode == GameMode.EndlessChallenge) {
           characters[playerInfo.SelectedCharID - 1].name = "Player";
           DontDestroyOnLoad(characters[playerInfo.SelectedCharID - 1]);
-          playerInfo.nextLevelName = "scene_11";
-          playerInfo.currentMapID = 1101;
+          playerInfo.nextLevelName = CsConst.EndlessModeLevel;
+          playerInfo.currentMapID = CsConst.EndlessModeMapiD;
           Application.LoadLevel("LoadingPage");
         } else if (playerInfo.currentGameMode == GameMode.LANGame || playerInfo.currentGameMode == GameMode.InterGame) {
           characters[playerInfo.SelectedCharID - 1].name = "Player";

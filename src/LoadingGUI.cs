@@ -102,7 +102,7 @@ public class LoadingGUI : MonoBehaviour {
 		System.GC.Collect();
 		GameObject.Find("GlobalData").audio.Stop();
 		string sceneName = GameObject.Find("GlobalData").GetComponent<GlobalPlayerInfo>().nextLevelName;
-		if (GlobalPlayerInfo.Instance.currentMapID > CsConst.MIN_EXTERN_SCENE_ID * 100 && GlobalPlayerInfo.Instance.currentMapID != 1101)
+		if (GlobalPlayerInfo.Instance.currentMapID > CsConst.MIN_EXTERN_SCENE_ID * 100 && GlobalPlayerInfo.Instance.currentMapID != CsConst.ENDLESS_MAPID)
 		{
 			GetComponent<DownloadScene>().LoadSceneAsset(sceneName, false);
 		} else {

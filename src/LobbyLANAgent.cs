@@ -17,7 +17,7 @@ public class LobbyLANAgent : MonoBehaviour {
     {
         InvokeRepeating("InvokeProccessUdpProtocol", 0.05f, 0.05f);
         LobbyUdpClient.Instance.onUdpProtocol += new LobbyUdpClient.HandleUdpProtocol(OnUdpProtocol);
-        LobbyUdpClient.Instance.Init(9696);
+        LobbyUdpClient.Instance.Init(CsConst.UDP_PORT);
 
         yield return new WaitForSeconds(1);
 
@@ -37,7 +37,7 @@ public class LobbyLANAgent : MonoBehaviour {
     private void OnClickRoomView(string hostID)
     {
         NetworkManager.Instance.AddModule(LobbyNetwork.Instance);
-        NetworkManager.Instance.StartClient(hostID, 9697);
+        NetworkManager.Instance.StartClient(hostID, CsConst.HOST_PORT);
         NetworkManager.Instance.IsHost = false;
     }
 

@@ -69,7 +69,7 @@ public class LobbyUdpClient
 		get { return m_sSession != null; }
 	}
 	
-	public bool Init(int iPort = 9696)
+	public bool Init(int iPort = CsConst.UDP_PORT)
 	{
 		eventListMutex = new Mutex();
 		if (m_sSession == null)

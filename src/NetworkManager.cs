@@ -124,11 +124,11 @@ public class NetworkManager
 		WitSessionManager.Instance.SetServerNetworkProxy(proxy);
 
 		m_bServer = true;
-		return WitSessionManager.Instance.StartServer(new WitIpAddress("*", 9697), 
+		return WitSessionManager.Instance.StartServer(new WitIpAddress("*", CsConst.HOST_PORT), 
 															WitSocketType.TCP);
 	}
 	
-	public bool	StartClient(string ip, int port = 9697)
+	public bool	StartClient(string ip, int port = CsConst.HOST_PORT)
 	{
 		if (m_iSid != 0)
 		{

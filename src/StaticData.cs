@@ -809,7 +809,7 @@ public static class StaticGameData {
     /// 获取地图数据
     /// </summary>
     public static MapData GetMapData(int mapId) {
-        if (mapId == 1101) { //地下七重天
+        if (mapId == CsConst.ENDLESS_MAPID) { //地下七重天
             return SceneDatas[SceneDatas.Count - 1].maps[0];
         }
         int sceneIndex = (mapId / 100)-1;

@@ -178,7 +178,7 @@ public class BattleTests : BattlePlay
 	[Fact]
 	public void EndlessEndsWhenTheHeroDiesAndKeepsTheRecord()
 	{
-		EnterBattle(1101, GameMode.EndlessChallenge);
+		EnterBattle(CsConst.ENDLESS_MAPID, GameMode.EndlessChallenge);
 		int f = 0;
 		Assert.True(RunUntil(() => { if (++f % 30 == 0) ShootAll(); return Manager.endlessSpawner != null && Manager.endlessSpawner.playedWaveCount > 1; }, 90), Errors());
 		int points = TaskModule.Instance.ScenePoints;

@@ -55,7 +55,7 @@ public class LanTests : Play
 	static Device Join(string name, int charID = 2, int gunID = 11)
 	{
 		Device d = new Device();
-		WitIpAddress host = new WitIpAddress("127.0.0.1", 9697);
+		WitIpAddress host = new WitIpAddress("127.0.0.1", CsConst.HOST_PORT);
 		WitSocket sock = new WitSocket();
 		sock.ReceiveCB = (n, data, from, args) => { d.Closed |= n == 0; return d.Session.OnSessionRead(n, data, from, args); };
 		bool connected = false;
@@ -77,7 +77,7 @@ public class LanTests : Play
 		public Host()
 		{
 			WitSessionManager.Instance.SetServerNetworkProxy(this);
-			WitSessionManager.Instance.StartServer(new WitIpAddress("*", 9697), WitSocketType.TCP);
+			WitSessionManager.Instance.StartServer(new WitIpAddress("*", CsConst.HOST_PORT), WitSocketType.TCP);
 		}
 
 		public (uint, T) Next<T>() where T : WitProtocol
@@ -100,7 +100,7 @@ public class LanTests : Play
 
 	static PlayerInfo Player(uint id, int slot, string name) { return new PlayerInfo(id, slot, name, 5, 1, 1, 1, new List<int> { 1, 1, 1, 1, 1, 1 }); }
 
-	static readonly WitIpAddress Lan = new WitIpAddress("127.0.0.1", 9696);
+	static readonly WitIpAddress Lan = new WitIpAddress("127.0.0.1", CsConst.UDP_PORT);
 
 	static GameObject Ctrl { get { return GameObject.Find("LobbySceneController"); } }
 	static LobbyDataController LobbyData { get { return Ctrl == null ? null : Ctrl.GetComponent<LobbyDataController>(); } }
