@@ -69,7 +69,7 @@ public class AllLevelTaskPanelhandler : MonoBehaviour
         panelData.TuijianCategory = ShopCategory.Weapon;
         panelData.weaponData = tuijianWeaponData;
         panelData.TuiJianID = tuijianWeaponData.id;
-        panelData.TuiJianWuQi = (Texture)Resources.Load("Shop/bg_" + tuijianWeaponData.modelName) as Texture;
+        panelData.TuiJianWuQi = (Texture)Resources.Load("Shop/bg_" + tuijianWeaponData.modelName);
         panelData.TuijianWuQiStr = StaticGameScripts.GetSceneScript("Shop").GetScript("GunPower") + ":" + tuijianWeaponData.power[0];
 
         panelData.PanelSelf = TaskShowPanel;
@@ -110,7 +110,7 @@ public class AllLevelTaskPanelhandler : MonoBehaviour
             mission.TokenCount2 = SaleItem.Price.ToString();
                     mission.ItemDes = StaticGameScripts.GetSceneScript("ItemDescribe").GetScript("Des" + SaleItem.ItemID);
 
-            mission.TuiGuangItemPic2 = (Texture)Resources.Load("Item/bg_" + SaleItem.ItemID) as Texture;
+            mission.TuiGuangItemPic2 = (Texture)Resources.Load("Item/bg_" + SaleItem.ItemID);
             mission.TokenPic2 = SaleItem.BuyType==0?TuGold:TuDiamond;
 
             mission.PanelSelf = TaskFailPanel;
@@ -142,7 +142,7 @@ public class AllLevelTaskPanelhandler : MonoBehaviour
                 Debug.Log("武器礼包道按钮重定向");
                    mission.BtnSureStr1=StaticGameScripts.GetSceneScript("Story").GetScript("Continue");
             }
-            mission.TuiGuangItemPic1 = (Texture)Resources.Load("Shop/bg_" + SaleWeapon.modelName) as Texture;
+            mission.TuiGuangItemPic1 = (Texture)Resources.Load("Shop/bg_" + SaleWeapon.modelName);
             mission.TokenPic1 = SaleWeapon.payType==0?TuGold:TuDiamond;
             mission.BigTitle1=tipstr;
             GetComponent<TaskStringAll>().ShowLevelTaskMission1(mission);
@@ -168,7 +168,7 @@ public class AllLevelTaskPanelhandler : MonoBehaviour
             mission.ChaepScaleStr = "-" + SaleWeapon.discount.ToString() + "%";
             mission.ChaepItemName = SaleWeapon.WeaponName;
 
-            mission.ItemBigTu = (Texture)Resources.Load("Shop/bg_" + SaleWeapon.modelName) as Texture;
+            mission.ItemBigTu = (Texture)Resources.Load("Shop/bg_" + SaleWeapon.modelName);
 
             mission.PanelSelf = CommoditymarketPanel;
             mission.TokenPic =SaleWeapon.payType==0? TuGold:TuDiamond;
@@ -187,7 +187,7 @@ public class AllLevelTaskPanelhandler : MonoBehaviour
             mission.ChaepScaleStr = "-" + discountItem.discountRate.ToString() + "%";
             mission.ChaepItemName = discountItem.ItemName;
 
-            mission.ItemBigTu = (Texture)Resources.Load("Item/bg_" + discountItem.ItemID) as Texture;
+            mission.ItemBigTu = (Texture)Resources.Load("Item/bg_" + discountItem.ItemID);
 
             mission.PanelSelf = CommoditymarketPanel;
             mission.TokenPic = TuDiamond;

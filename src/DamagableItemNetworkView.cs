@@ -10,7 +10,7 @@ public class DamagableItemNetworkView : WNetworkViewBase
         listenProtocols = new ProtocolId[5];
         for (int i = 0; i < (int)eOpeationType.ITEM_TYPE_MAX; ++ i)
         {
-            listenProtocols[(int)i] = (ProtocolId)(ushort)((int)ProtocolId.DAMAGE_ITEM + (int)i);
+            listenProtocols[i] = (ProtocolId)(ushort)((int)ProtocolId.DAMAGE_ITEM + i);
         }
 
         item = GetComponent<DamagableItem>();

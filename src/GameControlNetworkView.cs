@@ -10,7 +10,7 @@ public class GameControlNetworkView : WNetworkViewBase
         listenProtocols = new ProtocolId[5];
         for (int i = 0; i < (int)eOpeationType.GAME_CONTROL_TYPE_MAX; ++ i)
         {
-            listenProtocols[(int)i] = (ProtocolId)(ushort)((int)ProtocolId.END_GAME + (int)i);
+            listenProtocols[i] = (ProtocolId)(ushort)((int)ProtocolId.END_GAME + i);
         }
 
         listenProtocols[4] = ProtocolId.SET_ITEM_VIEW_ID;

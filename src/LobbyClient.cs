@@ -79,7 +79,7 @@ public class LobbyClient
     /// </summary>
     public void RequestLocalIP()
     {
-        var msg = "" + (int)0;
+        var msg = "" + 0;
         var msgByte = Encoding.ASCII.GetBytes(msg);
         SendMsg(msgByte);
     }
@@ -89,7 +89,7 @@ public class LobbyClient
     /// </summary>
     public void RequestHosts()
     {
-        var msg = "" + (int)2;
+        var msg = "" + 2;
         var msgByte = Encoding.ASCII.GetBytes(msg);
         SendMsg(msgByte);
     }
@@ -155,7 +155,7 @@ public class LobbyClient
         if (protoId == 0)
         {
             // 某IP询问本机IP的协议，回应
-            var msg = "" + (int)1 + " " + ipe.Address.ToString();
+            var msg = "" + 1 + " " + ipe.Address.ToString();
             SendMsg(Encoding.ASCII.GetBytes(msg), ipe.Address);
 
             if (localIP == null)

@@ -64,7 +64,7 @@ public class ServerEnemyController : EnemyController
         // 部分计算在本地进行
         NetworkManager.Instance.SendProtocol(
                     new ZombieBulletHurt(NetView.ViewID,
-                        (int)0,
+                        0,
                         bullet.dmg,
                         bullet.effect,
                         CsUtil.ToWitVector3(bullet.direction),
@@ -76,7 +76,7 @@ public class ServerEnemyController : EnemyController
         Debug.Log("[ServerEnemyController] ApplyDamage " + dmgInfo.applier.name);
         NetworkManager.Instance.SendProtocol(
                     new ZombieBuffHurt(NetView.ViewID,
-                        (int)0,
+                        0,
                         dmgInfo.dmg,
                         dmgInfo.buff,
                         (int)dmgInfo.duration,
@@ -98,7 +98,7 @@ public class ServerEnemyController : EnemyController
             aiController.SetState(ZombieState.Idle);
             NetworkManager.Instance.SendProtocol(
                 new ZombieStateChange(NetView.ViewID,
-                    (int)0,
+                    0,
                     (int)state));
             lastSetState = state;
         }
@@ -111,7 +111,7 @@ public class ServerEnemyController : EnemyController
             Vector3 faceDir = RandomFaceDir();
             NetworkManager.Instance.SendProtocol(
                         new ZombieWonderDir(NetView.ViewID,
-                            (int)0,
+                            0,
                             new WitVector2(faceDir.x, faceDir.z)));
             this.lastTime = Time.time;
         }
@@ -179,7 +179,7 @@ public class ServerEnemyController : EnemyController
         {
             NetworkManager.Instance.SendProtocol(
                 new ZombieSetTarget(NetView.ViewID,
-                    (int)0,
+                    0,
                     0,
                     true));
             lastDeterminatedTarget = new AvaliableTarget(decoyObj, transform);
@@ -212,7 +212,7 @@ public class ServerEnemyController : EnemyController
             {
                 NetworkManager.Instance.SendProtocol(
                     new ZombieSetTarget(NetView.ViewID,
-                        (int)0,
+                        0,
                         newTarget.targetTransform.GetComponent<WNetworkViewBase>().ViewID,
                         false));
             }
@@ -220,7 +220,7 @@ public class ServerEnemyController : EnemyController
             {
                 NetworkManager.Instance.SendProtocol(
                     new ZombieSetTarget(NetView.ViewID,
-                        (int)0,
+                        0,
                         0,
                         false));
             }
