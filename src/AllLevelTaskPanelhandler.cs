@@ -204,28 +204,28 @@ public class AllLevelTaskPanelhandler : MonoBehaviour
         GlobalPlayerInfo info = GameObject.Find("GlobalData").GetComponent<GlobalPlayerInfo>();
         //push gun with same attribute
         List<WeaponData> weaponDatas = StaticGameData.GetCharacterWeaponData(info.SelectedCharID);
-        foreach (WeaponData chareg in weaponDatas)
+        foreach (WeaponData weapon in weaponDatas)
         {
-                                    if( chareg.onSale==0)
+                                    if( weapon.onSale==0)
                                     {
                                         continue;
                                     }
             //自己有的 不显示
-            if (PlayerStoreData.Instance.HasGun(chareg.id))
+            if (PlayerStoreData.Instance.HasGun(weapon.id))
             {
                 continue;
             }
                         CharacterArmData currgun=PlayerStoreData.Instance.GetGun(PlayerStoreData.Instance.SelectedChar.outfit.currentGunID);
-                        if(chareg.power[0]<=StaticGameData.GetWeaponData(currgun.id).power[currgun.grade])
+                        if(weapon.power[0]<=StaticGameData.GetWeaponData(currgun.id).power[currgun.grade])
                         {
                             continue;
                         }
-            if(chareg.LevelLock-PlayerStoreData.Instance.Level>5)
+            if(weapon.LevelLock-PlayerStoreData.Instance.Level>5)
             {
                 continue;
             }
 
-             SaleWeapon=chareg;
+             SaleWeapon=weapon;
              break;
         }
                 //取出所有道具
@@ -265,11 +265,11 @@ public class AllLevelTaskPanelhandler : MonoBehaviour
                 //无论有没有折扣,物品礼包都会随机产生
                 List<ItemPackData> itemPackLists = StaticGameData.ItemPackList;
                 List<ItemPackData> itemP = new List<ItemPackData>();
-                foreach (ItemPackData widefdf in itemPackLists)
+                foreach (ItemPackData itemPack in itemPackLists)
                 {
-                    if (widefdf.discountRate>0 && widefdf.levelLock <= PlayerStoreData.Instance.Level)
+                    if (itemPack.discountRate>0 && itemPack.levelLock <= PlayerStoreData.Instance.Level)
                     {
-                        itemP.Add(widefdf);
+                        itemP.Add(itemPack);
                     }
                 }
 

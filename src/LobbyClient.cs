@@ -200,9 +200,9 @@ public class LobbyClient
         {
             IPEndPoint ipeTemp = null;
             byte[] data = listener.EndReceive(ar, ref ipeTemp);
-            string ccc = Encoding.ASCII.GetString(data);
+            string receivedMsg = Encoding.ASCII.GetString(data);
 
-            Decoding(ccc, ipeTemp);
+            Decoding(receivedMsg, ipeTemp);
         }
         catch (Exception e)
         {
