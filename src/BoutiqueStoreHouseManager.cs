@@ -242,10 +242,10 @@ public class BoutiqueStoreHouseManager : MonoBehaviour {
 	}
 
 	public void ShieldLowLevelBoutique(){      //对低奖励的进行屏蔽
-		foreach(var Tppp in itemsDataList){
-			if(Tppp.Level == 2 || Tppp.Level == 1){
-				Tppp.IsShield = true;
-				Tppp.ItemBack = LoadBackPicByLevel(Tppp.Level,true);
+		foreach(var item in itemsDataList){
+			if(item.Level == 2 || item.Level == 1){
+				item.IsShield = true;
+				item.ItemBack = LoadBackPicByLevel(item.Level,true);
 			}
 		}
 		ShieldProbabilityClear();
@@ -255,10 +255,10 @@ public class BoutiqueStoreHouseManager : MonoBehaviour {
 
 	public void CloseShieldLowLevelBoutique(){     //对低奖励的屏蔽进行取消
 		Debug.Log("取消屏蔽");
-		foreach(var Tppp in itemsDataList){
-			if(Tppp.Level == 2 || Tppp.Level == 1){
-				Tppp.IsShield = false;
-				Tppp.ItemBack = LoadBackPicByLevel(Tppp.Level,false);
+		foreach(var item in itemsDataList){
+			if(item.Level == 2 || item.Level == 1){
+				item.IsShield = false;
+				item.ItemBack = LoadBackPicByLevel(item.Level,false);
 			}
 		}
 		production.SaveTempItemToXml(itemsDataList);
@@ -292,21 +292,21 @@ public class BoutiqueStoreHouseManager : MonoBehaviour {
 		}
 		if(OddsSum > 1)
 		{
-			foreach(var TT in itemsDataList){              //对3级进行补平
-				if(TT.Level == 3){
+			foreach(var item in itemsDataList){              //对3级进行补平
+				if(item.Level == 3){
 					float buOdds = OddsSum - 1;
 					float buCheck = (AmongDataCount - ((countlevel.ContainsKey(4) ? countlevel[4] : 0) + (countlevel.ContainsKey(5) ? countlevel[5] : 0)));
 					Debug.Log("BuCount 剩下的个数 ====" + buCheck);
-					TT.Odds -= buOdds / buCheck;
+					item.Odds -= buOdds / buCheck;
 				}
 			}
 		}
 		else if(OddsSum < 1){
-			foreach(TempItem TSS in itemsDataList){
-				if(TSS.Level == 3){
+			foreach(TempItem item in itemsDataList){
+				if(item.Level == 3){
 					float buOdds = 1 - OddsSum;
 					float buCheck = (AmongDataCount - ((countlevel.ContainsKey(4) ? countlevel[4] : 0) + (countlevel.ContainsKey(5) ? countlevel[5] : 0)));
-					TSS.Odds += buOdds / buCheck;
+					item.Odds += buOdds / buCheck;
 				}
 			}
 		}
@@ -426,19 +426,19 @@ public class BoutiqueStoreHouseManager : MonoBehaviour {
 		float smallChange = (oddsSum - 1.0f) / changeCount;
 		float bigChange = (1.0f - oddsSum) / changeCount;
 		if(isBig){
-			foreach(var gg in listItem){
-				if(gg.IsShield != true){
-					if(gg.Level == 1 || gg.Level == 2 || gg.Level == 3)
+			foreach(var item in listItem){
+				if(item.IsShield != true){
+					if(item.Level == 1 || item.Level == 2 || item.Level == 3)
 					{
-						gg.Odds = gg.Odds - smallChange;
+						item.Odds = item.Odds - smallChange;
 					}
 				}
 			}			
 		}else{
-			foreach(var Tem in listItem){
-				if(Tem.IsShield != true){
-					if(Tem.Level == 1 || Tem.Level == 2 || Tem.Level == 3){
-						Tem.Odds = Tem.Odds + bigChange;
+			foreach(var item in listItem){
+				if(item.IsShield != true){
+					if(item.Level == 1 || item.Level == 2 || item.Level == 3){
+						item.Odds = item.Odds + bigChange;
 					}
 				}
 			}
@@ -461,10 +461,10 @@ public class BoutiqueStoreHouseManager : MonoBehaviour {
 
 
 	private List<TempItem> SelectLevelDaYuTwo(List<TempItem> initList){
-		foreach(var Tppp in initList){
-			if(Tppp.Level == 2 || Tppp.Level == 1){
-				Tppp.IsShield = true;
-				Tppp.ItemBack = LoadBackPicByLevel(Tppp.Level,true);
+		foreach(var item in initList){
+			if(item.Level == 2 || item.Level == 1){
+				item.IsShield = true;
+				item.ItemBack = LoadBackPicByLevel(item.Level,true);
 			}
 		}
 		return initList;
