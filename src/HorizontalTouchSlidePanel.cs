@@ -124,10 +124,10 @@ public class HorizontalTouchSlidePanel
 
 	public void SlideNext()
 	{
-		int num = (int)(0f - currentPosX / itemWidth);
-		if (num < views.Count - itemsPerPage)
+		int firstIndex = (int)(0f - currentPosX / itemWidth);
+		if (firstIndex < views.Count - itemsPerPage)
 		{
-			autoSlideTargetPos = (float)(-(num + 1)) * itemWidth;
+			autoSlideTargetPos = (float)(-(firstIndex + 1)) * itemWidth;
 			autoSlideLeft = true;
 			currentSlideSpeed = -300f;
 			currentState = SlideState.AutoSlide;
@@ -136,10 +136,10 @@ public class HorizontalTouchSlidePanel
 
 	public void SlidePrevious()
 	{
-		int num = (int)(0f - currentPosX / itemWidth);
-		if (num > 0)
+		int firstIndex = (int)(0f - currentPosX / itemWidth);
+		if (firstIndex > 0)
 		{
-			autoSlideTargetPos = (float)(-(num - 1)) * itemWidth;
+			autoSlideTargetPos = (float)(-(firstIndex - 1)) * itemWidth;
 			autoSlideLeft = false;
 			currentSlideSpeed = 300f;
 			currentState = SlideState.AutoSlide;
@@ -156,11 +156,11 @@ public class HorizontalTouchSlidePanel
 		{
 			GUI.Button(rect, string.Empty, "Label");
 		}
-		int num = 0;
+		int index = 0;
 		foreach (ITouchSlidePanelView view in views)
 		{
-			view.OnDrawView(currentPosX + (float)num * itemWidth, 0f, !fingerSlide && active);
-			num++;
+			view.OnDrawView(currentPosX + (float)index * itemWidth, 0f, !fingerSlide && active);
+			index++;
 		}
 	}
 
@@ -208,23 +208,23 @@ public class HorizontalTouchSlidePanel
 	private void FingerSlideUpdate()
 	{
 		Vector3 vector = (Input.touchCount > 0) ? (Vector3)Input.touches[0].position : new Vector3(lastMouseX, 0f, 0f);
-		float num = vector.x - lastMouseX;
-		float num2 = 1f;
+		float moveX = vector.x - lastMouseX;
+		float damping = 1f;
 		if (currentPosX > 0f)
 		{
-			num2 = 1f / (1f + currentPosX * 0.4f);
+			damping = 1f / (1f + currentPosX * 0.4f);
 		}
 		else if (currentPosX < (0f - maxPosX))
 		{
-			num2 = 1f / (1f + (0f - maxPosX - currentPosX) * 0.4f);
+			damping = 1f / (1f + (0f - maxPosX - currentPosX) * 0.4f);
 		}
-		currentPosX += num * num2;
+		currentPosX += moveX * damping;
 		lastMouseX = vector.x;
 		vector.y = (float)Screen.height - vector.y;
 		if (Input.touchCount == 0 || Input.touches[0].phase == TouchPhase.Ended || !rect.Contains(vector) || !enableSlide)
 		{
 			currentState = SlideState.AutoSlide;
-			currentSlideSpeed = num * 30f;
+			currentSlideSpeed = moveX * 30f;
 			if (currentPosX > 0f)
 			{
 				autoSlideTargetPos = 0f;
@@ -239,32 +239,32 @@ public class HorizontalTouchSlidePanel
 				currentSlideSpeed = Mathf.Clamp(currentSlideSpeed, -500f, 0f);
 				return;
 			}
-			int num3 = (int)(0f - currentPosX / itemWidth);
-			if (Mathf.Abs(num) > 50f)
+			int firstIndex = (int)(0f - currentPosX / itemWidth);
+			if (Mathf.Abs(moveX) > 50f)
 			{
 				if (currentSlideSpeed > 0f)
 				{
-					autoSlideTargetPos = (float)(-num3) * itemWidth;
+					autoSlideTargetPos = (float)(-firstIndex) * itemWidth;
 					autoSlideLeft = false;
 					currentSlideSpeed = Mathf.Clamp(currentSlideSpeed, 0f, 500f);
 				}
 				else
 				{
-					autoSlideTargetPos = (float)(-(num3 + 1)) * itemWidth;
+					autoSlideTargetPos = (float)(-(firstIndex + 1)) * itemWidth;
 					autoSlideLeft = true;
 					currentSlideSpeed = Mathf.Clamp(currentSlideSpeed, -500f, 0f);
 				}
 				return;
 			}
-			float num4 = 0f - currentPosX - (float)num3 * itemWidth;
-			if (num4 > itemWidth * 0.5f)
+			float offset = 0f - currentPosX - (float)firstIndex * itemWidth;
+			if (offset > itemWidth * 0.5f)
 			{
-				autoSlideTargetPos = (float)(-(num3 + 1)) * itemWidth;
+				autoSlideTargetPos = (float)(-(firstIndex + 1)) * itemWidth;
 				autoSlideLeft = true;
 			}
 			else
 			{
-				autoSlideTargetPos = (float)(-num3) * itemWidth;
+				autoSlideTargetPos = (float)(-firstIndex) * itemWidth;
 				autoSlideLeft = false;
 			}
 		}

@@ -145,13 +145,13 @@ public class UpperFrameUI : MonoBehaviour
 		GUI.Label(CsGUI.CRect(410f, 3f, 213f, 52f, UIRelative.AllRelative), diamond.ToString("N0"), numberBgStyle);
 		GUI.DrawTexture(CsGUI.CRect(380f, 0f, 61f, 59f, UIRelative.AllRelative), diamondIcon);
 		GUI.Label(CsGUI.CRect(690f, 3f, 213f, 52f, UIRelative.AllRelative), string.Empty, numberBgStyle);
-		float num = ((PlayerStoreData.Instance.Level == 60) ? 1f : ((float)PlayerStoreData.Instance.Exp / (float)StaticGameData.GetLevelExp(PlayerStoreData.Instance.Level)));
-		float num2 = 191f * num;
-		GUI.DrawTexture(CsGUI.CRect(700f, 4f, num2, 40f, UIRelative.AllRelative), expBar, ScaleMode.StretchToFill);
-		GUI.DrawTexture(CsGUI.CRect(700f + num2, 4f, 6f, 40f, UIRelative.AllRelative), expBarEnd);
+		float expRate = ((PlayerStoreData.Instance.Level == 60) ? 1f : ((float)PlayerStoreData.Instance.Exp / (float)StaticGameData.GetLevelExp(PlayerStoreData.Instance.Level)));
+		float barWidth = 191f * expRate;
+		GUI.DrawTexture(CsGUI.CRect(700f, 4f, barWidth, 40f, UIRelative.AllRelative), expBar, ScaleMode.StretchToFill);
+		GUI.DrawTexture(CsGUI.CRect(700f + barWidth, 4f, 6f, 40f, UIRelative.AllRelative), expBarEnd);
 		GUI.DrawTexture(CsGUI.CRect(670f, 0f, 58f, 56f, UIRelative.AllRelative), gradeIcon);
 		GUI.Label(CsGUI.CRect(688f, 17f, 20f, 15f, UIRelative.AllRelative), PlayerStoreData.Instance.Level.ToString(), levelNumStyle);
-		GUI.Label(CsGUI.CRect(770f, 3f, 50f, 52f, UIRelative.AllRelative), (PlayerStoreData.Instance.Level == 60) ? "Max" : ((int)(num * 100f) + "%"), gradeNumStyle);
+		GUI.Label(CsGUI.CRect(770f, 3f, 50f, 52f, UIRelative.AllRelative), (PlayerStoreData.Instance.Level == 60) ? "Max" : ((int)(expRate * 100f) + "%"), gradeNumStyle);
 		if (GUI.Button(CsGUI.CRect(323f, 12f, 24f, 24f, UIRelative.AllRelative), string.Empty, "btnBuy") || GUI.Button(CsGUI.CRect(125f, 3f, 213f, 52f, UIRelative.AllRelative), string.Empty, "Label"))
 		{
 			SendMessage("OnBuyGold", SendMessageOptions.DontRequireReceiver);

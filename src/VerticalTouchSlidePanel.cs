@@ -132,11 +132,11 @@ public class VerticalTouchSlidePanel
 		{
 			GUI.Button(rect, string.Empty, "Label");
 		}
-		int num = 0;
+		int index = 0;
 		foreach (ITouchSlidePanelView view in views)
 		{
-			view.OnDrawView(0f, currentPosY + (float)num * itemHeight, !fingerSlide);
-			num++;
+			view.OnDrawView(0f, currentPosY + (float)index * itemHeight, !fingerSlide);
+			index++;
 		}
 	}
 
@@ -185,22 +185,22 @@ public class VerticalTouchSlidePanel
 	{
 		Vector3 vector = (Input.touchCount > 0) ? (Vector3)Input.touches[0].position : new Vector3(0f, (float)Screen.height - lastMouseY, 0f);
 		vector.y = (float)Screen.height - vector.y;
-		float num = vector.y - lastMouseY;
-		float num2 = 1f;
+		float moveY = vector.y - lastMouseY;
+		float damping = 1f;
 		if (currentPosY > 0f)
 		{
-			num2 = 1f / (1f + currentPosY * 0.4f);
+			damping = 1f / (1f + currentPosY * 0.4f);
 		}
 		else if (currentPosY < 0f - maxPosY)
 		{
-			num2 = 1f / (1f + (0f - maxPosY - currentPosY) * 0.4f);
+			damping = 1f / (1f + (0f - maxPosY - currentPosY) * 0.4f);
 		}
-		currentPosY += num * num2;
+		currentPosY += moveY * damping;
 		lastMouseY = vector.y;
 		if (Input.touchCount == 0 || Input.touches[0].phase == TouchPhase.Ended || !rect.Contains(vector) || !enableSlide)
 		{
 			currentState = SlideState.AutoSlide;
-			currentSlideSpeed = num * 30f;
+			currentSlideSpeed = moveY * 30f;
 			if (currentPosY > 0f)
 			{
 				autoSlideTargetPos = 0f;
@@ -215,32 +215,32 @@ public class VerticalTouchSlidePanel
 				currentSlideSpeed = Mathf.Clamp(currentSlideSpeed, -500f, 0f);
 				return;
 			}
-			int num3 = (int)(0f - currentPosY / itemHeight);
-			if (Mathf.Abs(num) > 50f)
+			int firstIndex = (int)(0f - currentPosY / itemHeight);
+			if (Mathf.Abs(moveY) > 50f)
 			{
 				if (currentSlideSpeed > 0f)
 				{
-					autoSlideTargetPos = (float)(-num3) * itemHeight;
+					autoSlideTargetPos = (float)(-firstIndex) * itemHeight;
 					autoSlideUp = false;
 					currentSlideSpeed = Mathf.Clamp(currentSlideSpeed, 0f, 500f);
 				}
 				else
 				{
-					autoSlideTargetPos = (float)(-(num3 + 1)) * itemHeight;
+					autoSlideTargetPos = (float)(-(firstIndex + 1)) * itemHeight;
 					autoSlideUp = true;
 					currentSlideSpeed = Mathf.Clamp(currentSlideSpeed, -500f, 0f);
 				}
 				return;
 			}
-			float num4 = 0f - currentPosY - (float)num3 * itemHeight;
-			if (num4 > itemHeight * 0.5f)
+			float offset = 0f - currentPosY - (float)firstIndex * itemHeight;
+			if (offset > itemHeight * 0.5f)
 			{
-				autoSlideTargetPos = (float)(-(num3 + 1)) * itemHeight;
+				autoSlideTargetPos = (float)(-(firstIndex + 1)) * itemHeight;
 				autoSlideUp = true;
 			}
 			else
 			{
-				autoSlideTargetPos = (float)(-num3) * itemHeight;
+				autoSlideTargetPos = (float)(-firstIndex) * itemHeight;
 				autoSlideUp = false;
 			}
 		}
