@@ -80,7 +80,7 @@ public class HorizontalTouchSlidePanel
 		}
 		set
 		{
-			currentPosX = (float)(-value) * itemWidth;
+			currentPosX = -value * itemWidth;
 			PageUpdate();
 		}
 	}
@@ -127,7 +127,7 @@ public class HorizontalTouchSlidePanel
 		int firstIndex = (int)(0f - currentPosX / itemWidth);
 		if (firstIndex < views.Count - itemsPerPage)
 		{
-			autoSlideTargetPos = (float)(-(firstIndex + 1)) * itemWidth;
+			autoSlideTargetPos = -(firstIndex + 1) * itemWidth;
 			autoSlideLeft = true;
 			currentSlideSpeed = -300f;
 			currentState = SlideState.AutoSlide;
@@ -139,7 +139,7 @@ public class HorizontalTouchSlidePanel
 		int firstIndex = (int)(0f - currentPosX / itemWidth);
 		if (firstIndex > 0)
 		{
-			autoSlideTargetPos = (float)(-(firstIndex - 1)) * itemWidth;
+			autoSlideTargetPos = -(firstIndex - 1) * itemWidth;
 			autoSlideLeft = false;
 			currentSlideSpeed = 300f;
 			currentState = SlideState.AutoSlide;
@@ -159,7 +159,7 @@ public class HorizontalTouchSlidePanel
 		int index = 0;
 		foreach (ITouchSlidePanelView view in views)
 		{
-			view.OnDrawView(currentPosX + (float)index * itemWidth, 0f, !fingerSlide && active);
+			view.OnDrawView(currentPosX + index * itemWidth, 0f, !fingerSlide && active);
 			index++;
 		}
 	}
@@ -244,27 +244,27 @@ public class HorizontalTouchSlidePanel
 			{
 				if (currentSlideSpeed > 0f)
 				{
-					autoSlideTargetPos = (float)(-firstIndex) * itemWidth;
+					autoSlideTargetPos = -firstIndex * itemWidth;
 					autoSlideLeft = false;
 					currentSlideSpeed = Mathf.Clamp(currentSlideSpeed, 0f, 500f);
 				}
 				else
 				{
-					autoSlideTargetPos = (float)(-(firstIndex + 1)) * itemWidth;
+					autoSlideTargetPos = -(firstIndex + 1) * itemWidth;
 					autoSlideLeft = true;
 					currentSlideSpeed = Mathf.Clamp(currentSlideSpeed, -500f, 0f);
 				}
 				return;
 			}
-			float offset = 0f - currentPosX - (float)firstIndex * itemWidth;
+			float offset = 0f - currentPosX - firstIndex * itemWidth;
 			if (offset > itemWidth * 0.5f)
 			{
-				autoSlideTargetPos = (float)(-(firstIndex + 1)) * itemWidth;
+				autoSlideTargetPos = -(firstIndex + 1) * itemWidth;
 				autoSlideLeft = true;
 			}
 			else
 			{
-				autoSlideTargetPos = (float)(-firstIndex) * itemWidth;
+				autoSlideTargetPos = -firstIndex * itemWidth;
 				autoSlideLeft = false;
 			}
 		}

@@ -88,7 +88,7 @@ public class VerticalTouchSlidePanel
 		}
 		set
 		{
-			currentPosY = (float)(-value) * itemHeight;
+			currentPosY = -value * itemHeight;
 			PageUpdate();
 		}
 	}
@@ -135,7 +135,7 @@ public class VerticalTouchSlidePanel
 		int index = 0;
 		foreach (ITouchSlidePanelView view in views)
 		{
-			view.OnDrawView(0f, currentPosY + (float)index * itemHeight, !fingerSlide);
+			view.OnDrawView(0f, currentPosY + index * itemHeight, !fingerSlide);
 			index++;
 		}
 	}
@@ -220,27 +220,27 @@ public class VerticalTouchSlidePanel
 			{
 				if (currentSlideSpeed > 0f)
 				{
-					autoSlideTargetPos = (float)(-firstIndex) * itemHeight;
+					autoSlideTargetPos = -firstIndex * itemHeight;
 					autoSlideUp = false;
 					currentSlideSpeed = Mathf.Clamp(currentSlideSpeed, 0f, 500f);
 				}
 				else
 				{
-					autoSlideTargetPos = (float)(-(firstIndex + 1)) * itemHeight;
+					autoSlideTargetPos = -(firstIndex + 1) * itemHeight;
 					autoSlideUp = true;
 					currentSlideSpeed = Mathf.Clamp(currentSlideSpeed, -500f, 0f);
 				}
 				return;
 			}
-			float offset = 0f - currentPosY - (float)firstIndex * itemHeight;
+			float offset = 0f - currentPosY - firstIndex * itemHeight;
 			if (offset > itemHeight * 0.5f)
 			{
-				autoSlideTargetPos = (float)(-(firstIndex + 1)) * itemHeight;
+				autoSlideTargetPos = -(firstIndex + 1) * itemHeight;
 				autoSlideUp = true;
 			}
 			else
 			{
-				autoSlideTargetPos = (float)(-firstIndex) * itemHeight;
+				autoSlideTargetPos = -firstIndex * itemHeight;
 				autoSlideUp = false;
 			}
 		}
