@@ -50,13 +50,11 @@ public class DefendCar : DamagableItem {
     protected void OnItemDestroyed(GameObject applier) {
         alive = false;
         animation.Play(destroyAnim.name);
-        if(explosionPrefab == null)
-            PlayDestroySound();
+        PlayDestroySound();
         if(healthBar != null)
             healthBar.gameObject.SetActive(false);
 
         if(explosionPrefab != null) {
-            PlayDestroySound();
             GameObject explosion = Instantiate(explosionPrefab, transform.position, Quaternion.identity) as GameObject;
             ExplosionDmg explosionDmg = explosion.AddComponent<ExplosionDmg>();
             explosionDmg.dmgObjectLayer = 0;
