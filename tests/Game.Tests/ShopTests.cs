@@ -235,6 +235,9 @@ public class ShopTests : Play
 		StandIn.Frames(5);
 	}
 
+	// the wheel as ProductionBoutiques saved it
+	static System.Xml.Linq.XElement[] SavedWheel() { return System.Xml.Linq.XDocument.Load(GameObject.Find("LuckWheel").GetComponent<ProductionBoutiques>().FliePath).Root.Elements("TempItem").ToArray(); }
+
 	static string[] WheelPrizes() { return Enumerable.Range(1, 16).Select(i => GameObject.Find("LabNum" + i).GetComponent<UILabel>().text).ToArray(); }
 
 	[Fact]
@@ -252,7 +255,7 @@ public class ShopTests : Play
 
 		ClickOn("btnUpdate");                                // a new prize list for 2 diamonds
 		Assert.Equal(21, Ps.Diamond);
-		Assert.Equal(16, System.Xml.Linq.XDocument.Load(GameObject.Find("LuckWheel").GetComponent<ProductionBoutiques>().FliePath).Root.Elements("TempItem").Select(e => e.Attribute("Id").Value).Distinct().Count());
+		Assert.Equal(16, SavedWheel().Select(e => e.Attribute("Id").Value).Distinct().Count());
 		ClickOn("btnGetLuck");                               // the luck boost: low prizes hidden
 		Assert.True(GameObject.Find("Tu_GetLuck").GetComponent<UITexture>().enabled);
 		int before = Ps.Diamond;
@@ -281,7 +284,7 @@ public class ShopTests : Play
 	{
 		Profile(0, 0);
 		EnterWheel();
-		System.Xml.Linq.XElement[] saved = System.Xml.Linq.XDocument.Load(GameObject.Find("LuckWheel").GetComponent<ProductionBoutiques>().FliePath).Root.Elements("TempItem").ToArray();
+		System.Xml.Linq.XElement[] saved = SavedWheel();
 		Assert.Equal(Enumerable.Range(1, 16), saved.Select(e => int.Parse(e.Attribute("PositionNumber").Value)).OrderBy(p => p));
 		Assert.Equal(16, saved.Select(e => e.Attribute("Id").Value).Distinct().Count());
 		Assert.Equal("", Errors());
