@@ -71,6 +71,18 @@ namespace Melvolin
             // 查找协议并返回
             pProto = CreateProtocol(iType);
 
+            // 未注册的协议：丢掉这一包，接着解析后面的
+            if (pProto == null)
+            {
+                ushort iSize;
+                uint iCrc;
+                rhsOS.Begin();
+                ReadProtocolHeader(rhsOS, out iType, out iSize, out iCrc);
+                rhsOS.Pop(iSize);
+                rhsOS.Commit();
+                return Decode(rhsOS);
+            }
+
             // 如果协议无法解析，出错中断
             if (pProto != null && !pProto.Decode(rhsOS))
             {
@@ -116,7 +128,8 @@ namespace Melvolin
         {
             if (!m_mRegister.ContainsKey(iType))
             {
-                throw new Exception("Unregister Protocol.");
+                WitDebug.Log("Unregister Protocol.");
+                return null;
             }
 
             WitProtocol pProto = m_mRegister[iType].Clone();

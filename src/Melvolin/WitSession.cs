@@ -128,6 +128,15 @@ namespace Melvolin
 
                     m_sSocket.Connect(sAddr, param);
                 }
+                else if (WitSocketType.UDP == this.SocketType)
+                {
+                    ReceiveArgs readParam = new ReceiveArgs();
+                    readParam.Session = this;
+
+                    m_sSocket.Bind(new WitIpAddress("*", 0));   // 客户端没有指定端口：绑一个空闲端口才能收
+                    m_sSocket.ReceiveFrom(readParam.Buffer, WitConst.SOCKET_BUFFER, ref readParam.EndPoint,
+                        SocketFlags.None, readParam);
+                }
             }
 
             if (m_pProxy != null)

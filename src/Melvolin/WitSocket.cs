@@ -147,7 +147,10 @@ namespace Melvolin
             }
             else
             {
-                WitDebug.Log(pArgs.Address);
+                if (null != pArgs)
+                {
+                    WitDebug.Log(pArgs.Address);
+                }
                 this.m_sSocket.BeginAccept(this.AcceptCallback, pArgs);
                 return null;
             }
@@ -205,7 +208,7 @@ namespace Melvolin
         
         private void ConnectCallback(IAsyncResult ar)
         {
-            WitAsyncConnectArgs args = ar.AsyncState as WitAsyncConnectArgs;
+            WitAsyncConnectArgs args = ar.AsyncState as WitAsyncConnectArgs ?? new WitAsyncConnectArgs();
             try
             {
                 this.m_sSocket.EndConnect(ar);
@@ -238,7 +241,7 @@ namespace Melvolin
                 }
                 else
                 {
-                    this.m_sSocket.BeginSend(pData, 0, pData.Length, eFlags, this.SendCallback, null);
+                    this.m_sSocket.BeginSend(pData, 0, iSize, eFlags, this.SendCallback, null);
                 }
             }
             catch (System.Net.Sockets.SocketException se)
@@ -262,7 +265,7 @@ namespace Melvolin
             }
             else
             {
-                this.m_sSocket.BeginSendTo(pData, 0, pData.Length, eFlags, sAddr.GetEP(), this.SendCallback, null);
+                this.m_sSocket.BeginSendTo(pData, 0, iSize, eFlags, sAddr.GetEP(), this.SendCallback, null);
             }
             return iRet;
         }
@@ -296,7 +299,7 @@ namespace Melvolin
             }
             else
             {
-                this.m_sSocket.BeginReceive(pData, 0, pData.Length, eFlags, this.ReceiveCallback, pState);
+                this.m_sSocket.BeginReceive(pData, 0, pData.Length, eFlags, this.ReceiveCallback, pState ?? new WitAsyncReciveArgs { Buffer = pData, Flags = eFlags });
             }
 
             return iRet;
@@ -312,7 +315,7 @@ namespace Melvolin
             }
             else
             {
-                this.m_sSocket.BeginReceiveFrom(pData, 0, pData.Length, eFlags, ref sAddr, this.ReceiveCallback, pState);
+                this.m_sSocket.BeginReceiveFrom(pData, 0, pData.Length, eFlags, ref sAddr, this.ReceiveCallback, pState ?? new WitAsyncReciveArgs { Buffer = pData, Flags = eFlags, EndPoint = sAddr });
             }
             return iRet;
         }

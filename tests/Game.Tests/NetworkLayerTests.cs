@@ -24,7 +24,9 @@ public class NetworkLayerTests
 	class UdpCatcher : WitSessionProxy
 	{
 		public readonly BlockingCollection<WitProtocol> Got = new BlockingCollection<WitProtocol>();
-		public override bool OnProtocol(WitProtocol pProto, WitIpAddress sAddr) { Got.Add(pProto); return true; }
+		public WitIpAddress From;
+		public uint Sid { get { return m_iSid; } }
+		public override bool OnProtocol(WitProtocol pProto, WitIpAddress sAddr) { From = sAddr; Got.Add(pProto); return true; }
 	}
 
 	// pumps NetworkManager's events (as the modules' Update does) until one of that type comes
@@ -110,8 +112,34 @@ public class NetworkLayerTests
 		}
 	}
 
+	// a UDP client session (WitSessionManager.StartClient) sends to a UDP server session and reads its reply
 	[Fact]
-	public void FrameWithWrongChecksumIsRefused()
+	public void UdpClientSessionReadsTheServersReply()
+	{
+		Register.RegisterProtocol();
+		int port = FreePort(SocketType.Dgram, ProtocolType.Udp);
+		WitSession server = new WitSession();
+		UdpCatcher atServer = new UdpCatcher(), atClient = new UdpCatcher();
+		Assert.True(server.StartUdpServer(port, atServer));
+		WitIpAddress to = new WitIpAddress("127.0.0.1", port);
+		try
+		{
+			Assert.True(WitSessionManager.Instance.StartClient(to, WitSocketType.UDP, atClient));
+			Assert.True(WitSessionManager.Instance.SendProtocol(atClient.Sid, new RespondIpRequest("10.0.0.1"), to));
+			Assert.True(atServer.Got.TryTake(out WitProtocol proto, 5000));
+			server.SendProtocol(new RespondIpRequest("10.0.0.2"), atServer.From);
+			Assert.True(atClient.Got.TryTake(out proto, 5000));
+			Assert.Equal("10.0.0.2", Assert.IsType<RespondIpRequest>(proto).m_strIP);
+		}
+		finally
+		{
+			server.Close();
+			NetworkManager.Instance.Close();
+		}
+	}
+
+	[Fact]
+	public void FramesWithWrongChecksumOrUnknownTypeAreRefused()
 	{
 		Register.RegisterProtocol();
 		bool crcLogged = false;
@@ -137,12 +165,58 @@ public class NetworkLayerTests
 			Assert.Equal("10.0.0.8", Assert.IsType<RespondIpRequest>(proto).m_strIP);
 			Assert.Equal(0, got.Got.Count);
 			Assert.True(crcLogged);
+
+			// a frame of a type nobody registered, then a known one in the same datagram: the first is skipped
+			frame[0] = 0xFF; frame[1] = 0xFF;
+			os = new WitOctetsStream();
+			new RespondIpRequest("10.0.0.9").Encode(os);
+			byte[] two = new byte[frame.Length + os.AvailableSize];
+			frame.CopyTo(two, 0);
+			os.ToArray().CopyTo(two, frame.Length);
+			sender.SendRawData(two, two.Length, to);
+			Assert.True(got.Got.TryTake(out proto, 5000));
+			Assert.Equal("10.0.0.9", Assert.IsType<RespondIpRequest>(proto).m_strIP);
 		}
 		finally
 		{
 			StandIn.Logged -= onLog;
 			sender.Close();
 			receiver.Close();
+		}
+	}
+
+	// the non-blocking WitSocket on its own, called without state args: it accepts and connects, and a send
+	// of part of a buffer delivers only that part to a receive
+	[Fact]
+	public void SocketAcceptsConnectsSendsAndReceivesWithoutStateArgs()
+	{
+		WitIpAddress addr = new WitIpAddress("127.0.0.1", FreePort(SocketType.Stream, ProtocolType.Tcp));
+		BlockingCollection<WitSocket> accepted = new BlockingCollection<WitSocket>();
+		BlockingCollection<bool> connected = new BlockingCollection<bool>();
+		BlockingCollection<byte[]> received = new BlockingCollection<byte[]>();
+		WitSocket listener = new WitSocket(), client = new WitSocket();
+		listener.AcceptCB = (s, a) => { accepted.Add(s); return true; };
+		client.ConnectCB = a => { connected.Add(a.Success); return true; };
+		try
+		{
+			Assert.True(listener.InitTcpServer(addr));
+			listener.Accept();
+			client.InitTcpClient(addr);
+			client.Connect(addr);
+			Assert.True(connected.TryTake(out bool success, 5000) && success);
+			Assert.True(accepted.TryTake(out WitSocket peer, 5000));
+			peer.InitTcpPeer();
+			peer.ReceiveCB = (n, buffer, ep, a) => { received.Add(new ArraySegment<byte>(buffer, 0, n).ToArray()); return true; };
+			peer.Receive(new byte[64], 64);
+			client.Send(new byte[] { 1, 2, 3, 4, 5 }, 3);
+			Assert.True(received.TryTake(out byte[] got, 5000));
+			Assert.Equal(new byte[] { 1, 2, 3 }, got);
+			peer.Close();
+		}
+		finally
+		{
+			client.Close();
+			listener.Close();
 		}
 	}
 
