@@ -176,6 +176,9 @@ public class BoutiqueStoreHouseManager : MonoBehaviour {
 			temp.ItemBack = LoadBackPicByLevel(temp.Level,temp.IsShield);
 
 			temp.PositionNumber = int.Parse(res.Attributes["PositionNumber"].Value);
+			if(temp.Id == 14){
+				FirstPrizePosition = temp.PositionNumber;
+			}
 			returnList.Add(temp);
 		}
 		if(isShiledNumber > 0){
@@ -316,7 +319,7 @@ public class BoutiqueStoreHouseManager : MonoBehaviour {
 
 	public void UnShieldProbabilityClear(){
 		foreach(var L in itemsDataList){
-			if(L.Level >= 3){
+			if(L.Level == 3){                   //屏蔽时只有3级补上了1和2级的概率
 				L.Odds /= 3;
 			}
 		}
@@ -344,7 +347,9 @@ public class BoutiqueStoreHouseManager : MonoBehaviour {
 	public void GetInfomUpdateWheelData(int boutiqueNum,bool isImproveLuck = false){
 
 		Debug.Log("抽完奖品之后刷一个奖品替代之前的奖品");
-		UnShieldProbabilityClear();
+		if(isImproveLuck){
+			UnShieldProbabilityClear();
+		}
 		foreach(var Ti in itemsDataList){
 			if(Ti.PositionNumber == boutiqueNum){
 				TempItem rebackTemp = RandomElementByLevelCount(itemsDataList,isImproveLuck);

@@ -1,5 +1,6 @@
 // Shop, money, top-up gifts, pay agents and the lucky wheel, driven through the player loop.
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Text.RegularExpressions;
@@ -238,6 +239,9 @@ public class ShopTests : Play
 	// the wheel as ProductionBoutiques saved it
 	static System.Xml.Linq.XElement[] SavedWheel() { return System.Xml.Linq.XDocument.Load(GameObject.Find("LuckWheel").GetComponent<ProductionBoutiques>().FliePath).Root.Elements("TempItem").ToArray(); }
 
+	// the saved odds of the level 4 and 5 prizes, by Id
+	static Dictionary<string, string> TopOdds() { return SavedWheel().Where(e => int.Parse(e.Attribute("Level").Value) >= 4).ToDictionary(e => e.Attribute("Id").Value, e => e.Attribute("Odds").Value); }
+
 	static string[] WheelPrizes() { return Enumerable.Range(1, 16).Select(i => GameObject.Find("LabNum" + i).GetComponent<UILabel>().text).ToArray(); }
 
 	[Fact]
@@ -246,9 +250,11 @@ public class ShopTests : Play
 		Profile(0, 13);
 		EnterWheel();
 		Assert.Equal(1, Settlement.FreeLotteryNumber);
+		var topOdds = TopOdds();
 		ClickOn("btnPlay");                                  // the day's free spin: its first prize is 10 diamonds
 		Assert.False(GameObject.Find("btnPlay").GetComponent<Collider>().enabled);
 		StandIn.RunFor(10);
+		Assert.DoesNotContain(TopOdds(), kv => topOdds.ContainsKey(kv.Key) && topOdds[kv.Key] != kv.Value);   // a spin leaves the top prizes' odds
 		Assert.Equal(23, Ps.Diamond);
 		Assert.Equal(0, Settlement.FreeLotteryNumber);
 		Assert.Equal(1, Settlement.LotteryNumber);
@@ -259,9 +265,11 @@ public class ShopTests : Play
 		ClickOn("btnGetLuck");                               // the luck boost: low prizes hidden
 		Assert.True(GameObject.Find("Tu_GetLuck").GetComponent<UITexture>().enabled);
 		int before = Ps.Diamond;
+		topOdds = TopOdds();
 		ClickOn("btnPlay");                                  // a boosted spin: 5 + 5 diamonds
 		Assert.Equal(before - 10, Ps.Diamond);
 		StandIn.RunFor(10);
+		Assert.DoesNotContain(TopOdds(), kv => topOdds.ContainsKey(kv.Key) && topOdds[kv.Key] != kv.Value);
 		Assert.Equal(0, Settlement.ExtraLotteryNumber);
 		Assert.Equal(2, Settlement.LotteryNumber);
 		Assert.Equal(3, Settlement.Integral);                // 1 point a spin, 2 for a boosted one
@@ -278,15 +286,27 @@ public class ShopTests : Play
 		Assert.True(Errors() == "", Errors());
 	}
 
-	// a new day's wheel as saved: each of its 16 places holds one prize, no prize twice
+	// a new day's wheel as saved: each of its 16 places holds one prize, no prize twice, none with negative odds;
+	// left before its free spin, the wheel comes back the same day with that spin and its 10 diamonds
 	[Fact]
-	public void FreshWheelHoldsSixteenDifferentPrizes()
+	public void FreshWheelHoldsSixteenDifferentPrizesAndKeepsItsFreeSpin()
 	{
 		Profile(0, 0);
 		EnterWheel();
 		System.Xml.Linq.XElement[] saved = SavedWheel();
 		Assert.Equal(Enumerable.Range(1, 16), saved.Select(e => int.Parse(e.Attribute("PositionNumber").Value)).OrderBy(p => p));
 		Assert.Equal(16, saved.Select(e => e.Attribute("Id").Value).Distinct().Count());
+		Assert.All(saved, e => Assert.True(float.Parse(e.Attribute("Odds").Value) >= 0, e.ToString()));
+
+		ClickOn("btnGoBack");
+		Assert.True(RunUntil(() => Application.loadedLevelName == "SelectHero", 2));
+		StandIn.Frames(5);
+		Assert.True(StandIn.Click("btnWheel"));
+		Assert.True(RunUntil(() => Application.loadedLevelName == "LuckyWheel", 2));
+		StandIn.Frames(5);
+		ClickOn("btnPlay");
+		StandIn.RunFor(10);
+		Assert.Equal(10, Ps.Diamond);
 		Assert.Equal("", Errors());
 	}
 
