@@ -36,7 +36,7 @@ public class ZombieBuffBase
             case ZombieBuff.Mad:
                 return new MadBuff(buffManager);
             case ZombieBuff.Slowdown:
-                return new MadBuff(buffManager);
+                return new SlowdownBuff(buffManager);
             case ZombieBuff.Burning:
                 return new BurnBuff(buffManager);
         }

@@ -284,6 +284,9 @@ public class BattleCombatTests : BattlePlay
 		Assert.Equal(run * 1.5f, moter.WalkSpeed, 3);
 
 		ZombieBuffManager buffs = z.GetComponent<ZombieBuffManager>();
+		buffs.AddBuff(ZombieBuff.Slowdown);   // a slowdown by its kind goes beside the madness
+		Assert.Equal(run * 1.5f, moter.WalkSpeed, 3);
+		buffs.RemoveBuff(ZombieBuff.Slowdown);
 		StunBuff stun = new StunBuff(buffs);
 		stun.buffValue = 2;
 		buffs.AddBuff(stun);
