@@ -122,7 +122,7 @@ public class PadInput : MonoBehaviour {
 					} 
 				}
 			} else if (leftDrag && t.fingerId == leftFingerID) {
-				if (t.phase == TouchPhase.Ended) {
+				if (t.phase == TouchPhase.Ended || t.phase == TouchPhase.Canceled) {
 					leftFingerID = -1;
 					leftDrag = false;
 					currentLeftPos = leftCenterPos;
@@ -132,7 +132,7 @@ public class PadInput : MonoBehaviour {
 					currentLeftPos = ConvertInputPos(t.position);
 				}
 			} else if (rightDrag && t.fingerId == rightFingerID) {
-				if (t.phase == TouchPhase.Ended) {
+				if (t.phase == TouchPhase.Ended || t.phase == TouchPhase.Canceled) {
 					rightFingerID = -1;
 					rightDrag = false;
 					rightButtonPos = rightCenterPos;
