@@ -226,6 +226,17 @@ public class ShopTests : Play
 		StandIn.Frames(5);
 	}
 
+	// back to the hero screen and into the wheel again
+	static void BackToTheWheel()
+	{
+		ClickOn("btnGoBack");
+		Assert.True(RunUntil(() => Application.loadedLevelName == "SelectHero", 2));
+		StandIn.Frames(5);
+		Assert.True(StandIn.Click("btnWheel"));
+		Assert.True(RunUntil(() => Application.loadedLevelName == "LuckyWheel", 2));
+		StandIn.Frames(5);
+	}
+
 	static SettlementNeedData Settlement { get { return GameObject.Find("LuckWheel").GetComponent<ProductionBoutiques>().GetSettlementNeedData(); } }
 
 	// NGUI hands a click only to an object whose collider is on
@@ -275,12 +286,7 @@ public class ShopTests : Play
 		Assert.Equal(3, Settlement.Integral);                // 1 point a spin, 2 for a boosted one
 
 		string[] prizes = WheelPrizes();
-		ClickOn("btnGoBack");
-		Assert.True(RunUntil(() => Application.loadedLevelName == "SelectHero", 2));
-		StandIn.Frames(5);
-		Assert.True(StandIn.Click("btnWheel"));              // the same day: the same list, no free spin
-		Assert.True(RunUntil(() => Application.loadedLevelName == "LuckyWheel", 2));
-		StandIn.Frames(5);
+		BackToTheWheel();                                    // the same day: the same list, no free spin
 		Assert.Equal(prizes, WheelPrizes());
 		Assert.Equal(0, Settlement.FreeLotteryNumber);
 		Assert.True(Errors() == "", Errors());
@@ -298,12 +304,7 @@ public class ShopTests : Play
 		Assert.Equal(16, saved.Select(e => e.Attribute("Id").Value).Distinct().Count());
 		Assert.All(saved, e => Assert.True(float.Parse(e.Attribute("Odds").Value) >= 0, e.ToString()));
 
-		ClickOn("btnGoBack");
-		Assert.True(RunUntil(() => Application.loadedLevelName == "SelectHero", 2));
-		StandIn.Frames(5);
-		Assert.True(StandIn.Click("btnWheel"));
-		Assert.True(RunUntil(() => Application.loadedLevelName == "LuckyWheel", 2));
-		StandIn.Frames(5);
+		BackToTheWheel();
 		ClickOn("btnPlay");
 		StandIn.RunFor(10);
 		Assert.Equal(10, Ps.Diamond);
